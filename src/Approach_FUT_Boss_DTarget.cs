@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class Approach_FUT_Boss_DTarget : ApproachInvoked {
+
+	protected override void Translate(float x) {
+		// Calculating y-position 
+		float yPos = _eb.yPos;
+		if (yPos != targetYPos) {
+			_eb.yPos = yPos = Mathf.Lerp(yPos, targetYPos, 3f * Time.deltaTime);	
+			if (Mathf.Abs(yPos - targetYPos) < 0.1f) {
+				_eb.yPos = targetYPos;
+				ApproachCompleted();
+			}
+		}
+	}
+}

@@ -1,0 +1,6 @@
+public class AttackUnitTimeVO
+{
+	public int unitId;
+	
+	public float time;
+}

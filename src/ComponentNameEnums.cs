@@ -1,0 +1,55 @@
+using System.ComponentModel;
+
+public enum ComponentNameEnums
+{
+    [Description("BaseComponent")]
+    BaseComponent,
+    [Description("ApproachComponent")]
+    ApproachComponent,
+    [Description("ApproachSimple")]
+    ApproachSimple,
+    [Description("ApproachDiagonal")]
+    ApproachDiagonal,
+    [Description("ApproachInvoked")]
+    ApproachInvoked,
+    [Description("Approach_SpaceInv")]
+    Approach_SpaceInv,
+    [Description("AttackComponent")]
+    AttackComponent,
+    [Description("AttackSimple")]
+    AttackSimple,
+    [Description("CaptureComponent")]
+    CaptureComponent,
+    [Description("CaptureSimple")]
+    CaptureSimple,
+    [Description("CompleteComponent")]
+    CompleteComponent,
+    [Description("DeathComponent")]
+    DeathComponent,
+    [Description("DeathSimple")]
+    DeathSimple,
+    [Description("FleeComponent")]
+    FleeComponent,
+    [Description("FleeSimple")]
+    FleeSimple, 
+    [Description("FrozenComponent")]
+    FrozenComponent,
+    [Description("FrozenSimple")]
+    FrozenSimple,
+    [Description("PatrolComponent")]
+    PatrolComponent,
+    [Description("PatrolSimple")]
+    PatrolSimple,
+    [Description("Patrol_ITweenPath")]
+    Patrol_ITweenPath,
+    [Description("RevealComponent")]
+    RevealComponent,
+    [Description("WaitComponent")]
+    WaitComponent,
+    [Description("PatrolCapture")]
+    PatrolCapture,
+    [Description("PatrolSine")]
+    PatrolSine,
+    [Description("Patrol_ITweenPath_YOnly")]
+    Patrol_ITweenPath_YOnly
+}

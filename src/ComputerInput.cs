@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ComputerInput : MonoBehaviour, IInput
+{
+	void Start()
+	{
+	}
+
+	#region PUBLIC
+	public void Update(  )
+	{
+	}
+	#endregion
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+
+public class EnemyBehavior_Old : MonoBehaviour {
+}

@@ -1,0 +1,8 @@
+/*
+ * Marker type that lets Light_TimeShift find the sky backplate renderer.
+ */
+using UnityEngine;
+
+public class FUT_LevelBackplateRenderer : RendererFetcher {
+
+}

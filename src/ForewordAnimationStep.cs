@@ -1,0 +1,15 @@
+using UnityEngine;
+
+[System.Serializable]
+[ExecuteInEditMode]
+public class ForewordAnimationStep : AnimationStep
+{	
+	#region mono
+	protected override void Awake()
+	{
+		base.Awake();
+		animationStepVO.stepType = AnimationStepVO.AnimationStepType.ForewordStep;
+	}
+	#endregion
+
+}

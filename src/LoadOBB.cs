@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LoadOBB : MonoBehaviour {
+	
+	void Start() { 
+		GooglePlayDownloader.FetchOBB();
+	}
+}

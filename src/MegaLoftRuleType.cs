@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum MegaLoftRuleType
+{
+	Start, End, Filler, Regular, Placed,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum MegaPlanarMode
+{
+	Normal,
+	Local,
+	World,
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public enum MeshShapeType{
+	Fill, Tube, Box, Ribbon
+}

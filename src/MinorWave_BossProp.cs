@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MinorWave_BossProp : MinorWave
+{
+	#region class methods
+
+	#endregion
+}

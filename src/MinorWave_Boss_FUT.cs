@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class MinorWave_Boss_FUT : MinorWave_Boss {
+	
+}

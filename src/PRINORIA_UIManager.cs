@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PRINORIA_UIManager : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+}

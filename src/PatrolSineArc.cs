@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PatrolSineArc : PatrolComponent {
+
+	// ==============================================================
+	// PUBLIC VARIABLES
+	// ==============================================================
+		// wave properties
+	public float xSpeed = 1f;
+	public float ySpeed = 0f;
+}

@@ -1,0 +1,5 @@
+public enum TransitionType
+{
+    Move,
+    Fade
+}

@@ -1,0 +1,6 @@
+public enum iPhoneTouchPhase
+{
+    Moved,
+    Ended,
+    Began
+}
