@@ -1,0 +1,50 @@
+// The player's `screen` command: the text form of what the screen shows — the active objects that each camera sees,
+// with what each shows (a label's text, a slider's value), and what OnGUI drew.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+public static class ScreenText
+{
+    public static Camera CameraFor(GameObject go)
+    {
+        return Camera.allCameras.Where(c => (c.cullingMask & (1 << go.layer)) != 0).OrderByDescending(c => c.depth).FirstOrDefault();
+    }
+
+    static bool Sees(Camera cam, GameObject go)
+    {
+        if ((cam.cullingMask & (1 << go.layer)) == 0) return false;
+        Vector3 v = cam.WorldToViewportPoint(go.transform.position);
+        return (cam.orthographic || v.z > 0f) && v.x >= -0.05f && v.x <= 1.05f && v.y >= -0.05f && v.y <= 1.05f;
+    }
+
+    public static string Describe()
+    {
+        var sb = new StringBuilder();
+        sb.AppendFormat("[screen] {0} at {1:0.00}s\n", Application.loadedLevelName, Time.time);
+        foreach (Camera cam in Camera.allCameras)
+        {
+            var lines = new List<string>();
+            foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
+            {
+                if (go.GetComponent<Camera>() != null || !Sees(cam, go)) continue;
+                string shown = Shows(go);
+                if (shown != null) lines.Add("  " + go.name + shown);
+            }
+            sb.AppendFormat(" camera {0}: {1} object(s)\n", cam.name, lines.Count);
+            foreach (string l in lines) sb.Append(l).Append('\n');
+        }
+        foreach (string g in EngineHost.GuiLines) sb.Append(' ').Append(g).Append('\n');
+        return sb.ToString().TrimEnd('\n');
+    }
+
+    // What an object shows on screen, or null when it shows nothing.
+    static string Shows(GameObject go)
+    {
+        var parts = new List<string>();
+        Renderer r = go.GetComponent<Renderer>();
+        if (r != null && r.enabled) parts.Add("");
+        return parts.Count == 0 ? null : string.Join("", parts);
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using Xunit;
+
+// The prototype loaders (job 12): an IMGUI play button, a loading screen that loads a level beside itself.
+public class LegacyLoaderTests : GameTest
+{
+    [Fact]
+    public void PlayButtonLeadsThroughTheLoadingScreenToTheLevel()
+    {
+        EngineHost.LoadScene("PlayLevelScreen");
+        EngineHost.Step();
+        Assert.Contains("[GUI button] PLAY THIS LEVEL!", EngineHost.GuiLines);
+
+        Do("tap 640 460"); // the button's centre, 100 pixels above the middle of the screen
+        EngineHost.Run(0.2f);
+        Assert.Equal("LoadingScreenTest", Application.loadedLevelName);
+
+        EngineHost.Run(2f);
+        Assert.True(Logged("Loading complete"));
+        Assert.Equal("LoadingScreenTest", Application.loadedLevelName);
+        Assert.Null(GameObject.Find("LoadingScreen"));
+        Assert.NotNull(GameObject.Find("GameLevel_TEMPLATE"));
+    }
+
+    [Fact]
+    public void StopgapTransitionLoadsBuildIndexOne()
+    {
+        EngineHost.LoadScene("StopgapSceneTransition");
+        EngineHost.Run(0.1f);
+        Assert.Equal(EngineHost.SceneNames[1], Application.loadedLevelName);
+    }
+}
