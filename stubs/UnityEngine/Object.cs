@@ -106,6 +106,7 @@ namespace UnityEngine
                 Component nc = go.AddComponentRaw(c.GetType());
                 if (c is Behaviour b) ((Behaviour)nc).enabledRaw = b.enabledRaw;
                 map[c] = nc;
+                Engine.Added(nc);
             }
             foreach (Transform child in source.transform.children.ToList())
                 CopyTree(child.gameObject, go.transform, map);
