@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Store_ItemList : MonoBehaviour
+{
+    public Camera listCamera;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UI_HealthHeartContainer : MonoBehaviour
+{
+    public UI_HealthHeartElement heart;
+
+    public void TransitionIn()
+    {
+        heart.TransitionIn();
+    }
+}
