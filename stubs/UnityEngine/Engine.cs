@@ -406,7 +406,8 @@ namespace UnityEngine
         internal static void BuildScene(string name, bool additive = false)
         {
             int index = SceneIndex(name);
-            if (!additive) { loadedLevelName = name; loadedLevel = index; }
+            loadedLevelName = name;
+            loadedLevel = index;
             EngineHost.Print((additive ? "[scene +] " : "[scene] ") + name);
             deferAwake++;
             try { sceneBuilders[index](); }

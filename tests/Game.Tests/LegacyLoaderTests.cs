@@ -12,12 +12,12 @@ public class LegacyLoaderTests : GameTest
         Assert.Contains("[GUI button] PLAY THIS LEVEL!", EngineHost.GuiLines);
 
         Do("tap 640 460"); // the button's centre, 100 pixels above the middle of the screen
-        EngineHost.Run(0.2f);
-        Assert.Equal("LoadingScreenTest", Application.loadedLevelName);
+        EngineHost.Run(0.1f);
+        Assert.True(Logged("[scene] LoadingScreenTest"));
 
         EngineHost.Run(2f);
         Assert.True(Logged("Loading complete"));
-        Assert.Equal("LoadingScreenTest", Application.loadedLevelName);
+        Assert.Equal("GameLevel_TEMPLATE", Application.loadedLevelName);
         Assert.Null(GameObject.Find("LoadingScreen"));
         Assert.NotNull(GameObject.Find("GameLevel_TEMPLATE"));
     }
