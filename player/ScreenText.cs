@@ -45,6 +45,10 @@ public static class ScreenText
         var parts = new List<string>();
         Renderer r = go.GetComponent<Renderer>();
         if (r != null && r.enabled) parts.Add("");
+        foreach (UIWidget w in go.GetComponents<UIWidget>())
+            if (w.enabled) parts.Add(w is UILabel l ? " \"" + l.text + "\"" : w is UISprite s && s.spriteName.Length > 0 ? " [" + s.spriteName + "]" : "");
+        UISlider slider = go.GetComponent<UISlider>();
+        if (slider != null) parts.Add(" " + slider.sliderValue.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
         return parts.Count == 0 ? null : string.Join("", parts);
     }
 }
