@@ -154,14 +154,14 @@ public class AnimationStep : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks the component by the requested type. NormalStep goes through DuplicateAnimationStep,
+    /// Picks the component by the requested type. BasicStep goes through DuplicateAnimationStep,
     /// which still chooses a foreword, afterword or plain step by the source's own type. Attack and
     /// capture steps use their subclasses' helpers, and any other type returns null.
     /// </summary>
     public static AnimationStep DuplicateAnimationStepWithTypeOnGameObject(AnimationStep step, AnimationStepVO.AnimationStepType stepType, GameObject targetGO)
     {
         AnimationStep duplicate = null;
-        if (stepType == AnimationStepVO.AnimationStepType.NormalStep)
+        if (stepType == AnimationStepVO.AnimationStepType.BasicStep)
         {
             duplicate = DuplicateAnimationStep(step, targetGO, null);
         }

@@ -226,8 +226,8 @@ public class AudioManager : MonoBehaviour
         AudioOn = GameDataManager.GetAudioState();
         MusicOn = GameDataManager.GetMusicState();
 
-        PRINORIA_GameplayUIManager.OnNotifyPauseRequest += PauseEnduringAudio;
-        PRINORIA_GameplayUIManager.OnNotifyResumeRequest += UnpauseEnduringAudio;
+        PRINORIA_GameplayUIManager.OnNotifyPauseRequest += () => PauseEnduringAudio();
+        PRINORIA_GameplayUIManager.OnNotifyResumeRequest += () => UnpauseEnduringAudio();
     }
 
     public static AudioManager CreateAudioManagerFromPrefab(GameObject prefab)

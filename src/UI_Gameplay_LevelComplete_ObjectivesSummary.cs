@@ -16,6 +16,8 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
 
     public const int STEADY_TRANSITIONED_OUT = 5;
 
+    public static class SummaryState { public const int OPEN = STEADY_COMPLETED_OBJECTIVES, COMPLETE = STEADY_NEXT_OBJECTIVES, FINISHED = TRANSITIONING_OUT; }
+
     public List<UI_Gameplay_ObjectiveElement> objectiveElements = new List<UI_Gameplay_ObjectiveElement>();
 
     public UI_Gameplay_ObjectiveElement[] sortedObjectiveElements = new UI_Gameplay_ObjectiveElement[3];
@@ -74,7 +76,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         ObjectiveManager.Instance.EndLevelObjectives();
         gameObject.SetActive(true);
         objectivesHeader.animation.Play(objectivesHeaderTransitionIn.name);
-        Invoke("CreateObjectiveUIElements", 0.1f);
+        Invoke("ShowObjectiveUIElements", 0.1f);
     }
 
     public void TransitionOut()
@@ -103,6 +105,8 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
             UI_Gameplay_LevelComplete_ObjectivesSummary.OnSummaryComplete();
         }
     }
+
+    private void ShowObjectiveUIElements() { CreateObjectiveUIElements(); }
 
     private int CreateObjectiveUIElements()
     {
