@@ -12,7 +12,7 @@ public class UI_CodexCard : MonoBehaviour
 
     public GameObject cardAnchor;
 
-    public float transitionTime = 0.3f;
+    public string transitionInClip = "codex_in";
 
     private GameObject card;
 
@@ -30,8 +30,8 @@ public class UI_CodexCard : MonoBehaviour
 
     public void TransitionIn()
     {
-        transform.localScale = Vector3.zero;
-        TweenScale.Begin(gameObject, transitionTime, Vector3.one);
+        // The game is paused while the card shows, so its clip runs in real time.
+        StartCoroutine(animation.Play(transitionInClip, false, null));
     }
 
     public void OnDismissClicked()

@@ -36,7 +36,7 @@ public class UI_Gameplay_ObjectiveElement : MonoBehaviour
     {
         objective = inObjective;
         TransitionedIn = false;
-        titleLabel.text = objective.Title;
+        titleLabel.text = objective.title;
         progressLabel.text = objective.ToProgressString();
         completedIcon.SetActive(IsCompleted);
         failedIcon.SetActive(objective.State == Objective.FAILED);
