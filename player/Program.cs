@@ -9,7 +9,7 @@ using UnityEngine;
 
 public static class Program
 {
-    const string Usage = "usage: dotnet run --project player -- [--platform NAME] [--prefs FILE] [--scene NAME] [script]";
+    const string Usage = "usage: dotnet run --project player -- [--platform NAME] [--prefs FILE] [--scene NAME] [--launch-args TEXT] [--www URL] [script]";
 
     public static int Main(string[] args)
     {
@@ -20,6 +20,8 @@ public static class Program
             if (a == "--platform" && i + 1 < args.Length) EngineHost.Platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[++i], true);
             else if (a == "--prefs" && i + 1 < args.Length) PlayerPrefs.FilePath = args[++i];
             else if (a == "--scene" && i + 1 < args.Length) scene = args[++i];
+            else if (a == "--launch-args" && i + 1 < args.Length) EngineHost.LaunchArguments = args[++i];
+            else if (a == "--www" && i + 1 < args.Length) EngineHost.WwwLoopback = args[++i];
             else if (a.StartsWith("--")) { Console.Error.WriteLine(Usage); return 2; }
             else script = a;
         }
@@ -62,6 +64,14 @@ public static class Program
                 Settle();
                 break;
             case "screen": Console.WriteLine(ScreenText.Describe()); break;
+            case "message": // a native plug-in's message to a GameObject by name
+                GameObject target = GameObject.Find(c[1]);
+                if (target == null) throw new ArgumentException("no active object named " + c[1]);
+                if (c.Length > 3) target.SendMessage(c[2], string.Join(" ", c.Skip(3)));
+                else target.SendMessage(c[2]);
+                break;
+            case "pause": EngineHost.ApplicationPause(true); break;
+            case "resume": EngineHost.ApplicationPause(false); break;
             case "quit": return false;
             default: Console.WriteLine("unknown command: " + c[0]); break;
         }

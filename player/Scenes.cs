@@ -16,5 +16,6 @@ public static class Scenes
     {
         var camera = new GameObject("Main Camera").AddComponent<Camera>();
         camera.tag = "MainCamera";
+        new GameObject("LoadOBB").AddComponent<LoadOBB>();
     }
 }

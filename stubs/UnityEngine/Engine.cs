@@ -26,6 +26,11 @@ namespace UnityEngine
         public static IList<string> GuiLines { get { return GUI.drawn.AsReadOnly(); } }
         // Where WWW sends every request instead of the host the code names (e.g. http://127.0.0.1:8080); null: the named host.
         public static string WwwLoopback;
+        // What the device was launched with (a deep link such as prinoria://award/TOKEN), read by the Android stand-in.
+        public static string LaunchArguments = "";
+
+        // The device sends the game to the background (true) or brings it back (false).
+        public static void ApplicationPause(bool paused) { Engine.SendToAll("OnApplicationPause", paused); }
 
         public static void Print(string line)
         {

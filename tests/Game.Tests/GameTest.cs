@@ -17,6 +17,8 @@ public abstract class GameTest : IDisposable
         EngineHost.Output = null;
         EngineHost.Reset();
         EngineHost.Platform = RuntimePlatform.Android;
+        EngineHost.LaunchArguments = "";
+        EngineHost.WwwLoopback = null;
         PlayerPrefs.FilePath = PrefsPath;
         Scenes.RegisterAll();
     }

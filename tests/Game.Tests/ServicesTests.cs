@@ -1,0 +1,24 @@
+using GooglePlayGames;
+using UnityEngine;
+using Xunit;
+
+// The device and the online services as the game's own code reaches them (jobs 5, 8, 21, 24, 52-55).
+public class ServicesTests : GameTest
+{
+    [Fact]
+    public void MainMenuStartsTheExpansionFileLoad()
+    {
+        EngineHost.LoadScene("__MainMenu");
+        EngineHost.Step();
+        Assert.True(Logged("[obb] expansion file already on the device"));
+    }
+
+    [Fact]
+    public void LeaderboardTakesThePlatformsIdAndReportsTheScore()
+    {
+        PlayGamesPlatform.Activate().localUser.Authenticate(null);
+        LeaderboardManager.Instance.Init(new LeaderboardVO { androidID = "board-android", iosID = "board-ios" });
+        LeaderboardManager.Instance.UpdateLeaderboard(700);
+        Assert.True(Logged("[leaderboard] board-android 700"));
+    }
+}
