@@ -89,7 +89,10 @@ public class GameServer
         {
             case "/zalvano/is-zalvano-live": return promoLive ? "1" : "0";
             case "/startSession": return "{\"session_token\":\"session-" + System.Threading.Interlocked.Increment(ref sessions) + "\"}";
-            case "/award": return "{\"success\":\"" + (awardTokens.Contains(Field(body, "token")) ? "true" : "false") + "\"}";
+            case "/award": // a token given to the server is good for one award
+                bool good;
+                lock (awardTokens) good = awardTokens.Remove(Field(body, "token") ?? "");
+                return "{\"success\":\"" + (good ? "true" : "false") + "\"}";
             case "/updateSession": case "/logEvent": case "/facebook_register": return "{\"success\":\"true\"}";
         }
         return null;
