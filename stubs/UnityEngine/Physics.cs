@@ -213,13 +213,15 @@ namespace UnityEngine
             return hits.OrderBy(h => h.distance).ToArray();
         }
 
-        static bool Overlap(Collider a, Collider b, out Vector3 point, out Vector3 normal)
+        static bool Overlap(Collider a, Collider b, out Vector3 point, out Vector3 normal, out float depth)
         {
             point = normal = Vector3.zero;
+            depth = 0f;
             if (a.IsSphere && b.IsSphere)
             {
                 Vector3 d = a.WorldCenter - b.WorldCenter;
                 if (d.magnitude > a.WorldRadius + b.WorldRadius) return false;
+                depth = a.WorldRadius + b.WorldRadius - d.magnitude;
                 normal = d.normalized;
                 point = b.WorldCenter + normal * b.WorldRadius;
                 return true;
@@ -230,12 +232,15 @@ namespace UnityEngine
                 Bounds bb = box.bounds;
                 Vector3 c = s.WorldCenter, closest = Vector3.Max(bb.min, Vector3.Min(bb.max, c));
                 if ((closest - c).magnitude > s.WorldRadius) return false;
+                depth = s.WorldRadius - (closest - c).magnitude;
                 point = closest;
                 normal = (a.IsSphere ? c - closest : closest - c).normalized;
                 return true;
             }
             Bounds ab = a.bounds, bb2 = b.bounds;
             if (!ab.Intersects(bb2)) return false;
+            Vector3 lap = Vector3.Min(ab.max, bb2.max) - Vector3.Max(ab.min, bb2.min);
+            depth = Mathf.Min(lap.x, lap.y, lap.z);
             point = (Vector3.Max(ab.min, bb2.min) + Vector3.Min(ab.max, bb2.max)) * 0.5f;
             normal = (ab.center - bb2.center).normalized;
             return true;
@@ -254,10 +259,11 @@ namespace UnityEngine
                     Collider a = all[i], b = all[j];
                     Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if ((ra == null && rb == null) || (ra != null && ra == rb)) continue;
-                    if (!Overlap(a, b, out Vector3 point, out Vector3 normal)) continue;
+                    if (!Overlap(a, b, out Vector3 point, out Vector3 normal, out float depth)) continue;
                     var pair = (a, b);
                     now.Add(pair);
                     bool trigger = a.isTrigger || b.isTrigger;
+                    if (!trigger) Separate(ra, rb, normal, depth);
                     bool entered = !touching.Contains(pair);
                     if (trigger) { Trigger(a, b, entered ? "OnTriggerEnter" : "OnTriggerStay"); Trigger(b, a, entered ? "OnTriggerEnter" : "OnTriggerStay"); }
                     else
@@ -277,6 +283,20 @@ namespace UnityEngine
             }
             touching.Clear();
             touching.UnionWith(now);
+        }
+
+        // A moving body that sinks into a collider without a body is pushed back out along the contact normal (which
+        // points from b to a), keeping a slight overlap so that a resting contact stays a contact, and loses the
+        // velocity that drove it in.
+        static void Separate(Rigidbody ra, Rigidbody rb, Vector3 normal, float depth)
+        {
+            const float slop = 0.01f;
+            Rigidbody body = rb == null ? ra : ra == null ? rb : null;
+            if (body == null || body.isKinematic || depth <= slop) return;
+            Vector3 n = body == ra ? normal : -normal;
+            body.transform.position += n * (depth - slop);
+            float into = Vector3.Dot(body.velocity, n);
+            if (into < 0f) body.velocity -= n * into;
         }
 
         static Collision MakeCollision(Collider other, Collider self, Vector3 point, Vector3 normal, Rigidbody mine, Rigidbody theirs)
