@@ -69,9 +69,14 @@ public class UI_Gameplay_ObjectiveElement : MonoBehaviour
         {
             OnObjectiveElementTransitionInComplete();
         }
-        else if (wentOut && OnObjectiveElementCompletedTransitionOut != null)
+        else if (wentOut)
         {
-            OnObjectiveElementCompletedTransitionOut(this);
+            // Hidden before the summary hears of it, as the summary may reuse this element at once.
+            gameObject.SetActive(false);
+            if (OnObjectiveElementCompletedTransitionOut != null)
+            {
+                OnObjectiveElementCompletedTransitionOut(this);
+            }
         }
     }
 }

@@ -56,7 +56,11 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                     if (type.IsInstanceOfType(c)) found.Add(c);
             }
-            return found.ToArray();
+            // An array of the type asked for, as Unity returns, so that callers may cast it to that type's array.
+            if (!typeof(Object).IsAssignableFrom(type)) return found.ToArray();
+            var result = (Object[])Array.CreateInstance(type, found.Count);
+            found.CopyTo(result);
+            return result;
         }
     }
 
