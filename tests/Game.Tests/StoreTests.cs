@@ -103,7 +103,7 @@ public class StoreTests : GameTest
     }
 
     // Job 14/15/21: each tab lists its items from the catalogues, the first one focused; the currency tab shows the
-    // focused pack's model.
+    // focused pack's model, and its buy button asks the app store.
     [Fact]
     public void TabsListTheirItems()
     {
@@ -119,6 +119,10 @@ public class StoreTests : GameTest
         Assert.Equal(new[] { "COIN|DOUBLER 199", "1000 sprinkletonium $0.99", "5000 sprinkletonium $3.99" }, Items());
         Assert.NotNull(GameObject.Find("IAPdoubler(Clone)"));
         Assert.False(truck.gameObject.activeSelf);
+
+        Do("tap 640 240"); // the focused pack's buy button goes to the app store, which is not paid
+        Assert.True(Logged("[billing] purchase of IAPdoubler asked"));
+        Assert.False(PlayerLoadout.Instance.HasCoinDoubler);
     }
 
     // Job 16/17/19: the next item is focused and the truck shows its weapon; bought with SK it goes up a tier and the
