@@ -1,3 +1,5 @@
+using UnityEngine;
+
 // The project's layer numbers.
 public enum WelralinGameLayers
 {
