@@ -1,7 +1,7 @@
 // The scenes of the build, registered by name in build order: each builds its objects as the scene file would hold them.
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void RegisterAll()
     {
