@@ -5,17 +5,17 @@ public static partial class Scenes
 {
     public static void RegisterAll()
     {
+        EngineHost.RegisterScene("StopgapSceneTransition", () => new GameObject("StopgapSceneTransition").AddComponent<StopgapSceneTransition>());
         EngineHost.RegisterScene("__MainMenu", MainMenu);
+        EngineHost.RegisterScene("__LoadingScreen", LoadingScreen);
+        EngineHost.RegisterScene("__SectorMap", SectorMapScene);
         EngineHost.RegisterScene("PlayLevelScreen", () => new GameObject("PlayLevelScreen").AddComponent<PlayLevelScreen>());
         EngineHost.RegisterScene("LoadingScreenTest", () => new GameObject("LoadingScreen").AddComponent<LoadingScreen>());
         EngineHost.RegisterScene("GameLevel_TEMPLATE", () => new GameObject("GameLevel_TEMPLATE"));
-        EngineHost.RegisterScene("StopgapSceneTransition", () => new GameObject("StopgapSceneTransition").AddComponent<StopgapSceneTransition>());
-    }
-
-    static void MainMenu()
-    {
-        var camera = new GameObject("Main Camera").AddComponent<Camera>();
-        camera.tag = "MainCamera";
-        new GameObject("LoadOBB").AddComponent<LoadOBB>();
+        EngineHost.RegisterScene("DebugButtonHandler", DebugScreen);
+        EngineHost.RegisterScene("OMG_Zalvano", ZalvanoPanel);
+        EngineHost.RegisterScene("AttackTest", AttackTestScene);
+        EngineHost.RegisterScene("PunkRockIT_AnimationFireTest", PunkRockITFireTest);
+        EngineHost.RegisterScene("PutOnPathExample", PutOnPathScene);
     }
 }

@@ -18,7 +18,9 @@ public abstract class GameTest : IDisposable
         EngineHost.Reset();
         EngineHost.Platform = RuntimePlatform.Android;
         EngineHost.LaunchArguments = "";
-        EngineHost.WwwLoopback = null;
+        EngineHost.WwwLoopback = "http://127.0.0.1:9"; // web requests stay on this machine, where nothing answers
+        Galaxy.sectors.Clear(); // a new run reads the galaxy afresh
+        Galaxy.CurrentPlanetData = null;
         PlayerPrefs.FilePath = PrefsPath;
         Scenes.RegisterAll();
     }

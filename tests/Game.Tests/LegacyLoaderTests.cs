@@ -23,10 +23,10 @@ public class LegacyLoaderTests : GameTest
     }
 
     [Fact]
-    public void StopgapTransitionLoadsBuildIndexOne()
+    public void StopgapTransitionPassesOnToTheMainMenu()
     {
         EngineHost.LoadScene("StopgapSceneTransition");
         EngineHost.Run(0.1f);
-        Assert.Equal(EngineHost.SceneNames[1], Application.loadedLevelName);
+        Assert.Equal("__MainMenu", Application.loadedLevelName); // build index 1
     }
 }

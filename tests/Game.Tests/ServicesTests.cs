@@ -1,4 +1,3 @@
-using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
@@ -16,9 +15,8 @@ public class ServicesTests : GameTest
     [Fact]
     public void LeaderboardTakesThePlatformsIdAndReportsTheScore()
     {
-        PlayGamesPlatform.Activate().localUser.Authenticate(null);
-        LeaderboardManager.Instance.Init(new LeaderboardVO { androidID = "board-android", iosID = "board-ios" });
+        EngineHost.LoadScene("__MainMenu"); // the menu sets the game up, signed in, with the board of the config
         LeaderboardManager.Instance.UpdateLeaderboard(700);
-        Assert.True(Logged("[leaderboard] board-android 700"));
+        Assert.True(Logged("[leaderboard] lb_total_score 700"));
     }
 }

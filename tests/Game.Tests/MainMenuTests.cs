@@ -1,0 +1,97 @@
+using System.Linq;
+using System.Xml.Linq;
+using UnityEngine;
+using Xunit;
+
+// The front end (jobs 8-11, 13, 52): the main menu's buttons pressed by the player's touches, the loading screen with
+// a tip, the sector map's stars and the Android back button.
+public class MainMenuTests : GameTest
+{
+    static readonly Color Rest = new Color(0.3f, 0.3f, 0.3f), Main = new Color(1f, 0.5f, 0f);
+
+    static PRINORIA_MainMenu Menu()
+    {
+        EngineHost.LoadScene("__MainMenu");
+        EngineHost.Step();
+        return Object.FindObjectOfType<PRINORIA_MainMenu>();
+    }
+
+    // Jobs 9, 10: Play, pressed and released, shows itself pressed and sends a first player to the tutorial.
+    [Fact]
+    public void PlayButtonPressedAndReleasedSendsAFirstPlayerToTheTutorial()
+    {
+        MainMenuButton play = Menu().playButton;
+
+        Do("hold PlayButton 0.5");
+
+        Assert.Equal(new Vector3(0.9f, 0.9f, 1f), play.transform.localScale);
+        Assert.Equal(Main, play.background.color);
+        Assert.Equal(Color.white, play.icon.color);
+        Assert.True(PlayerPrefs.HasKey("PRINORIA_FIRST_INSTALL"));
+        EngineHost.Run(2f);
+        Assert.True(Logged("[scene] __LoadingScreen"));
+        Assert.Equal(GameSceneDirectory.GAMELEVEL_TUTORIAL, Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void AFingerSlidingOffAButtonReleasesIt()
+    {
+        MainMenuButton play = Menu().playButton;
+
+        Do("drag 640 160 640 560 0.5"); // from the button up and off it
+        EngineHost.Run(0.5f);
+
+        Assert.Equal(Vector3.one, play.transform.localScale);
+        Assert.Equal(Rest, play.background.color);
+        Assert.Equal(Main, play.icon.color);
+        Assert.False(PlayerPrefs.HasKey("PRINORIA_FIRST_INSTALL"));
+    }
+
+    // Job 11: after the first run, Play goes through the loading screen, which shows a tip of the config while it loads
+    // the sector map beside itself, then removes itself.
+    [Fact]
+    public void PlayAfterTheFirstRunLoadsTheSectorMapThroughTheLoadingScreen()
+    {
+        PlayerPrefs.SetString("PRINORIA_FIRST_INSTALL", "Not the first run of this game.");
+        Menu();
+
+        Do("tap PlayButton");
+        EngineHost.Step();
+
+        var tips = XDocument.Parse(Resources.Load<TextAsset>("Config/GameData").text).Descendants("tip").Select(t => t.Value.ToLower());
+        Assert.Contains(GameObject.Find("TipsLabel").GetComponent<UILabel>().text, tips);
+        EngineHost.Run(2f);
+        Assert.Equal(GameSceneDirectory.SECTOR_MAP, Application.loadedLevelName);
+        Assert.Null(GameObject.Find("PRINORIA_LoadingScreen"));
+        Assert.NotNull(GameObject.Find("SectorMap"));
+    }
+
+    // Jobs 13, 52: the sector map counts the stars kept for the galaxy's planets (three a planet, none for the promotion's)
+    // and the two star achievements report them.
+    [Fact]
+    public void SectorMapReportsTheKeptStarsToTheStarAchievements()
+    {
+        PlayerPrefs.SetString("v2_score_FUT_FUT0", "5000|3");
+
+        EngineHost.LoadScene("__SectorMap");
+        EngineHost.Step();
+
+        Assert.Equal(3, GameDataManager.GetEarnedStars());
+        Assert.True(Logged("[achievement] ach_brightfuture 100%"));
+        Assert.True(Logged("[achievement] ach_starfilledsky 50%"));
+    }
+
+    // Job 8: on Android the back button first shows a toast; a second press within ten seconds quits.
+    [Fact]
+    public void BackButtonShowsAToastThenQuits()
+    {
+        Menu();
+
+        Do("key Escape");
+        Assert.True(Logged("[toast] Press \"back\" again to exit"));
+        Assert.False(EngineHost.QuitRequested);
+
+        Do("key Escape");
+        Assert.True(EngineHost.QuitRequested);
+    }
+}
