@@ -1,0 +1,13 @@
+using Xunit;
+
+// The config files read with WelralinUtils.DeserializeTextAsset (the rest of job 1 is in SetupTests).
+public class ConfigTests : GameTest
+{
+    [Fact]
+    public void CitizensAreNamedFromTheNamesFile()
+    {
+        string[] name = CitizenNameFactory.Instance.GetUniqueFemaleName().Split(' ');
+        Assert.Contains(name[0], new[] { "Alice", "Betty", "Dana", "Edna", "Gwen" });
+        Assert.Contains(name[1], new[] { "Smith", "Jones", "Brown", "Miller", "Wilson" });
+    }
+}
