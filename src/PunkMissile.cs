@@ -10,9 +10,4 @@ public class PunkMissile : EnemyProjectile_Side
 	{
 		Init(inSide, inHeading);
 	}
-
-	protected override void OnTriggerEnter(Collider other)
-	{
-		if (canUpdate && other.GetComponent<HeroPhysics>() != null) EndProjectile();
-	}
 }

@@ -1,6 +1,6 @@
 /*
- * Scrambles' gloop bomb: a side shot that drops ever faster. It does no harm, but its object is
- * tagged "Slow", so the hero's own trigger slows the truck; the hero tells its hit apart.
+ * Scrambles' gloop bomb: a side shot that drops ever faster. It does no harm: its object is tagged
+ * "Slow", so the hero's own trigger slows the truck.
  */
 using UnityEngine;
 
@@ -10,7 +10,7 @@ public class ScramblesBallBomb : EnemyProjectile_Side
 
 	protected override void Update()
 	{
-		if (canUpdate) transform.position += Direction() * fallAcceleration * (Time.time - launchTime) * Time.deltaTime;
+		if (canUpdate) transform.position += direction * fallAcceleration * (Time.time - launchTime) * Time.deltaTime;
 		base.Update();
 	}
 }

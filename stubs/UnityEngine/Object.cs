@@ -56,7 +56,10 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                     if (type.IsInstanceOfType(c)) found.Add(c);
             }
-            return found.ToArray();
+            // As in Unity, the array is of the type asked for, so that callers may cast it to that type's array.
+            Array typed = Array.CreateInstance(type, found.Count);
+            for (int i = 0; i < found.Count; i++) typed.SetValue(found[i], i);
+            return (Object[])typed;
         }
     }
 
