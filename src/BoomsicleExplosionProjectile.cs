@@ -1,8 +1,8 @@
 /*
- * The Boomsicle's blast: a shot that stays where it is spawned for its lifeTime and hurts every
- * enemy that its trigger touches, raising ExplosionHitEnemy for each so that the weapon can chain
- * a further blast. It carries the id of the shot that set it off, so an enemy is hurt once by a
- * whole chain; chain counts the blasts before it.
+ * The Boomsicle's blast: a shot of no speed that stays where it is spawned for its lifeTime and
+ * hurts every enemy that its trigger touches, raising ExplosionHitEnemy for each so that the weapon
+ * can chain a further blast. It carries the id of the shot that set it off, so an enemy is hurt
+ * once by a whole chain; chain counts the blasts before it.
  */
 using UnityEngine;
 
@@ -12,12 +12,6 @@ public class BoomsicleExplosionProjectile : WelralinProjectile
 	public static event ExplosionHitEnemyHandler ExplosionHitEnemy;
 
 	[HideInInspector] public int chain;
-
-	public override void Launch()
-	{
-		isFlying = true;
-		launchTime = Time.time;
-	}
 
 	public override float Damage(EnemyBehavior enemy)
 	{

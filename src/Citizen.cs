@@ -1,7 +1,8 @@
 /*
- * A townsperson. It waits hidden in its building, shows while an enemy pulls it up, and either goes
- * back inside when the capture stops or is gone for good once an enemy carries it off.
- * OnCitizenCaptureEnd tells whether a capture ended with the citizen taken (true) or saved (false).
+ * A townsperson. It waits hidden in its building and shows only while an enemy pulls it up; once
+ * aboard it is hidden again, to go back inside if the capture stops or to be gone for good if the
+ * enemy carries it off. OnCitizenCaptureEnd tells whether a capture ended with the citizen taken
+ * (true) or saved (false).
  */
 using UnityEngine;
 
@@ -10,24 +11,20 @@ public class Citizen : MonoBehaviour
 	public delegate void CitizenCaptureEndHandler(bool isCaptured);
 	public static event CitizenCaptureEndHandler OnCitizenCaptureEnd;
 
-	public bool isBeingCaptured;
-	public bool isCaptured;
-	public bool isGone;
+	[HideInInspector] public bool isGone;
 
 	public void StartCapture()
 	{
-		isBeingCaptured = true;
 		gameObject.SetActive(true);
 	}
 
 	public void MarkCaptured()
 	{
-		isCaptured = true;
+		gameObject.SetActive(false);
 	}
 
 	public void StopCapture()
 	{
-		isBeingCaptured = isCaptured = false;
 		gameObject.SetActive(false);
 		if (OnCitizenCaptureEnd != null) OnCitizenCaptureEnd(false);
 	}
@@ -36,7 +33,6 @@ public class Citizen : MonoBehaviour
 	{
 		if (isGone) return;
 		isGone = true;
-		isBeingCaptured = false;
 		gameObject.SetActive(false);
 		if (OnCitizenCaptureEnd != null) OnCitizenCaptureEnd(true);
 	}

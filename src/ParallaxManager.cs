@@ -25,10 +25,9 @@ public class ParallaxManager : MonoBehaviour
 		lastHeading = heading;
 		hasHeading = true;
 
-		layers.RemoveAll(layer => layer == null);
 		for (int i = 0; i < layers.Count; i++)
 		{
-			layers[i].UpdateHorizontalPosition(turn, windSpeed);
+			if (layers[i]) layers[i].UpdateHorizontalPosition(turn, windSpeed);
 		}
 	}
 }
