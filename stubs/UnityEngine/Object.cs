@@ -56,10 +56,11 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                     if (type.IsInstanceOfType(c)) found.Add(c);
             }
-            // As in Unity, the array is of the type asked for, so that callers may cast it to that type's array.
-            Array typed = Array.CreateInstance(type, found.Count);
-            for (int i = 0; i < found.Count; i++) typed.SetValue(found[i], i);
-            return (Object[])typed;
+            // An array of the type asked for, as Unity returns, so that callers may cast it to that type's array.
+            if (!typeof(Object).IsAssignableFrom(type)) return found.ToArray();
+            var result = (Object[])Array.CreateInstance(type, found.Count);
+            found.CopyTo(result);
+            return result;
         }
     }
 
