@@ -1,0 +1,124 @@
+using UnityEngine;
+using Xunit;
+
+// Jobs 29 and 34: enemies fire from the pool at the hero, who loses health, is slowed by gloop and falls at zero.
+public class EnemyShotTests : GameTest
+{
+    int health = -1, defeats;
+
+    void OnHealth(int remaining) { health = remaining; }
+    void OnDefeated() { defeats++; }
+
+    public EnemyShotTests()
+    {
+        PlayerLoadout.OnPlayerHealthChanged += OnHealth;
+        Hero.OnPlayerDefeated += OnDefeated;
+    }
+
+    public override void Dispose()
+    {
+        PlayerLoadout.OnPlayerHealthChanged -= OnHealth;
+        Hero.OnPlayerDefeated -= OnDefeated;
+        base.Dispose();
+    }
+
+    static T Gunner<T>(string prefab, float heading = 0f) where T : EnemyBehavior_Attack
+    {
+        T enemy = Level.Enemy<T>("Gunner", heading, 40f, 5f);
+        enemy.projectilePrefab = Resources.Load<Transform>("EnemyProjectiles/" + prefab);
+        return enemy;
+    }
+
+    [Fact]
+    public void EnemyShotsTakeHealthUntilTheHeroIsDefeated()
+    {
+        EnemyBehavior_Attack gunner = null;
+        Level.Load(() => gunner = Gunner<EnemyBehavior_Attack>("EnemyShot"));
+
+        gunner.SendMessage("DoFiring");
+        EngineHost.Run(1.5f);
+        Assert.Equal(2, health);
+        Assert.Equal(0, defeats);
+
+        for (int i = 0; i < 2; i++) { EngineHost.Run(1f); gunner.SendMessage("DoFiring"); EngineHost.Run(1.5f); }
+        Assert.Equal(0, health);
+        Assert.Equal(1, defeats);
+    }
+
+    [Fact]
+    public void GloopBombSlowsTheHeroWithoutHarm()
+    {
+        EnemyBehavior_Attack_Scrambles scrambles = null;
+        Hero hero = Level.Load(() =>
+        {
+            // Its left bomb, fired four degrees to the left, falls on the truck.
+            scrambles = Gunner<EnemyBehavior_Attack_Scrambles>("ScramblesBallBomb", -4f);
+            Animation anim = scrambles.childMesh.animation;
+            foreach (string clip in new[] { "fire", "fire1", "reload" }) anim.AddClip(new AnimationClip(), clip);
+            scrambles.firingAnimationName = "fire";
+            scrambles.firingAnimationName1 = "fire1";
+            scrambles.weaponPoint_1 = scrambles.weaponPoint_2 = Level.Child(scrambles.gameObject, "right", new Vector3(0.5f, -1f, 0f)).transform;
+            scrambles.weaponPoint_3 = scrambles.weaponPoint_4 = Level.Child(scrambles.gameObject, "left", new Vector3(-0.5f, -1f, 0f)).transform;
+        });
+        int gloops = 0;
+        Hero.OnHeroHitWithScramblesBombHandler onGloop = () => gloops++;
+        Hero.OnHeroHitWithScramblesBomb += onGloop;
+
+        scrambles.SendMessage("DoFiring");
+        EngineHost.Run(3f);
+        Hero.OnHeroHitWithScramblesBomb -= onGloop;
+
+        Assert.Equal(1, gloops);
+        Assert.Equal(0.5f, hero._speedWeight);
+        Assert.Equal(-1, health);
+        EngineHost.Run(3f);
+        Assert.Equal(1f, hero._speedWeight);
+    }
+
+    [Fact]
+    public void PunkRocketHitsTheHeroAsARocket()
+    {
+        EnemyBehavior_Attack_PunkRockIT punk = null;
+        Level.Load(() =>
+        {
+            punk = Gunner<EnemyBehavior_Attack_PunkRockIT>("PunkMissile", -5f); // its left rocket falls on the truck
+            Animation anim = punk.childMesh.animation;
+            foreach (string clip in new[] { "idle", "fire", "reload", "fire_1", "fire_2", "fire_3" }) anim.AddClip(new AnimationClip(), clip);
+            punk.weaponPoint_L = Level.Child(punk.gameObject, "left", new Vector3(-0.5f, -1f, 0f)).transform;
+            punk.weaponPoint_R = Level.Child(punk.gameObject, "right", new Vector3(0.5f, -1f, 0f)).transform;
+        });
+        int rockets = 0;
+        Hero.OnHeroHitWithPunkRocketHandler onRocket = () => rockets++;
+        Hero.OnHeroHitWithPunkRocket += onRocket;
+
+        punk.SendMessage("DoFiring");
+        EngineHost.Run(4f);
+        Hero.OnHeroHitWithPunkRocket -= onRocket;
+
+        Assert.Equal(1, rockets);
+        Assert.Equal(2, health);
+    }
+
+    [Fact]
+    public void RayBeamHurtsTheHeroBelowUntilPutAway()
+    {
+        EnemyBehavior_Attack_Ray ray = null;
+        Level.Load(() =>
+        {
+            Level.HoverCurve();
+            ray = Gunner<EnemyBehavior_Attack_Ray>("RayBeam");
+            ray.childMesh.animation.AddClip(new AnimationClip(), "idle");
+            ray.gameObject.AddComponent<AnimationStepSequence>();
+            ray.gameObject.AddComponent<AnimationStep>().animationStepVO = new AnimationStepVO { name = "Step 0", animationTargetName = "Hover", repeatCount = -1 };
+        });
+        ray.SetProps(0, ray.GetComponent<AnimationStepSequence>(), 0f, 40f, 0, 0, "Ray", false);
+        Assert.Null(Object.FindObjectOfType<EnemyProjectile_Beam>()); // made when it arrives, kept put away
+
+        ray.SendMessage("DoFiring");
+        EngineHost.Run(0.5f);
+        Assert.Equal(2, health);
+
+        ray.SendMessage("EndFiring");
+        Assert.Null(Object.FindObjectOfType<EnemyProjectile_Beam>());
+    }
+}
