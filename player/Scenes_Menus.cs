@@ -69,7 +69,9 @@ public static partial class Scenes
         screen.anchor = MenuChild("Anchor", root.transform, Vector3.zero);
         screen.tipsLabel = MenuWidget<UILabel>("TipsLabel", screen.anchor.transform, new Vector3(0f, -150f, 0f));
         screen.progressIndicator = MenuWidget<UISlider>("LoadingSlider", screen.anchor.transform, new Vector3(0f, -250f, 0f));
-        screen.progressIndicator.foreground = MenuWidget<UISprite>("Foreground", screen.progressIndicator.transform, Vector3.zero).transform;
+        UISprite bar = MenuWidget<UISprite>("Foreground", screen.progressIndicator.transform, Vector3.zero);
+        bar.spriteName = "loading_bar";
+        screen.progressIndicator.foreground = bar.transform;
         screen.progressIndicator.sliderValue = 0f;
         screen.cherryDropAnimation = MenuWidget<Animation>("Cherry", screen.anchor.transform, new Vector3(0f, 100f, 0f));
         var clip = new AnimationClip { name = "LoadingCherryOnTop", length = 0.5f };
