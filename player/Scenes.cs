@@ -17,5 +17,7 @@ public static class Scenes
         var camera = new GameObject("Main Camera").AddComponent<Camera>();
         camera.tag = "MainCamera";
         new GameObject("LoadOBB").AddComponent<LoadOBB>();
+        new GameObject("PRINORIAPlayground").AddComponent<PRINORIAPlayground>(); // the native side's messages go to it by name
+        new GameObject("MainMenu").AddComponent<PRINORIA_MainMenu>().guiCamera = camera;
     }
 }

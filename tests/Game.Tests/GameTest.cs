@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,10 @@ public abstract class GameTest : IDisposable
         EngineHost.WwwLoopback = null;
         PlayerPrefs.FilePath = PrefsPath;
         Scenes.RegisterAll();
+        // A new run: no static event keeps a subscriber from an earlier one.
+        foreach (Type t in typeof(GameSettings).Assembly.GetTypes().Concat(typeof(EngineHost).Assembly.GetTypes()))
+            foreach (EventInfo e in t.GetEvents(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                t.GetField(e.Name, BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
     }
 
     public virtual void Dispose()
