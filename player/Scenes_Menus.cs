@@ -30,6 +30,7 @@ public static partial class Scenes
     static void MainMenu()
     {
         new GameObject("LoadOBB").AddComponent<LoadOBB>();
+        new GameObject("PRINORIAPlayground").AddComponent<PRINORIAPlayground>(); // the native side's messages go to it by name
         Camera gui = MenuCamera("GUI Camera", MenuLayer);
         gui.gameObject.AddComponent<FingerGestures>();
         var go = new GameObject("PRINORIA_MainMenu");

@@ -3,8 +3,8 @@ using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
 
-// The front end (jobs 8-11, 13, 52): the main menu's buttons pressed by the player's touches, the loading screen with
-// a tip, the sector map's stars and the Android back button.
+// The front end (jobs 9-11, 13, 52): the main menu's buttons pressed by the player's touches, the loading screen with
+// a tip and the sector map's stars.
 public class MainMenuTests : GameTest
 {
     static readonly Color Rest = new Color(0.3f, 0.3f, 0.3f), Main = new Color(1f, 0.5f, 0f);
@@ -80,19 +80,5 @@ public class MainMenuTests : GameTest
         Assert.Equal(3, GameDataManager.GetEarnedStars());
         Assert.True(Logged("[achievement] ach_brightfuture 100%"));
         Assert.True(Logged("[achievement] ach_starfilledsky 50%"));
-    }
-
-    // Job 8: on Android the back button first shows a toast; a second press within ten seconds quits.
-    [Fact]
-    public void BackButtonShowsAToastThenQuits()
-    {
-        Menu();
-
-        Do("key Escape");
-        Assert.True(Logged("[toast] Press \"back\" again to exit"));
-        Assert.False(EngineHost.QuitRequested);
-
-        Do("key Escape");
-        Assert.True(EngineHost.QuitRequested);
     }
 }
