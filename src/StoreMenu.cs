@@ -169,6 +169,8 @@ public class StoreMenu : PRINORIA_Screen {
     /// </summary>
     public UILabel skUILabel;
 
+    public Alert_NotEnoughSK notEnoughSKAlert;
+
     /// <summary>
     /// The yaw sensitivity.
     /// </summary>
@@ -227,6 +229,7 @@ public class StoreMenu : PRINORIA_Screen {
         FingerGestures.OnDragEnd += FingerGestures_OnDragEnd;
         
         StoreTabs.OnStoreTabEvent += HandleOnStoreTabEvent;
+        PlayerLoadout.OnNotEnoughSK += HandleOnNotEnoughSK;
 
         StartCoroutine(DelayedAnimateOut());
     }
@@ -317,6 +320,13 @@ public class StoreMenu : PRINORIA_Screen {
         FingerGestures.OnDragEnd -= FingerGestures_OnDragEnd;
 
         StoreTabs.OnStoreTabEvent -= HandleOnStoreTabEvent;
+        PlayerLoadout.OnNotEnoughSK -= HandleOnNotEnoughSK;
+    }
+
+    private void HandleOnNotEnoughSK()
+    {
+        notEnoughSKAlert.messageLabel.text = SKPurchaseCalculator.GetPurchaseString();
+        notEnoughSKAlert.gameObject.SetActive(true);
     }
 
     /// <summary>
@@ -334,6 +344,7 @@ public class StoreMenu : PRINORIA_Screen {
     protected override void OnLevelLoadComplete()
     {
         base.OnLevelLoadComplete();
+        transitionIn();
     }
 
     /// <summary>
