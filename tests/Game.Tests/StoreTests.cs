@@ -2,15 +2,15 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The store (jobs 14-17, 19, 21-23): the player's __Store scene, loaded through the loading screen as a level's quit
-// loads it, and pressed through its UI camera as the player presses it.
+// The store (jobs 14-17, 19, 21-23): the player's __Store scene, loaded after the main menu through the loading screen
+// as a level's quit loads it, and pressed through its UI camera as the player presses it.
 public class StoreTests : GameTest
 {
     StoreTruck truck;
 
     void OpenStore()
     {
-        GameplayUiTests.StartGame();
+        EngineHost.LoadScene("__MainMenu");
         EngineHost.Step();
         var quit = new GameObject("Level").AddComponent<PRINORIA_LevelLoadStarter>();
         quit.destination = GameSceneDirectory.STORE;
