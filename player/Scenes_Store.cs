@@ -38,7 +38,6 @@ public static partial class Scenes
         ui.orthographic = true;
         ui.orthographicSize = 360f;
         ui.cullingMask = 1 << StoreUiLayer;
-        ui.depth = 1f;
         ui.gameObject.AddComponent<UICamera>();
         Camera truckCam = new GameObject("Truck Camera").AddComponent<Camera>();
         truckCam.transform.position = ui.transform.position;
@@ -48,7 +47,6 @@ public static partial class Scenes
         new GameObject("FingerGestures").AddComponent<FingerGestures>();
 
         GameObject root = Add("StoreMenu", null);
-        root.SetActive(false);
         var menu = root.AddComponent<StoreMenu>();
         root.AddComponent<PRINORIA_LevelLoadStarter>();
         menu.guiCamera = ui;
@@ -85,7 +83,6 @@ public static partial class Scenes
         menu.weaponsPanel = Add("WeaponsPanel", root).AddComponent<StorePanel_Weapons>();
         menu.skinsPanel = Add("SkinsPanel", root).AddComponent<StorePanel_Skins>();
         var currency = Add("CurrencyPanel", root).AddComponent<StorePanel_Currency>();
-        currency.storeViewType = StoreMenu.StoreViewType.Currency;
         currency.currencyGraphicTransform = Add("CurrencyGraphic", currency.gameObject, 0f, 220f).transform;
         currency.currencyGraphicTransform.gameObject.layer = 0;
         menu.currencyPanel = currency;
@@ -103,7 +100,6 @@ public static partial class Scenes
         menu.listRef.listCamera = ui;
         Anim(list, "storeList_transitionIn");
         GameObject panel = Add("ListPanel", list);
-        panel.tag = "WeaponList";
         panel.AddComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 1280f, 460f);
         panel.AddComponent<UIDraggablePanel>();
         var controls = panel.AddComponent<PRINORIA.Store.ListControls>();
@@ -121,7 +117,5 @@ public static partial class Scenes
         }
         controls.previousButton = Arrow("PreviousArrow", -580f, "<", "OnButtonPreviousPress");
         controls.nextButton = Arrow("NextArrow", 580f, ">", "OnButtonNextPress");
-
-        root.SetActive(true);
     }
 }
