@@ -9,6 +9,7 @@ public static partial class Scenes
         EngineHost.RegisterScene("__MainMenu", MainMenu);
         EngineHost.RegisterScene("__LoadingScreen", LoadingScreen);
         EngineHost.RegisterScene("__SectorMap", SectorMapScene);
+        EngineHost.RegisterScene("__Store", Store);
         EngineHost.RegisterScene("PlayLevelScreen", () => new GameObject("PlayLevelScreen").AddComponent<PlayLevelScreen>());
         EngineHost.RegisterScene("LoadingScreenTest", () => new GameObject("LoadingScreen").AddComponent<LoadingScreen>());
         EngineHost.RegisterScene("GameLevel_TEMPLATE", () => new GameObject("GameLevel_TEMPLATE"));
