@@ -1,5 +1,5 @@
 // The player's `screen` command: the text form of what the screen shows — the active objects that each camera sees,
-// with what each shows (a label's text, a slider's value), and what OnGUI drew.
+// with what each shows (a label's text, a slider's value, the clip it plays), and what OnGUI drew.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -49,6 +49,9 @@ public static class ScreenText
             if (w.enabled) parts.Add(w is UILabel l ? " \"" + l.text + "\"" : w is UISprite s && s.spriteName.Length > 0 ? " [" + s.spriteName + "]" : "");
         UISlider slider = go.GetComponent<UISlider>();
         if (slider != null) parts.Add(" " + slider.sliderValue.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+        Animation anim = go.GetComponent<Animation>();
+        if (anim != null && anim.isPlaying && parts.Count > 0)
+            foreach (AnimationState state in anim) if (state.enabled) parts.Add(" <" + state.name + ">");
         return parts.Count == 0 ? null : string.Join("", parts);
     }
 }

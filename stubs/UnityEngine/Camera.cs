@@ -49,6 +49,14 @@ namespace UnityEngine
         public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z)); }
         public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
 
+        // Whether the object's position lies in the view of this camera, on a layer that it draws.
+        internal bool Sees(GameObject go)
+        {
+            if ((cullingMask & (1 << go.layer)) == 0) return false;
+            Vector3 v = WorldToViewportPoint(go.transform.position);
+            return (orthographic || v.z > nearClipPlane) && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f;
+        }
+
         public Ray ScreenPointToRay(Vector3 position)
         {
             Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));

@@ -454,6 +454,7 @@ namespace UnityEngine
                     foreach (Component c in go.components.ToList())
                         if (c is IFrameTicked t && !c.destroyed && (!(c is Behaviour b) || b.enabledRaw)) t.FrameTick(deltaTime);
             CallAll("LateUpdate");
+            Renderer.UpdateVisibility();
             GUI.drawn.Clear();
             CallAll("OnGUI");
             ResumeCoroutines(Phase.EndOfFrame);

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): renderers and what they draw with — Renderer, Material, Shader,
-// Texture, Mesh, MeshFilter, Light, RenderSettings. Nothing is drawn; each keeps what it is told.
+// Texture, Mesh, MeshFilter, Light, RenderSettings. Nothing is drawn; each keeps what it is told, and a renderer learns
+// whether a camera sees it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +11,21 @@ namespace UnityEngine
     {
         public bool enabled = true;
         [SerializeField] Material[] m_Materials = new Material[0];
+        // Whether a camera saw it at the end of the last frame; a change sends OnBecameVisible or OnBecameInvisible.
+        public bool isVisible { get; private set; }
+
+        internal static void UpdateVisibility()
+        {
+            Camera[] cameras = Camera.allCameras;
+            foreach (GameObject go in Engine.SceneObjects())
+                foreach (Renderer r in go.components.OfType<Renderer>().ToList())
+                {
+                    bool seen = r.enabled && go.activeInHierarchy && cameras.Any(c => c.Sees(go));
+                    if (seen == r.isVisible) continue;
+                    r.isVisible = seen;
+                    go.Deliver(seen ? "OnBecameVisible" : "OnBecameInvisible", null);
+                }
+        }
         // Materials that this renderer made for itself (or was handed through material/materials): not copied again.
         readonly List<Material> ownMaterials = new List<Material>();
 

@@ -6,7 +6,6 @@ using Xunit;
 // pressed through the UI camera as the player presses them.
 public class GameplayUiTests : GameTest
 {
-    const int UiLayer = 8;
     PRINORIA_GameplayUIManager manager;
 
     // The game as a new run starts it: set up from the config, its web requests sent to this machine.
@@ -18,49 +17,15 @@ public class GameplayUiTests : GameTest
         new GameObject("GameSettings").AddComponent<GameSettings>();
     }
 
-    // A level as its scene holds it: the UI camera, the world, the hero, the gameplay UI manager with its anchor, pause
-    // button and objectives popup, and the game controller, whose Start begins the level.
+    // The level as the player reaches it: a new run's game (of a player who has met the level's enemies, so that no
+    // codex card comes up), the level's scene, and the music the loading screen starts.
     void BuildLevel()
     {
+        PlayerPrefs.SetString("ENEMY_TYPES", "LilChip|Spinston");
         StartGame();
-        var cam = new GameObject("Gameplay_UI_Camera").AddComponent<Camera>();
-        cam.orthographic = true;
-        cam.orthographicSize = 360f;
-        cam.cullingMask = 1 << UiLayer;
-        cam.transform.position = new Vector3(0f, 0f, -100f);
-        cam.gameObject.AddComponent<UICamera>();
-        var world = new GameObject("World").AddComponent<World>();
-        world.sectorId = "FUT";
-        world.planetId = "FUT1";
-        // The hero as BeginGameplay sets him up, held still: his driving and physics are not part of these jobs.
-        var hero = new GameObject("Hero");
-        hero.SetActive(false);
-        Hero h = hero.AddComponent<Hero>();
-        h.enabled = false;
-        h.truckRef = h.weaponMount = hero.transform;
-        h.pSys_Slow = h.pSys_Medium = h.pSys_Fast_L = h.pSys_Fast_R = hero.AddComponent<ParticleSystem>();
-        var truck = new GameObject("animatedTruck").AddComponent<Animation>();
-        truck.transform.parent = hero.transform;
-        foreach (string clip in new[] { "suspension", "rocking", "frontStop", "backStop", "hit" })
-            truck.AddClip(new AnimationClip { name = clip }, clip);
-        new GameObject("suspension").transform.parent = truck.transform;
-        h.rootJoint = new GameObject("rockerJoint").transform;
-        h.rootJoint.parent = truck.transform;
-        hero.SetActive(true);
-        var ui = new GameObject("PRINORIA_GameplayUIManager");
-        ui.SetActive(false);
-        ui.AddComponent<PRINORIA_LevelLoadStarter>();
-        manager = ui.AddComponent<PRINORIA_GameplayUIManager>();
-        manager.anchor = new GameObject("Anchor") { layer = UiLayer };
-        manager.guiCamera = cam;
-        var pause = new GameObject("PauseButton") { layer = UiLayer };
-        pause.transform.position = new Vector3(560f, 300f, 0f);
-        pause.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
-        pause.AddComponent<PRINORIA_Gameplay_UIRequest>().menuContext = PRINORIA_Gameplay_UIRequest.MenuContext.Pause;
-        manager.objectivePopup = NGUITools.AddChild(manager.anchor, Resources.Load<GameObject>("UI/UI_ObjectivePopup")).GetComponent<UI_Gameplay_ObjectivePopup>();
-        ui.SetActive(true);
-        new GameObject("WeaponProjectiles").AddComponent<SpawnPool>();
-        new GameObject("GameController").AddComponent<PRINORIA_GameController>(); // it begins the level on its Start
+        EngineHost.Step(); // the objects kept from scene to scene take their place
+        EngineHost.LoadScene("__GameLevel_FUT_01");
+        manager = Object.FindObjectOfType<PRINORIA_GameplayUIManager>();
         AudioManager.PlayMusic(AudioManager.MusicState.Gameplay);
         EngineHost.Run(0.5f);
     }
@@ -143,13 +108,8 @@ public class GameplayUiTests : GameTest
     public void LostLevelShowsTheFailedScreenAndRestarts()
     {
         BuildLevel();
-        var citizen = new GameObject("Citizen");
-        citizen.AddComponent<Citizen>();
-        CitizenManager.Instance.citizenPrefabs = new System.Collections.Generic.List<GameObject> { citizen };
-        new GameObject("Building").AddComponent<Building>();
-        new GameObject("BuildingManager").AddComponent<BuildingManager>();
-        BuildingManager.Instance.PopulateBuildings();
-        BuildingManager.Instance.TakeCitizenFromBuilding(Object.FindObjectOfType<Building>()).MarkGone();
+        foreach (Building building in Object.FindObjectsOfType<Building>())
+            BuildingManager.Instance.TakeCitizenFromBuilding(building).MarkGone();
         EngineHost.Run(2f);
         Assert.NotNull(GameObject.Find("UI_LevelIncomplete(Clone)"));
         Assert.Equal(0f, Time.timeScale);
@@ -198,10 +158,10 @@ public class GameplayUiTests : GameTest
         EngineHost.Run(8f);
         const string score = "Anchor/UI_LevelComplete(Clone)/ScoreSummary/";
         Assert.Equal("3 x 100 = 300", Label(score + "HealthBonus/Value"));
-        Assert.Equal("1000", Label(score + "FinalScore"));
+        Assert.Equal("1150", Label(score + "FinalScore"));
         for (int i = 1; i <= 3; i++) Assert.NotNull(GameObject.Find(score + "Star" + i + "/Earned"));
         Assert.NotNull(GameObject.Find(score + "NewHighScore"));
-        Assert.Equal("1000|3", PlayerPrefs.GetString("v2_score_FUT_FUT1"));
+        Assert.Equal("1150|3", PlayerPrefs.GetString("v2_score_FUT_FUT1"));
 
         Do("tap NextButton");
         Assert.True(Logged("Player won the level"));

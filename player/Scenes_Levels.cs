@@ -1,0 +1,313 @@
+// The level scenes: the planet of World.GetSceneName's sector and planet with its gravity, the hero's truck, the town,
+// the enemy waves, the pools, the game camera and the gameplay UI under the UI camera, wired as the scene holds them.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static partial class Scenes
+{
+    public const int GuiLayer = 18, HeroLayer = 21;
+    // The gameplay UI sits away from the planet, so that rays through the UI camera meet only the UI.
+    static readonly Vector3 UiOrigin = new Vector3(5000f, 0f, 0f);
+    // The buildings' headings about the planet's centre (degrees, as an enemy's heading).
+    static readonly float[] BuildingHeadings = { 40f, 140f, 260f };
+
+    static GameObject Go(string name, Transform parent = null, float x = 0f, float y = 0f, float z = 0f)
+    {
+        var go = new GameObject(name);
+        if (parent != null) { go.layer = parent.gameObject.layer; go.transform.parent = parent; }
+        go.transform.localPosition = new Vector3(x, y, z);
+        return go;
+    }
+
+    static T Add<T>(GameObject go, Action<T> set = null) where T : Component
+    {
+        T c = go.AddComponent<T>();
+        set?.Invoke(c);
+        return c;
+    }
+
+    static Transform Prefab(string path) { return Resources.Load<GameObject>(path).transform; }
+
+    static Vector3 OnPlanet(float heading, float height) { return Quaternion.Euler(0f, 0f, heading) * Vector3.up * height; }
+
+    // A UI object: a label when there is text, a collider that takes touches when there is a size.
+    static GameObject Ui(string name, Transform parent, float x, float y, string text = null, float w = 0f, float h = 0f)
+    {
+        GameObject go = Go(name, parent, x, y);
+        if (text != null) go.AddComponent<UILabel>().text = text;
+        if (w > 0f) go.AddComponent<BoxCollider>().size = new Vector3(w, h, 1f);
+        return go;
+    }
+
+    static GameObject Button(string name, Transform parent, float x, float y, string text, GameObject target, string function)
+    {
+        GameObject go = Ui(name, parent, x, y, text, 160f, 90f);
+        Add<UIButtonMessage>(go, m => { m.target = target; m.functionName = function; });
+        return go;
+    }
+
+    // An animation of the clips named (the first is its own clip), each as long as given, that waits to be played.
+    static Animation Clips(GameObject go, float length, params string[] clips)
+    {
+        Animation a = go.AddComponent<Animation>();
+        a.playAutomatically = false;
+        foreach (string clip in clips) a.AddClip(new AnimationClip { name = clip, length = length }, clip);
+        a.clip = a.GetClip(clips[0]);
+        return a;
+    }
+
+    static UILabel Label(string name, Transform parent, float x, float y, string text = "") { return Ui(name, parent, x, y, text).GetComponent<UILabel>(); }
+
+    static T Sprite<T>(string name, Transform parent, float x, float y, string sprite) where T : UISprite
+    {
+        return Add<T>(Go(name, parent, x, y), s => s.spriteName = sprite);
+    }
+
+    // One level: the sector and planet, and the major waves that the builder makes under the enemy manager.
+    static Action Level(string sectorId, string planetId, params Func<Transform, MajorWaveBase>[] waves)
+    {
+        return () =>
+        {
+            GameSettings settings = GameSettings.Instance; // kept from the menus, or made for a level started alone
+            new GameObject("GameController").AddComponent<PRINORIA_GameController>().audioManagerPrefab = Resources.Load<GameObject>("AudioManager");
+            Add<World>(new GameObject("World"), w => { w.sectorId = sectorId; w.planetId = planetId; w.citizenPrefabs = new List<GameObject> { Resources.Load<GameObject>("Citizens/Citizen") }; });
+            GameObject planet = new GameObject("Planet") { tag = "Ground" };
+            planet.AddComponent<SphereCollider>().radius = 30f;
+            planet.AddComponent<PlanetGravityAttractor>();
+            planet.AddComponent<MeshRenderer>();
+            Pools();
+            Town();
+            Hero();
+            GameCamera();
+            new GameObject("AnimationCurveManager").AddComponent<AnimationCurveManager>();
+            Curve("hover", 2f);
+            var enemies = Add<EnemyManager>(new GameObject("EnemyManager"), m =>
+            {
+                m.explosionPrefab = Prefab("FX/EnemyExplosion").GetComponent<ParticleSystem>();
+                m.enemyDamagePrefab = Prefab("FX/EnemyDamage").GetComponent<ParticleSystem>();
+            });
+            foreach (var wave in waves) enemies.waves.Add(wave(enemies.transform));
+            GameplayUI();
+        };
+    }
+
+    static void Pools()
+    {
+        foreach (string pool in new[] { "WeaponProjectiles", "EnemyPool", "EnemyProjectiles", "ImpactFX", "RadarPool" })
+            new GameObject(pool).AddComponent<SpawnPool>();
+        Add<SpawnPool>(new GameObject("SK"), p => p.prefabList.Add(Prefab("Pickups/Sprinkletonium_Small_PFB")));
+    }
+
+    static void Town()
+    {
+        new GameObject("CitizenManager").AddComponent<CitizenManager>();
+        new GameObject("BuildingManager").AddComponent<BuildingManager>();
+        for (int i = 0; i < BuildingHeadings.Length; i++)
+        {
+            GameObject b = Go("Building" + (i + 1));
+            b.transform.position = OnPlanet(BuildingHeadings[i], 30f);
+            b.transform.rotation = Quaternion.Euler(0f, 0f, BuildingHeadings[i]);
+            b.AddComponent<MeshRenderer>();
+            b.AddComponent<Building>().buildingId = i + 1;
+        }
+    }
+
+    // The truck: its body rolls on the planet (HeroPhysics), the animated model holds the suspension and rocker bones,
+    // and the weapon mount carries the equipped weapons.
+    static void Hero()
+    {
+        GameObject hero = Go("Hero", null, 0f, 31f);
+        hero.tag = "Player";
+        hero.layer = HeroLayer;
+        hero.AddComponent<Rigidbody>();
+        hero.AddComponent<SphereCollider>().radius = 1f;
+        hero.AddComponent<HeroPhysics>();
+        GameObject truck = Go("animatedTruck", hero.transform);
+        truck.AddComponent<MeshRenderer>();
+        Clips(truck, 0.5f, "suspension", "rocking", "frontStop", "backStop", "hit");
+        Go("suspension", truck.transform);
+        Transform rocker = Go("rockerJoint", truck.transform).transform;
+        ParticleSystem Fx(string name) { return Go(name, hero.transform).AddComponent<ParticleSystem>(); }
+        Add<Hero>(hero, h =>
+        {
+            h.truckRef = hero.transform;
+            h.weaponMount = Go("WeaponMount", hero.transform, 0f, 1f).transform;
+            h.rootJoint = rocker;
+            h.rearTransform = Go("Rear", hero.transform, -1f).transform;
+            h.frontTransform = Go("Front", hero.transform, 1f).transform;
+            h.pSys_Slow = Fx("SpeedSlow");
+            h.pSys_Medium = Fx("SpeedMedium");
+            h.pSys_Fast_L = Fx("SpeedFastL");
+            h.pSys_Fast_R = Fx("SpeedFastR");
+            h._speedWeight = 900f; // degrees a second at full throttle, times the truck's distance from the centre
+        });
+    }
+
+    // The game camera hangs from a pivot at the planet's centre, which turns with the truck; it looks at the planet
+    // from in front, so that the truck's right is the screen's right.
+    static void GameCamera()
+    {
+        GameObject pivot = new GameObject("CameraPivot");
+        GameObject cam = Go("Main Camera", pivot.transform, 0f, 36f, 40f);
+        cam.tag = "MainCamera";
+        cam.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
+        cam.AddComponent<Camera>().cullingMask = ~(1 << GuiLayer);
+        cam.AddComponent<PRINORIA_GameCamera>();
+    }
+
+    // A path that enemies follow: an animation clip that the AnimationCurveManager hands out by name.
+    static void Curve(string clip, float length)
+    {
+        GameObject go = new GameObject(clip);
+        Animation a = go.AddComponent<Animation>();
+        a.clip = new AnimationClip { name = clip, length = length, wrapMode = WrapMode.Loop };
+        a.AddClip(a.clip, clip);
+        go.AddComponent<WelralinAnimationCurve>();
+    }
+
+    // A step of an enemy's sequence along a path; a capture step takes a citizen from the building given.
+    static void Step(GameObject wave, int number, string path, int repeats, int captureBuilding = 0)
+    {
+        if (captureBuilding > 0)
+        {
+            var vo = new AnimationStepCaptureVO { name = "Step " + number, animationTargetName = path, repeatCount = repeats, buildingId = captureBuilding, captureTimingModifier = 0.5f, stepType = AnimationStepVO.AnimationStepType.CaptureStep };
+            Add<AnimationStep_Capture>(wave, s => s.animationStepVO = s.animationStepCaptureVO = vo);
+        }
+        else Add<AnimationStep>(wave, s => s.animationStepVO = new AnimationStepVO { name = "Step " + number, animationTargetName = path, repeatCount = repeats });
+    }
+
+    // A minor wave: count enemies of the prefab, spawned every rate seconds at the heading and height, one above another.
+    static MinorWave Minor(Transform list, string enemy, int count, float heading, float height, float rate, int captureBuilding = 0)
+    {
+        GameObject go = Go("MinorWave_" + enemy, list);
+        MinorWave wave = Add<MinorWave>(go, w =>
+        {
+            w.enemyTransform = Prefab("Enemies/" + enemy);
+            w.totalUnitsToSpawn = count;
+            w.startHeadingAngle = heading;
+            w.startHeight = height;
+            w.spawnYOffset = 4f;
+            w.spawnRate = rate;
+        });
+        AnimationStepSequence sequence = go.AddComponent<AnimationStepSequence>();
+        Step(go, 1, "hover", captureBuilding > 0 ? 0 : 5, captureBuilding);
+        sequence.stepsInSequence.AddRange(go.GetComponents<AnimationStep>());
+        return wave;
+    }
+
+    // A major wave of one minor-wave list.
+    static Func<Transform, MajorWaveBase> Wave(string name, params Func<Transform, MinorWave>[] minors)
+    {
+        return parent =>
+        {
+            GameObject go = Go(name, parent);
+            MajorWave major = go.AddComponent<MajorWave>();
+            major.targetTime = 30f;
+            MinorWaveList list = Go(name + "_List", go.transform).AddComponent<MinorWaveList>();
+            foreach (var minor in minors) list.minorWaves.Add(minor(list.transform));
+            major.waveListing.Add(list);
+            return major;
+        };
+    }
+
+    // The weapon bar: three buttons for the equipped weapons (locks on the empty slots) and the chosen weapon's name.
+    static PRINORIA_Gameplay_WeaponUI WeaponBar(Transform hud)
+    {
+        GameObject bar = Go("WeaponUI", hud, 0f, -300f);
+        var weaponUI = bar.AddComponent<PRINORIA_Gameplay_WeaponUI>();
+        weaponUI.selectedWeaponLabel = Label("WeaponName", bar.transform, 0f, 70f);
+        weaponUI.weaponButtons = new List<PRINORIA_Gameplay_WeaponUI_WeaponButton>();
+        string[] clicks = { "OnWeaponOneClick", "OnWeaponTwoClick", "OnWeaponThreeClick" };
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject b = Ui("Weapon" + (i + 1), bar.transform, 120f * (i - 1), 0f, null, 100f, 100f);
+            Add<UIButtonMessage>(b, m => { m.target = bar; m.functionName = clicks[i]; });
+            b.AddComponent<UIButton>();
+            weaponUI.weaponButtons.Add(Add<PRINORIA_Gameplay_WeaponUI_WeaponButton>(b, w =>
+            {
+                w.upAnchor = Go("Up", b.transform).transform;
+                w.downAnchor = Go("Down", b.transform).transform;
+                w.weaponButtonUp = Sprite<UISprite>("UpSprite", w.upAnchor, 0f, 0f, "weapon_up");
+                w.weaponButtonDown = Sprite<UISprite>("DownSprite", w.downAnchor, 0f, 0f, "weapon_down");
+            }));
+        }
+        weaponUI.slot2Lock = Ui("Slot2Lock", bar.transform, 0f, 0f, "locked");
+        weaponUI.slot3Lock = Ui("Slot3Lock", bar.transform, 120f, 0f, "locked");
+        return weaponUI;
+    }
+
+    // The score with its background, the SK counter, the combo multiplier with its timer, and the wave number.
+    static void ScoreIndicators(Transform hud)
+    {
+        GameObject go = Go("ScoreUI", hud, -560f, 310f);
+        Add<PRINORIA_Gameplay_ScoreUIIndicators>(go, s =>
+        {
+            s.currentScoreLabelContainer = Go("Score", go.transform);
+            s.currentScoreLabel = Label("ScoreLabel", s.currentScoreLabelContainer.transform, 0f, 0f, "0");
+            s.scoreBackground = Go("ScoreBackground", go.transform).transform;
+            s.currencyContainer = Go("Currency", go.transform, 0f, -50f);
+            s.currencyLabel = Label("SKLabel", s.currencyContainer.transform, -40f, 0f, "sk");
+            s.positiveCurrencyDigits = Label("SKDigits", s.currencyContainer.transform, 20f, 0f);
+            s.currencyBackground = Go("SKBackground", s.currencyContainer.transform).transform;
+            s.multiplierLabel = Label("Combo", go.transform, 180f, 0f);
+            s.multiplierLabel.gameObject.SetActive(false);
+            s.comboTimerProgress = Add<UISlider>(Go("ComboTimer", go.transform, 180f, -30f), c => c.foreground = Go("Fill", c.transform).transform);
+            s.comboMaxContainer = Ui("ComboMax", go.transform, 240f, 0f, "max!");
+            s.comboNotMaxContainer = Go("ComboNotMax", go.transform);
+            s.waveUIContainer = Go("Wave", go.transform, 560f, 10f);
+            s.waveUILabel = Label("WaveLabel", s.waveUIContainer.transform, 0f, 0f);
+        });
+    }
+
+    // The gameplay UI: the UI camera, the manager with its buttons and the HUD under the anchor.
+    static void GameplayUI()
+    {
+        GameObject camGo = new GameObject("Gameplay_UI_Camera") { layer = GuiLayer };
+        camGo.transform.position = UiOrigin + new Vector3(0f, 0f, -100f);
+        Camera cam = Add<Camera>(camGo, c => { c.orthographic = true; c.orthographicSize = 360f; c.cullingMask = 1 << GuiLayer; c.depth = 1f; c.clearFlags = CameraClearFlags.Depth; });
+        camGo.AddComponent<UICamera>();
+        new GameObject("FingerGestures").AddComponent<FingerGestures>();
+        Transform anchor = Go("Anchor").transform;
+        anchor.gameObject.layer = GuiLayer;
+        anchor.position = UiOrigin;
+
+        GameObject ui = new GameObject("PRINORIA_GameplayUIManager");
+        ui.AddComponent<PRINORIA_LevelLoadStarter>();
+        var manager = ui.AddComponent<PRINORIA_GameplayUIManager>();
+        manager.anchor = anchor.gameObject;
+        manager.guiCamera = cam;
+        // The controls and readouts lie behind the panels that come up over them.
+        Transform hud = Go("HUD", anchor, 0f, 0f, 10f).transform;
+        manager.leftThrottleButton = Ui("LeftButton", hud, -540f, -270f, "<", 180f, 160f);
+        manager.rightThrottleButton = Ui("RightButton", hud, -340f, -270f, ">", 180f, 160f);
+        manager.fireButtonGO = Ui("FireButton", hud, 340f, -270f, "fire", 180f, 160f);
+        manager.jumpButtonGO = Ui("JumpButton", hud, 540f, -270f, "jump", 180f, 160f);
+        GameObject pause = Ui("PauseButton", hud, 580f, 310f, "||", 90f, 90f);
+        pause.AddComponent<PRINORIA_Gameplay_UIRequest>().menuContext = PRINORIA_Gameplay_UIRequest.MenuContext.Pause;
+        manager.weaponUI = WeaponBar(hud);
+        ScoreIndicators(hud);
+        Add<UI_Radar>(Go("Radar", anchor), r =>
+        {
+            r.enemyUISprite = Prefab("UI/UI_RadarEnemyIndicator").GetComponent<UI_RadarIndicator>();
+            r.enemyUICaptureSprite = Prefab("UI/UI_RadarCaptureIndicator").GetComponent<UI_RadarIndicator>();
+            r.radarContainer_Left = Go("RadarLeft", r.transform, -610f).transform;
+            r.radarContainer_Right = Go("RadarRight", r.transform, 610f).transform;
+        });
+        manager.citizenUI = Add<UI_CitizenIndicatorContainer>(Go("CitizenRow", hud, 100f, 310f), c =>
+        {
+            c.citizenHolder = c.transform;
+            c.citizenUIPrefab = Resources.Load<GameObject>("UI/UI_CitizenIndicator");
+            c.citizenDelay = 0.3f;
+        });
+        Add<UI_GameplayCountdown>(Go("Countdown", hud, 0f, 120f), c =>
+        {
+            c.number3 = Clips(Ui("Count3", c.transform, 0f, 0f, "3"), 1f, "count_in");
+            c.number2 = Clips(Ui("Count2", c.transform, 0f, 0f, "2"), 1f, "count_in");
+            c.number1 = Clips(Ui("Count1", c.transform, 0f, 0f, "1"), 1f, "count_in");
+            c.stepFinal = Clips(Ui("CountGo", c.transform, 0f, 0f, "go!"), 1f, "count_in");
+        });
+        manager.objectivePopup = NGUITools.AddChild(anchor.gameObject, Resources.Load<GameObject>("UI/UI_ObjectivePopup")).GetComponent<UI_Gameplay_ObjectivePopup>();
+    }
+}
