@@ -11,7 +11,7 @@ public static partial class Scenes
     // The gameplay UI sits away from the planet, so that rays through the UI camera meet only the UI.
     static readonly Vector3 UiOrigin = new Vector3(5000f, 0f, 0f);
     // The buildings' headings about the planet's centre (degrees, as an enemy's heading).
-    static readonly float[] BuildingHeadings = { 40f, 140f, 260f };
+    static readonly float[] BuildingHeadings = { 40f, 144f, 260f };
 
     static GameObject Go(string name, Transform parent = null, float x = 0f, float y = 0f, float z = 0f)
     {
@@ -65,13 +65,15 @@ public static partial class Scenes
         return Add<T>(Go(name, parent, x, y), s => s.spriteName = sprite);
     }
 
-    // One level: the sector and planet, and the major waves that the builder makes under the enemy manager.
-    static Action Level(string sectorId, string planetId, params Func<Transform, MajorWaveBase>[] waves)
+    // One level: the sector and planet, the major waves that the builder makes under the enemy manager, and the story
+    // shown before play, if any.
+    static Action Level(string sectorId, string planetId, string story, params Func<Transform, MajorWaveBase>[] waves)
     {
         return () =>
         {
             GameSettings settings = GameSettings.Instance; // kept from the menus, or made for a level started alone
-            new GameObject("GameController").AddComponent<PRINORIA_GameController>().audioManagerPrefab = Resources.Load<GameObject>("AudioManager");
+            var controller = new GameObject("GameController").AddComponent<PRINORIA_GameController>();
+            controller.audioManagerPrefab = Resources.Load<GameObject>("AudioManager");
             Add<World>(new GameObject("World"), w => { w.sectorId = sectorId; w.planetId = planetId; w.citizenPrefabs = new List<GameObject> { Resources.Load<GameObject>("Citizens/Citizen") }; });
             GameObject planet = new GameObject("Planet") { tag = "Ground" };
             planet.AddComponent<SphereCollider>().radius = 30f;
@@ -89,7 +91,11 @@ public static partial class Scenes
                 m.enemyDamagePrefab = Prefab("FX/EnemyDamage").GetComponent<ParticleSystem>();
             });
             foreach (var wave in waves) enemies.waves.Add(wave(enemies.transform));
-            GameplayUI();
+            Transform anchor = GameplayUI();
+            if (story == null) return;
+            controller.narrativeObject = Ui("Narrative", anchor, 0f, 0f, story, 1280f, 720f);
+            controller.narrativeObject.AddComponent<UI_NarrativeDismisser>();
+            controller.narrativeObject.SetActive(false);
         };
     }
 
@@ -141,7 +147,7 @@ public static partial class Scenes
             h.pSys_Medium = Fx("SpeedMedium");
             h.pSys_Fast_L = Fx("SpeedFastL");
             h.pSys_Fast_R = Fx("SpeedFastR");
-            h._speedWeight = 900f; // degrees a second at full throttle, times the truck's distance from the centre
+            h._speedWeight = 1200f; // degrees a second at full throttle, times the truck's distance from the centre
         });
     }
 
@@ -167,49 +173,101 @@ public static partial class Scenes
         go.AddComponent<WelralinAnimationCurve>();
     }
 
-    // A step of an enemy's sequence along a path; a capture step takes a citizen from the building given.
-    static void Step(GameObject wave, int number, string path, int repeats, int captureBuilding = 0)
+    // An enemy's sequence: steps along the hover path, as many times as given; a capture step takes a citizen from the
+    // building given, an attack step fires (the n-th enemy after the seconds that firing lists for it).
+    public class Seq
     {
-        if (captureBuilding > 0)
+        public int repeats = 5, capture;
+        public string firing;
+    }
+
+    static void Steps(GameObject wave, Seq seq)
+    {
+        AnimationStepVO vo;
+        if (seq.capture > 0)
         {
-            var vo = new AnimationStepCaptureVO { name = "Step " + number, animationTargetName = path, repeatCount = repeats, buildingId = captureBuilding, captureTimingModifier = 0.5f, stepType = AnimationStepVO.AnimationStepType.CaptureStep };
-            Add<AnimationStep_Capture>(wave, s => s.animationStepVO = s.animationStepCaptureVO = vo);
+            var capture = new AnimationStepCaptureVO { buildingId = seq.capture, captureTimingModifier = 0.5f, stepType = AnimationStepVO.AnimationStepType.CaptureStep };
+            Add<AnimationStep_Capture>(wave, s => s.animationStepVO = s.animationStepCaptureVO = capture);
+            vo = capture;
         }
-        else Add<AnimationStep>(wave, s => s.animationStepVO = new AnimationStepVO { name = "Step " + number, animationTargetName = path, repeatCount = repeats });
+        else if (seq.firing != null)
+        {
+            var attack = new AnimationStepAttackVO { firingTimingString = seq.firing, stepType = AnimationStepVO.AnimationStepType.AttackStep };
+            Add<AnimationStep_Attack>(wave, s => s.animationStepVO = s.animationAttackStepVO = attack);
+            vo = attack;
+        }
+        else vo = Add<AnimationStep>(wave, s => s.animationStepVO = new AnimationStepVO()).animationStepVO;
+        vo.name = "Step 1";
+        vo.animationTargetName = "hover";
+        vo.repeatCount = seq.repeats;
+        AnimationStepSequence sequence = wave.AddComponent<AnimationStepSequence>();
+        sequence.stepsInSequence.AddRange(wave.GetComponents<AnimationStep>());
     }
 
     // A minor wave: count enemies of the prefab, spawned every rate seconds at the heading and height, one above another.
-    static MinorWave Minor(Transform list, string enemy, int count, float heading, float height, float rate, int captureBuilding = 0)
+    static Func<Transform, MinorWave> Minor(string enemy, int count, float heading, float height, Seq seq = null, float delay = 0f)
     {
-        GameObject go = Go("MinorWave_" + enemy, list);
-        MinorWave wave = Add<MinorWave>(go, w =>
+        return list =>
         {
-            w.enemyTransform = Prefab("Enemies/" + enemy);
-            w.totalUnitsToSpawn = count;
-            w.startHeadingAngle = heading;
-            w.startHeight = height;
-            w.spawnYOffset = 4f;
-            w.spawnRate = rate;
-        });
-        AnimationStepSequence sequence = go.AddComponent<AnimationStepSequence>();
-        Step(go, 1, "hover", captureBuilding > 0 ? 0 : 5, captureBuilding);
-        sequence.stepsInSequence.AddRange(go.GetComponents<AnimationStep>());
-        return wave;
+            GameObject go = Go("MinorWave_" + enemy, list);
+            MinorWave wave = Add<MinorWave>(go, w =>
+            {
+                w.enemyTransform = Prefab("Enemies/" + enemy);
+                w.totalUnitsToSpawn = count;
+                w.startHeadingAngle = heading;
+                w.startHeight = height;
+                w.spawnYOffset = 4f;
+                w.spawnRate = 0.5f;
+                w.initialDelay = delay;
+            });
+            Steps(go, seq ?? new Seq());
+            return wave;
+        };
     }
 
     // A major wave of one minor-wave list.
-    static Func<Transform, MajorWaveBase> Wave(string name, params Func<Transform, MinorWave>[] minors)
+    static Func<Transform, MajorWaveBase> Wave(params Func<Transform, MinorWave>[] minors)
     {
         return parent =>
         {
-            GameObject go = Go(name, parent);
-            MajorWave major = go.AddComponent<MajorWave>();
+            MajorWave major = Go("MajorWave" + (parent.childCount + 1), parent).AddComponent<MajorWave>();
             major.targetTime = 30f;
-            MinorWaveList list = Go(name + "_List", go.transform).AddComponent<MinorWaveList>();
+            MinorWaveList list = Go("MinorWaveList", major.transform).AddComponent<MinorWaveList>();
             foreach (var minor in minors) list.minorWaves.Add(minor(list.transform));
             major.waveListing.Add(list);
             return major;
         };
+    }
+
+    // The tutorial's wave: its lists one after another, each ending once its conditions are met in turn, each
+    // condition with its popup (src/Resources/UI/Tutorial).
+    static MajorWaveBase TutorialWave(Transform parent)
+    {
+        MajorWave major = Go("MajorWave_Tutorial", parent).AddComponent<MajorWave>();
+        major.targetTime = 120f;
+        MinorWaveList_Tutorial List(string name, params Func<Transform, MinorWave>[] minors)
+        {
+            var list = Add<MinorWaveList_Tutorial>(Go(name, major.transform), l => { l.hasEnemies = minors.Length > 0; l.conditions = new List<TutorialWave_Condition>(); });
+            foreach (var minor in minors) list.minorWaves.Add(minor(list.transform));
+            major.waveListing.Add(list);
+            return list;
+        }
+        void Condition<T>(MinorWaveList_Tutorial list, string popup, Action<T> set = null) where T : TutorialWave_Condition
+        {
+            T c = Add<T>(Go(typeof(T).Name, list.transform), set);
+            c.uiPopupPrefab = Prefab("UI/Tutorial/" + popup);
+            list.conditions.Add(c);
+        }
+        MinorWaveList_Tutorial learn = List("Learn");
+        Condition<TutorialWave_Condition_Movement>(learn, "TutorialMove", c => { c.markerPrefab = Prefab("Tutorial/MovementMarker").GetComponent<Tutorial_MovementMarker>(); c.markerHeading = 20f; });
+        Condition<TutorialWave_Condition_FireWeapon>(learn, "TutorialFire", c => c.requiredShots = 3);
+        Condition<TutorialWave_Condition_DefeatEnemies>(List("Defeat", Minor("LilChip", 2, 28f, 44f, new Seq { repeats = 30 })), "TutorialDefeat", c => c.requiredEnemiesDefeated = 2);
+        Condition<TutorialWave_Condition_Radar>(List("Radar", Minor("LilChip", 1, 130f, 44f, new Seq { repeats = 30 })), "TutorialRadar");
+        Condition<TutorialWave_Condition_Capture>(List("Capture", Minor("Spinston", 1, 144f, 40f, new Seq { capture = 2 })), "TutorialCapture");
+        Condition<TutorialWave_Condition_SKPickup>(List("Pickup"), "TutorialPickup");
+        Condition<TutorialWave_Condition_EnemyAppearance>(List("Appearance", Minor("Scrambles", 1, 144f, 46f, new Seq { repeats = 30 }, 1f)), "TutorialCodex",
+            c => { c.enemyType = EnemyBehavior.EnemyType.Scrambles; c.appearanceCooldown = 1f; });
+        return major;
     }
 
     // The weapon bar: three buttons for the equipped weapons (locks on the empty slots) and the chosen weapon's name.
@@ -262,7 +320,7 @@ public static partial class Scenes
     }
 
     // The gameplay UI: the UI camera, the manager with its buttons and the HUD under the anchor.
-    static void GameplayUI()
+    static Transform GameplayUI()
     {
         GameObject camGo = new GameObject("Gameplay_UI_Camera") { layer = GuiLayer };
         camGo.transform.position = UiOrigin + new Vector3(0f, 0f, -100f);
@@ -309,5 +367,6 @@ public static partial class Scenes
             c.stepFinal = Clips(Ui("CountGo", c.transform, 0f, 0f, "go!"), 1f, "count_in");
         });
         manager.objectivePopup = NGUITools.AddChild(anchor.gameObject, Resources.Load<GameObject>("UI/UI_ObjectivePopup")).GetComponent<UI_Gameplay_ObjectivePopup>();
+        return anchor;
     }
 }

@@ -160,6 +160,7 @@ public class EnemyBehavior : PRINORIA_PlanetaryEntity {
 
     void OnEnemyBecameVisible() {
         _visible = true;
+        wasChanged = true;
         
         if (isNewEnemyType && OnNewEnemyType != null) {
             isNewEnemyType = false;
