@@ -319,6 +319,42 @@ public static partial class Scenes
         });
     }
 
+    // The results of a wave that is not the last: its rows roll up, then the next wave comes (or the player asks for it).
+    static PRINORIA_Gameplay_WaveCompleteUI WaveComplete(Transform anchor)
+    {
+        GameObject panel = Go("WaveCompleteUI", anchor);
+        var ui = panel.AddComponent<PRINORIA_Gameplay_WaveCompleteUI>();
+        float y = 250f;
+        UILabel Row(string name, string title, out UILabel titleLabel)
+        {
+            titleLabel = Label(name + "Title", panel.transform, -200f, y -= 60f, title);
+            return Label(name, panel.transform, 150f, y);
+        }
+        ui.currentWaveUILabel = Label("Title", panel.transform, 0f, y, "wave complete!");
+        ui.currentScoreUILabel = Row("Score", "score", out ui.currentScoreTitleUILabel);
+        ui.citizenRemainingUILabel = Row("Citizens", "citizens", out ui.citizensRemainingTitleUILabel);
+        ui.targetTimeUILabel = Row("TargetTime", "target time", out ui.targetTimeTitleUILabel);
+        ui.yourTimeUILabel = Row("YourTime", "your time", out ui.yourTimeTitleUILabel);
+        ui.timeBonusUILabel = Row("TimeBonus", "time bonus", out ui.timeBonusTitleUILabel);
+        ui.waveBonusUILabel = Row("WaveBonus", "wave bonus", out ui.bonusTotalTitleUILabel);
+        ui.totalScoreUILabel = Row("Total", "total", out ui.totalScoreTitleUILabel);
+        ui.statsGO = panel;
+        Clips(panel, 0.3f, "waveComplete_transIn", "waveComplete_transOut");
+        ui.gameplayUIRequest = Add<PRINORIA_Gameplay_UIRequest>(panel, r => r.menuContext = PRINORIA_Gameplay_UIRequest.MenuContext.MenuClose);
+        Button("NextWaveButton", panel.transform, 0f, -280f, "next wave", panel, "NextWaveButtonClick");
+        panel.SetActive(false);
+        return ui;
+    }
+
+    // The prototype boss's wave: the boss comes down from above the start and fights until shot down.
+    static MajorWaveBase PrototypeBossWave(Transform parent)
+    {
+        var wave = Go("MajorWave_Boss", parent).AddComponent<MajorWave_Boss>();
+        wave.bossPrefab = Prefab("Enemies/PrototypeBoss");
+        wave.startHeight = 70f;
+        return wave;
+    }
+
     // The gameplay UI: the UI camera, the manager with its buttons and the HUD under the anchor.
     static Transform GameplayUI()
     {
@@ -366,6 +402,8 @@ public static partial class Scenes
             c.number1 = Clips(Ui("Count1", c.transform, 0f, 0f, "1"), 1f, "count_in");
             c.stepFinal = Clips(Ui("CountGo", c.transform, 0f, 0f, "go!"), 1f, "count_in");
         });
+        Button("StoreButton", hud, 460f, 310f, "store", ui, "QuitGame");
+        manager.waveCompleteUI = WaveComplete(anchor);
         manager.objectivePopup = NGUITools.AddChild(anchor.gameObject, Resources.Load<GameObject>("UI/UI_ObjectivePopup")).GetComponent<UI_Gameplay_ObjectivePopup>();
         return anchor;
     }

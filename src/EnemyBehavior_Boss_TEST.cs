@@ -341,6 +341,7 @@ public class EnemyBehavior_Boss_TEST : EnemyBehavior
 	
 	protected override void BeginDeath()
 	{
+		StopAllCoroutines();
 		base.BeginDeath();
 		
 		//Turn off the Laser
@@ -348,8 +349,6 @@ public class EnemyBehavior_Boss_TEST : EnemyBehavior
 		{
 			rayBeamRay.EndProjectileImmediate();
 		}
-		
-		StopAllCoroutines();
 	}
 	#endregion
 }

@@ -29,6 +29,7 @@ public class MajorWave_Boss : MajorWaveBase
 
 		boss = ((Transform)Instantiate(bossPrefab, Vector3.zero, Quaternion.identity)).gameObject.GetComponent<EnemyBehavior_Boss_TEST>();
 		boss.SetProps(0, null, startHeading, startHeight, 0, 0, "lobsterMobsters", true);
+		boss.OnEnemyComplete += b => { Destroy(b.gameObject); NotifyMajorWaveComplete(); };
 	}
 	
 	public override bool Step()

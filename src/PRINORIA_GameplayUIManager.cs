@@ -121,6 +121,7 @@ public class PRINORIA_GameplayUIManager : MonoBehaviour
 	UI_CodexCard enemyCodex;
 	
 	public PRINORIA_Gameplay_WeaponUI weaponUI;
+	public PRINORIA_Gameplay_WaveCompleteUI waveCompleteUI;
 	
     public UI_Gameplay_ObjectivePopup objectivePopup;
 	PRINORIA_Gameplay_LevelCompleteUI levelCompleteUI;
@@ -819,6 +820,7 @@ public class PRINORIA_GameplayUIManager : MonoBehaviour
         _wasLastWave = wasLastWave;   
         DisableObjectivePopup();
 
+        if (!wasLastWave && waveCompleteUI != null) { waveCompleteUI.SetPanelActive(true); waveCompleteUI.SetStats(ScoreManager.Instance.CalculateWaveStats()); return; }
         SetLevelCompleteUI(true);
     }
     void ShowLevelComplete()
@@ -840,6 +842,7 @@ public class PRINORIA_GameplayUIManager : MonoBehaviour
 
     void OnNextWaveButtonClick() {
         Debug.Log("OnNextWaveButtonClick");
+        if (waveCompleteUI != null) waveCompleteUI.SetPanelActive(false);
         if (_wasLastWave) {
             Debug.Log("that was all of the waves... show level summary");
             OnLevelSummaryScreen();

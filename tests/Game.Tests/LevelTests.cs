@@ -6,14 +6,25 @@ using Xunit;
 // level's end.
 public class LevelTests : GameTest
 {
-    static void StartLevel(string scene)
+    // A new run's game started on the level, by a player who has met the enemies listed (no codex card for them).
+    static void StartLevel(string scene, string knownEnemies = null)
     {
+        if (knownEnemies != null) PlayerPrefs.SetString("ENEMY_TYPES", knownEnemies);
         GameplayUiTests.StartGame();
         EngineHost.Step();
         EngineHost.LoadScene(scene);
     }
 
     static void Play(params string[] commands) { foreach (string c in commands) Do(c); }
+
+    static string Label(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
+
+    // Zalvano's first wave: the player saves the citizen of the first building from its captor, the other two are taken.
+    static void SaveOneCitizenInZalvano()
+    {
+        StartLevel("__GameLevel_ZALVANO_01", "Spinston");
+        Play("wait 3", "hold RightButton 1.31", "wait 0.3", "tap FireButton", "wait 0.4", "tap FireButton", "wait 11");
+    }
 
     static EnemyBehavior[] Enemies() { return Object.FindObjectsOfType<EnemyBehavior>(); }
 
@@ -58,6 +69,31 @@ public class LevelTests : GameTest
         Assert.True(Logged("we collected 1 sprinkletonium"));
 
         Play("wait 3", "tap DismissButton", "wait 1.5", "tap DismissButton", "wait 1");
+        Assert.True(Logged("All Waves are completed"));
+    }
+
+    // Jobs 32/47: a wave that is not the last ends in its results, which roll up; the next wave comes when asked for.
+    [Fact]
+    public void WaveCompleteShowsItsResultsAndTheNextWaveFollows()
+    {
+        SaveOneCitizenInZalvano();
+        Assert.Equal("1 x 50 = 50", Label("Citizens"));
+        Assert.Null(Object.FindObjectOfType<EnemyBehavior_Boss_TEST>());
+
+        Play("tap NextWaveButton", "wait 1");
+        Assert.Null(GameObject.Find("WaveCompleteUI"));
+        Assert.NotNull(Object.FindObjectOfType<EnemyBehavior_Boss_TEST>());
+    }
+
+    // Job 36: the prototype boss comes down over the start, and the truck below it shoots it down; the level is won.
+    [Fact]
+    public void PrototypeBossIsShotDown()
+    {
+        SaveOneCitizenInZalvano();
+        Play("tap NextWaveButton", "wait 3", "hold LeftButton 1.31");
+        for (int i = 0; i < 5; i++) Play("tap FireButton", "wait 0.4");
+        Play("wait 1");
+        Assert.Null(Object.FindObjectOfType<EnemyBehavior_Boss_TEST>());
         Assert.True(Logged("All Waves are completed"));
     }
 }
