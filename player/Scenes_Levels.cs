@@ -173,12 +173,16 @@ public static partial class Scenes
         go.AddComponent<WelralinAnimationCurve>();
     }
 
-    // An enemy's sequence: steps along the hover path, as many times as given; a capture step takes a citizen from the
-    // building given, an attack step fires (the n-th enemy after the seconds that firing lists for it).
+    // How a minor wave's enemies come and go: spawned rate seconds apart (all at once at 0) after the delay, each one
+    // stack higher than the one before, each
+    // stepping along the hover path as many times as repeats; a capture step takes a citizen from the building given,
+    // an attack step fires (the n-th enemy after the seconds that firing lists for it).
     public class Seq
     {
         public int repeats = 5, capture;
         public string firing;
+        public float rate = 0.5f, delay, stack = 4f;
+        public Type wave = typeof(MinorWave);
     }
 
     static void Steps(GameObject wave, Seq seq)
@@ -205,22 +209,21 @@ public static partial class Scenes
     }
 
     // A minor wave: count enemies of the prefab, spawned every rate seconds at the heading and height, one above another.
-    static Func<Transform, MinorWave> Minor(string enemy, int count, float heading, float height, Seq seq = null, float delay = 0f)
+    static Func<Transform, MinorWave> Minor(string enemy, int count, float heading, float height, Seq seq = null)
     {
+        seq = seq ?? new Seq();
         return list =>
         {
             GameObject go = Go("MinorWave_" + enemy, list);
-            MinorWave wave = Add<MinorWave>(go, w =>
-            {
-                w.enemyTransform = Prefab("Enemies/" + enemy);
-                w.totalUnitsToSpawn = count;
-                w.startHeadingAngle = heading;
-                w.startHeight = height;
-                w.spawnYOffset = 4f;
-                w.spawnRate = 0.5f;
-                w.initialDelay = delay;
-            });
-            Steps(go, seq ?? new Seq());
+            var wave = (MinorWave)go.AddComponent(seq.wave);
+            wave.enemyTransform = Prefab("Enemies/" + enemy);
+            wave.totalUnitsToSpawn = count;
+            wave.startHeadingAngle = heading;
+            wave.startHeight = height;
+            wave.spawnYOffset = seq.stack;
+            wave.spawnRate = seq.rate;
+            wave.initialDelay = seq.delay;
+            Steps(go, seq);
             return wave;
         };
     }
@@ -265,7 +268,7 @@ public static partial class Scenes
         Condition<TutorialWave_Condition_Radar>(List("Radar", Minor("LilChip", 1, 130f, 44f, new Seq { repeats = 30 })), "TutorialRadar");
         Condition<TutorialWave_Condition_Capture>(List("Capture", Minor("Spinston", 1, 144f, 40f, new Seq { capture = 2 })), "TutorialCapture");
         Condition<TutorialWave_Condition_SKPickup>(List("Pickup"), "TutorialPickup");
-        Condition<TutorialWave_Condition_EnemyAppearance>(List("Appearance", Minor("Scrambles", 1, 144f, 46f, new Seq { repeats = 30 }, 1f)), "TutorialCodex",
+        Condition<TutorialWave_Condition_EnemyAppearance>(List("Appearance", Minor("Scrambles", 1, 144f, 46f, new Seq { repeats = 30, delay = 1f })), "TutorialCodex",
             c => { c.enemyType = EnemyBehavior.EnemyType.Scrambles; c.appearanceCooldown = 1f; });
         return major;
     }
@@ -353,6 +356,15 @@ public static partial class Scenes
         wave.bossPrefab = Prefab("Enemies/PrototypeBoss");
         wave.startHeight = 70f;
         return wave;
+    }
+
+    // The wheel boss's wave: the boss over the start, and its six drop targets, which rise from the ground once its
+    // wheel has been started and stopped, and sink when three of the wheel's colour have been hit; they leave after a
+    // while.
+    static MajorWaveBase WheelBossWave(Transform parent)
+    {
+        return Wave(Minor("FUTBoss", 1, 0f, 50f, new Seq { repeats = 100, wave = typeof(MinorWave_Boss_FUT) }),
+            Minor("DropTarget", 6, 0f, 0f, new Seq { repeats = 19, rate = 0f, stack = 0f, wave = typeof(MinorWave_BossProp_FUT) }))(parent);
     }
 
     // The gameplay UI: the UI camera, the manager with its buttons and the HUD under the anchor.

@@ -108,6 +108,7 @@ public class EnemyBehavior_BossProp_FUT_DTarget : EnemyBehavior
 	protected override void OnTriggerEnter(Collider other) 
 	{
 		meshClassRef.collider.enabled = false;
+		((Component)FindObjectOfType(typeof(EnemyBehavior_Boss_FUT))).SendMessage("HandleTargetHit", this);
 	}
 	#endregion /Run-time Functions
 }

@@ -75,10 +75,16 @@ public class EnemyBehavior_Boss_FUT : EnemyBehavior_Boss {
 		///////////////////////////////////
 
 		protected override void Awake () {
+			startHealth = health;
 		}
 	
 		public void Start () {
 			_heroRef = Hero.heroRef.transform;
+			enemyFSM = GetComponent<EnemyFSM>();
+			startTrigger.Init(OnStartTriggerEnter);
+			stopTrigger.Init(OnStopTriggerEnter);
+			startTrigger.EnableTrigger();
+			foreach (EnemyBehavior_BossProp_FUT_DTarget target in FindObjectsOfType(typeof(EnemyBehavior_BossProp_FUT_DTarget))) HandleTargetRegister(target);
 			
 			SetSpinRate(0);
 		}
@@ -133,6 +139,7 @@ public class EnemyBehavior_Boss_FUT : EnemyBehavior_Boss {
 				
 				if( health == 0 ) {
 					enemyFSM.DoTransition(EnemyFSM.StateTransition.Was_Destroyed);
+					BeginDeath();
 				} else {
 					enemyFSM.DoTransition(EnemyFSM.StateTransition.Was_Damaged);
 				}

@@ -19,12 +19,12 @@ public class GameplayUiTests : GameTest
 
     // The level as the player reaches it: a new run's game (of a player who has met the level's enemies, so that no
     // codex card comes up), the level's scene, and the music the loading screen starts.
-    void BuildLevel()
+    void BuildLevel(string scene = "__GameLevel_FUT_01", string knownEnemies = "LilChip|Spinston")
     {
-        PlayerPrefs.SetString("ENEMY_TYPES", "LilChip|Spinston");
+        PlayerPrefs.SetString("ENEMY_TYPES", knownEnemies);
         StartGame();
         EngineHost.Step(); // the objects kept from scene to scene take their place
-        EngineHost.LoadScene("__GameLevel_FUT_01");
+        EngineHost.LoadScene(scene);
         manager = Object.FindObjectOfType<PRINORIA_GameplayUIManager>();
         AudioManager.PlayMusic(AudioManager.MusicState.Gameplay);
         EngineHost.Run(0.5f);
@@ -87,36 +87,36 @@ public class GameplayUiTests : GameTest
         Assert.Null(GameObject.Find("Alert_NeedMoreSK(Clone)"));
     }
 
-    // Job 40: an enemy met for the first time pauses the game behind its codex card until the player dismisses it.
+    // Job 40: an enemy seen for the first time pauses the game behind its codex card until the player dismisses it, and
+    // is known from then on.
     [Fact]
     public void CodexCardShowsTheNewEnemyUntilDismissed()
     {
-        BuildLevel();
-        EnemyCatalog.Instance.ForceShowCodex(EnemyBehavior.EnemyType.Scrambles);
-        EngineHost.Run(1f);
+        BuildLevel(knownEnemies: "LilChip");
+        EngineHost.Run(3f);
         Assert.Equal(0f, Time.timeScale);
-        Assert.Equal("Scrambles", Label("Anchor/UI_CodexCard(Clone)/Name"));
-        Assert.NotNull(GameObject.Find("Anchor/UI_CodexCard(Clone)/Card/Scrambles(Clone)"));
+        Assert.Equal("Spinston", Label("Anchor/UI_CodexCard(Clone)/Name"));
+        Assert.NotNull(GameObject.Find("Anchor/UI_CodexCard(Clone)/Card/Spinston(Clone)"));
+        Assert.Equal("LilChip|Spinston", PlayerPrefs.GetString("ENEMY_TYPES"));
 
         Do("tap DismissButton");
         Assert.Null(GameObject.Find("UI_CodexCard(Clone)"));
         Assert.Equal(1f, Time.timeScale);
     }
 
-    // Job 46/45: losing every citizen fails the level; the failed screen's restart reloads the level's scene.
+    // Job 46/45: losing every citizen (Zalvano's captors left alone) fails the level; the failed screen's restart reloads
+    // the level's scene.
     [Fact]
     public void LostLevelShowsTheFailedScreenAndRestarts()
     {
-        BuildLevel();
-        foreach (Building building in Object.FindObjectsOfType<Building>())
-            BuildingManager.Instance.TakeCitizenFromBuilding(building).MarkGone();
-        EngineHost.Run(2f);
+        BuildLevel("__GameLevel_ZALVANO_01");
+        EngineHost.Run(12f);
         Assert.NotNull(GameObject.Find("UI_LevelIncomplete(Clone)"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Empty(ObjectiveManager.Instance.ActiveObjectives);
 
         Do("tap RestartButton");
-        Assert.True(Logged("Loading scene: __GameLevel_FUT_01"));
+        Assert.True(Logged("Loading scene: __GameLevel_ZALVANO_01"));
         Assert.Equal(3, ObjectiveManager.Instance.ActiveObjectives.Count);
     }
 
@@ -165,6 +165,7 @@ public class GameplayUiTests : GameTest
 
         Do("tap NextButton");
         Assert.True(Logged("Player won the level"));
+        Assert.Equal("__SectorMap", Object.FindObjectOfType<PRINORIA_DestinationObject>().destination);
     }
 
     // The pause menu's restart asks first: "no" leaves the game paused, "yes" restarts the level.

@@ -26,6 +26,17 @@ public class LevelTests : GameTest
         Play("wait 3", "hold RightButton 1.31", "wait 0.3", "tap FireButton", "wait 0.4", "tap FireButton", "wait 11");
     }
 
+    // The first wave of FUT 1: the two LilChips over the start shot down, the citizen of the first building saved from
+    // its captor (the third building's is taken); the truck then waits back at the start, out of the shooters' reach.
+    static void PlayFirstWaveOfFut1()
+    {
+        StartLevel("__GameLevel_FUT_01", "LilChip|Spinston");
+        Play("wait 3", "tap FireButton", "wait 0.4", "tap FireButton", "wait 0.4");
+        Play("hold RightButton 1.31", "wait 0.2", "tap FireButton", "wait 0.4", "tap FireButton", "wait 0.4", "hold LeftButton 1.31");
+    }
+
+    static float Heading() { return Hero.heroRef.transform.eulerAngles.z; }
+
     static EnemyBehavior[] Enemies() { return Object.FindObjectsOfType<EnemyBehavior>(); }
 
     // Job 26: the countdown's numbers play one a second, and at "go!" the first wave sends its enemies.
@@ -95,5 +106,100 @@ public class LevelTests : GameTest
         Play("wait 1");
         Assert.Null(Object.FindObjectOfType<EnemyBehavior_Boss_TEST>());
         Assert.True(Logged("All Waves are completed"));
+    }
+
+    // Jobs 27, 28, 30, 31: the arrows drive the truck round the planet, the jump button lifts it off the ground until it
+    // lands again, fire sends a shot up from its weapon, and the weapon bar changes the weapon, for a player who has
+    // bought a second weapon and a slot for it.
+    [Fact]
+    public void TruckDrivesJumpsFiresAndSwitchesWeapons()
+    {
+        PlayerPrefs.SetString("ENEMY_TYPES", "LilChip|Spinston");
+        GameplayUiTests.StartGame();
+        ScoreManager.Instance.AwardCurrency(100000);
+        WeaponDataVO rocket = WeaponsCatalog.Instance.WeaponDataVOs["RocketPop"];
+        Assert.True(PlayerLoadout.Instance.OnWeaponPurchaseRequest(rocket) && PlayerLoadout.Instance.UnlockWeaponSlot());
+        rocket.IsEquipped = WeaponsCatalog.Instance.WeaponDataVOs["SingleScoop"].IsEquipped = true;
+        EngineHost.Step();
+        EngineHost.LoadScene("__GameLevel_FUT_01");
+        Play("wait 1", "hold RightButton 1");
+        Assert.InRange(Heading(), 25f, 30f);
+        Play("hold LeftButton 1");
+        Assert.InRange(Mathf.DeltaAngle(Heading(), 0f), -3f, 3f);
+
+        Play("tap JumpButton", "wait 0.2");
+        Assert.InRange(Hero.heroRef.transform.position.magnitude, 31.5f, 33f);
+        Play("wait 1");
+        Assert.InRange(Hero.heroRef.transform.position.magnitude, 30.9f, 31.1f);
+
+        Play("tap FireButton", "wait 0.2");
+        WelralinProjectile shot = Object.FindObjectOfType<WelralinProjectile>();
+        Assert.True(shot.IsFlying && shot.transform.position.y > 35f);
+        Assert.Equal("SingleScoop_T1(Clone)", Hero.heroRef.currentWeapon.name);
+
+        Play("tap Weapon2");
+        Assert.Equal("RocketPop_T1(Clone)", Hero.heroRef.currentWeapon.name);
+        Assert.Equal("rocket pop", Label("WeaponName"));
+    }
+
+    // Jobs 32, 41, 42: two shots bring down the LilChips over the start; each scores, the second within the first's
+    // combo, and their sprinkletonium flies to the truck.
+    [Fact]
+    public void EnemiesShotDownScoreWithComboAndDropSK()
+    {
+        StartLevel("__GameLevel_FUT_01", "LilChip|Spinston");
+        Play("wait 3", "tap FireButton", "wait 0.4", "tap FireButton", "wait 2.5");
+        Assert.Equal("210", Label("ScoreLabel"));
+        Assert.Equal("2", Label("Combo"));
+        Assert.Equal("2", Label("SKDigits"));
+    }
+
+    // Jobs 37, 38: the captor shot down mid-capture lets its citizen go home; the one left alone carries its citizen off.
+    [Fact]
+    public void OneCitizenIsSavedAndOneCaptured()
+    {
+        PlayFirstWaveOfFut1();
+        Play("wait 8");
+        Building[] town = Object.FindObjectsOfType<Building>().OrderBy(b => b.buildingId).ToArray();
+        Assert.Single(town[0].citizens);
+        Assert.Empty(town[2].citizens);
+        Assert.True(town[2].citizenOut == null || town[2].citizenOut.isGone);
+        Assert.Equal(2, CitizenManager.Instance.ActiveCitizenCount);
+    }
+
+    // Job 36: the wheel boss: a shot starts its wheel, another stops it, six drop targets rise with the wheel's colour
+    // on three; once those three are hit, a shot at the boss brings it down and the level is won when the targets leave.
+    [Fact]
+    public void WheelBossIsBeaten()
+    {
+        PlayFirstWaveOfFut1();
+        Play("wait 20", "tap NextWaveButton", "wait 1", "tap FireButton", "wait 0.4", "tap FireButton", "wait 6");
+        var boss = Object.FindObjectOfType<EnemyBehavior_Boss_FUT>();
+        Assert.Equal(6, Object.FindObjectsOfType<EnemyBehavior_BossProp_FUT_DTarget>().Count(t => t.UVQuarterOffset >= 0f));
+
+        for (int i = 0; i < 7; i++) Play("hold RightButton 1.58", "wait 0.1", "tap FireButton", "wait 0.3");
+        Play("wait 2");
+        Assert.False(boss.gameObject.activeSelf);
+        Play("wait 30");
+        Assert.True(Logged("All Waves are completed"));
+    }
+
+    // Job 46: the truck that stays under the shooting LilChips is hit three times and the level is lost.
+    [Fact]
+    public void HeroHitThreeTimesLosesTheLevel()
+    {
+        StartLevel("__GameLevel_FUT_01", "LilChip|Spinston");
+        Play("wait 1", "hold RightButton 3.9", "wait 12");
+        Assert.Equal(0, PlayerLoadout.Instance.GetPlayerHealth());
+        Assert.NotNull(GameObject.Find("UI_LevelIncomplete(Clone)"));
+    }
+
+    // Job 49: the store button leaves the level for the store; the level complete screen's menu button for the map.
+    [Fact]
+    public void LeavingTheLevelGoesToTheStoreOrTheMap()
+    {
+        StartLevel("__GameLevel_FUT_01", "LilChip|Spinston");
+        Play("wait 1", "tap StoreButton");
+        Assert.Equal("__Store", Object.FindObjectOfType<PRINORIA_DestinationObject>().destination);
     }
 }
