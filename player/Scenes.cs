@@ -9,12 +9,9 @@ public static partial class Scenes
         EngineHost.RegisterScene("PlayLevelScreen", () => new GameObject("PlayLevelScreen").AddComponent<PlayLevelScreen>());
         EngineHost.RegisterScene("LoadingScreenTest", () => new GameObject("LoadingScreen").AddComponent<LoadingScreen>());
         EngineHost.RegisterScene("GameLevel_TEMPLATE", () => new GameObject("GameLevel_TEMPLATE"));
-        EngineHost.RegisterScene("__GameLevel_FUT_00", Level("FUT", "FUT0", "invaders are after the town's folk! tap to defend them", TutorialWave));
-        EngineHost.RegisterScene("__GameLevel_FUT_01", Level("FUT", "FUT1", null, Wave(Minor("LilChip", 2, 0f, 44f),
-            Minor("Spinston", 1, 40f, 40f, new Seq { capture = 1 }), Minor("Spinston", 1, 260f, 40f, new Seq { capture = 3 }),
-            Minor("LilChip", 2, 100f, 44f, new Seq { firing = "t|0_1|1_2", repeats = 10 })), WheelBossWave));
-        EngineHost.RegisterScene("__GameLevel_ZALVANO_01", Level("FUT", "ARB1", null, Wave(Minor("Spinston", 1, 40f, 40f, new Seq { capture = 1 }),
-            Minor("Spinston", 1, 144f, 40f, new Seq { capture = 2 }), Minor("Spinston", 1, 260f, 40f, new Seq { capture = 3 })), PrototypeBossWave));
+        EngineHost.RegisterScene("__GameLevel_FUT_00", Fut00);
+        EngineHost.RegisterScene("__GameLevel_FUT_01", Fut01);
+        EngineHost.RegisterScene("__GameLevel_ZALVANO_01", Zalvano01);
         EngineHost.RegisterScene("StopgapSceneTransition", () => new GameObject("StopgapSceneTransition").AddComponent<StopgapSceneTransition>());
     }
 

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public static partial class Scenes
 {
@@ -12,6 +11,17 @@ public static partial class Scenes
     static readonly Vector3 UiOrigin = new Vector3(5000f, 0f, 0f);
     // The buildings' headings about the planet's centre (degrees, as an enemy's heading).
     static readonly float[] BuildingHeadings = { 40f, 144f, 260f };
+
+    // The tutorial, with its story before play.
+    static readonly Action Fut00 = Level("FUT", "FUT0", "invaders are after the town's folk! tap to defend them", TutorialWave);
+    // Two LilChips over the start, captors at the first and third buildings, two LilChips that shoot at 100 degrees;
+    // then the wheel boss.
+    static readonly Action Fut01 = Level("FUT", "FUT1", null, Wave(Minor("LilChip", 2, 0f, 44f),
+        Minor("Spinston", 1, 40f, 40f, new Seq { capture = 1 }), Minor("Spinston", 1, 260f, 40f, new Seq { capture = 3 }),
+        Minor("LilChip", 2, 100f, 44f, new Seq { firing = "t|0_1|1_2", repeats = 10 })), WheelBossWave);
+    // A captor at each building; then the prototype boss.
+    static readonly Action Zalvano01 = Level("FUT", "ARB1", null, Wave(Minor("Spinston", 1, 40f, 40f, new Seq { capture = 1 }),
+        Minor("Spinston", 1, 144f, 40f, new Seq { capture = 2 }), Minor("Spinston", 1, 260f, 40f, new Seq { capture = 3 })), PrototypeBossWave);
 
     static GameObject Go(string name, Transform parent = null, float x = 0f, float y = 0f, float z = 0f)
     {
@@ -60,10 +70,7 @@ public static partial class Scenes
 
     static UILabel Label(string name, Transform parent, float x, float y, string text = "") { return Ui(name, parent, x, y, text).GetComponent<UILabel>(); }
 
-    static T Sprite<T>(string name, Transform parent, float x, float y, string sprite) where T : UISprite
-    {
-        return Add<T>(Go(name, parent, x, y), s => s.spriteName = sprite);
-    }
+    static UISprite Sprite(string name, Transform parent, string sprite) { return Add<UISprite>(Go(name, parent), s => s.spriteName = sprite); }
 
     // One level: the sector and planet, the major waves that the builder makes under the enemy manager, and the story
     // shown before play, if any.
@@ -71,7 +78,7 @@ public static partial class Scenes
     {
         return () =>
         {
-            GameSettings settings = GameSettings.Instance; // kept from the menus, or made for a level started alone
+            _ = GameSettings.Instance; // kept from the menus, or made for a level started alone
             var controller = new GameObject("GameController").AddComponent<PRINORIA_GameController>();
             controller.audioManagerPrefab = Resources.Load<GameObject>("AudioManager");
             Add<World>(new GameObject("World"), w => { w.sectorId = sectorId; w.planetId = planetId; w.citizenPrefabs = new List<GameObject> { Resources.Load<GameObject>("Citizens/Citizen") }; });
@@ -174,9 +181,9 @@ public static partial class Scenes
     }
 
     // How a minor wave's enemies come and go: spawned rate seconds apart (all at once at 0) after the delay, each one
-    // stack higher than the one before, each
-    // stepping along the hover path as many times as repeats; a capture step takes a citizen from the building given,
-    // an attack step fires (the n-th enemy after the seconds that firing lists for it).
+    // stack higher than the one before, each stepping along the hover path as many times as repeats; a capture step
+    // takes a citizen from the building given, an attack step fires (the n-th enemy after the seconds that firing lists
+    // for it).
     public class Seq
     {
         public int repeats = 5, capture;
@@ -208,7 +215,7 @@ public static partial class Scenes
         sequence.stepsInSequence.AddRange(wave.GetComponents<AnimationStep>());
     }
 
-    // A minor wave: count enemies of the prefab, spawned every rate seconds at the heading and height, one above another.
+    // A minor wave of count enemies of the prefab (src/Resources/Enemies) at the heading and height.
     static Func<Transform, MinorWave> Minor(string enemy, int count, float heading, float height, Seq seq = null)
     {
         seq = seq ?? new Seq();
@@ -290,8 +297,8 @@ public static partial class Scenes
             {
                 w.upAnchor = Go("Up", b.transform).transform;
                 w.downAnchor = Go("Down", b.transform).transform;
-                w.weaponButtonUp = Sprite<UISprite>("UpSprite", w.upAnchor, 0f, 0f, "weapon_up");
-                w.weaponButtonDown = Sprite<UISprite>("DownSprite", w.downAnchor, 0f, 0f, "weapon_down");
+                w.weaponButtonUp = Sprite("UpSprite", w.upAnchor, "weapon_up");
+                w.weaponButtonDown = Sprite("DownSprite", w.downAnchor, "weapon_down");
             }));
         }
         weaponUI.slot2Lock = Ui("Slot2Lock", bar.transform, 0f, 0f, "locked");
