@@ -19,6 +19,8 @@ public static partial class Scenes
     static readonly Action Fut01 = Level("FUT", "FUT1", null, Wave(Minor("LilChip", 2, 0f, 44f),
         Minor("Spinston", 1, 40f, 40f, new Seq { capture = 1 }), Minor("Spinston", 1, 260f, 40f, new Seq { capture = 3 }),
         Minor("LilChip", 2, 100f, 44f, new Seq { firing = "t|0_1|1_2", repeats = 10 })), WheelBossWave);
+    // FUT 1 without its waves: the stage for enemies that a caller brings (the tests of single enemies and weapons).
+    public static readonly Action Stage = Level("FUT", "FUT1", null);
     // A captor at each building; then the prototype boss.
     static readonly Action Zalvano01 = Level("FUT", "ARB1", null, Wave(Minor("Spinston", 1, 40f, 40f, new Seq { capture = 1 }),
         Minor("Spinston", 1, 144f, 40f, new Seq { capture = 2 }), Minor("Spinston", 1, 260f, 40f, new Seq { capture = 3 })), PrototypeBossWave);
@@ -92,12 +94,15 @@ public static partial class Scenes
             GameCamera();
             new GameObject("AnimationCurveManager").AddComponent<AnimationCurveManager>();
             Curve("hover", 2f);
-            var enemies = Add<EnemyManager>(new GameObject("EnemyManager"), m =>
+            if (waves.Length > 0)
             {
-                m.explosionPrefab = Prefab("FX/EnemyExplosion").GetComponent<ParticleSystem>();
-                m.enemyDamagePrefab = Prefab("FX/EnemyDamage").GetComponent<ParticleSystem>();
-            });
-            foreach (var wave in waves) enemies.waves.Add(wave(enemies.transform));
+                var enemies = Add<EnemyManager>(new GameObject("EnemyManager"), m =>
+                {
+                    m.explosionPrefab = Prefab("FX/EnemyExplosion").GetComponent<ParticleSystem>();
+                    m.enemyDamagePrefab = Prefab("FX/EnemyDamage").GetComponent<ParticleSystem>();
+                });
+                foreach (var wave in waves) enemies.waves.Add(wave(enemies.transform));
+            }
             Transform anchor = GameplayUI();
             if (story == null) return;
             controller.narrativeObject = Ui("Narrative", anchor, 0f, 0f, story, 1280f, 720f);
@@ -127,29 +132,29 @@ public static partial class Scenes
         }
     }
 
-    // The truck: its body rolls on the planet (HeroPhysics), the animated model holds the suspension and rocker bones,
-    // and the weapon mount carries the equipped weapons.
+    // The hero: the truck's body rolls on the planet (HeroPhysics on the truck, which carries the weapon mount); the
+    // animated model beside it holds the suspension and rocker bones.
     static void Hero()
     {
-        GameObject hero = Go("Hero", null, 0f, 31f);
-        hero.tag = "Player";
-        hero.layer = HeroLayer;
-        hero.AddComponent<Rigidbody>();
-        hero.AddComponent<SphereCollider>().radius = 1f;
-        hero.AddComponent<HeroPhysics>();
-        GameObject truck = Go("animatedTruck", hero.transform);
+        GameObject hero = new GameObject("Hero");
+        GameObject truck = Go("Truck", hero.transform, 0f, 31f);
+        truck.tag = "Player";
+        truck.layer = HeroLayer;
+        truck.AddComponent<SphereCollider>().radius = 1f;
+        truck.AddComponent<HeroPhysics>();
         truck.AddComponent<MeshRenderer>();
-        Clips(truck, 0.5f, "suspension", "rocking", "frontStop", "backStop", "hit");
-        Go("suspension", truck.transform);
-        Transform rocker = Go("rockerJoint", truck.transform).transform;
-        ParticleSystem Fx(string name) { return Go(name, hero.transform).AddComponent<ParticleSystem>(); }
+        GameObject model = Go("animatedTruck", hero.transform, 0f, 31f);
+        Clips(model, 0.5f, "suspension", "rocking", "frontStop", "backStop", "hit");
+        Go("suspension", model.transform);
+        Transform rocker = Go("rockerJoint", model.transform).transform;
+        ParticleSystem Fx(string name) { return Go(name, truck.transform).AddComponent<ParticleSystem>(); }
         Add<Hero>(hero, h =>
         {
-            h.truckRef = hero.transform;
-            h.weaponMount = Go("WeaponMount", hero.transform, 0f, 1f).transform;
+            h.truckRef = truck.transform;
+            h.weaponMount = Go("WeaponMount", truck.transform, 0f, 1f).transform;
             h.rootJoint = rocker;
-            h.rearTransform = Go("Rear", hero.transform, -1f).transform;
-            h.frontTransform = Go("Front", hero.transform, 1f).transform;
+            h.rearTransform = Go("Rear", truck.transform, -1f).transform;
+            h.frontTransform = Go("Front", truck.transform, 1f).transform;
             h.pSys_Slow = Fx("SpeedSlow");
             h.pSys_Medium = Fx("SpeedMedium");
             h.pSys_Fast_L = Fx("SpeedFastL");

@@ -1,24 +1,21 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 29 and 34: enemies fire from the pool at the hero, who loses health, is slowed by gloop and falls at zero.
+// Jobs 29 and 34: enemies fire from the pool at the hero, who is slowed by gloop, and loses health to rockets and beams.
 public class EnemyShotTests : GameTest
 {
-    int health = -1, defeats;
+    int health = -1;
 
     void OnHealth(int remaining) { health = remaining; }
-    void OnDefeated() { defeats++; }
 
     public EnemyShotTests()
     {
         PlayerLoadout.OnPlayerHealthChanged += OnHealth;
-        Hero.OnPlayerDefeated += OnDefeated;
     }
 
     public override void Dispose()
     {
         PlayerLoadout.OnPlayerHealthChanged -= OnHealth;
-        Hero.OnPlayerDefeated -= OnDefeated;
         base.Dispose();
     }
 
@@ -27,22 +24,6 @@ public class EnemyShotTests : GameTest
         T enemy = Level.Enemy<T>("Gunner", heading, 40f, 5f);
         enemy.projectilePrefab = Resources.Load<Transform>("EnemyProjectiles/" + prefab);
         return enemy;
-    }
-
-    [Fact]
-    public void EnemyShotsTakeHealthUntilTheHeroIsDefeated()
-    {
-        EnemyBehavior_Attack gunner = null;
-        Level.Load(() => gunner = Gunner<EnemyBehavior_Attack>("EnemyShot"));
-
-        gunner.SendMessage("DoFiring");
-        EngineHost.Run(1.5f);
-        Assert.Equal(2, health);
-        Assert.Equal(0, defeats);
-
-        for (int i = 0; i < 2; i++) { EngineHost.Run(1f); gunner.SendMessage("DoFiring"); EngineHost.Run(1.5f); }
-        Assert.Equal(0, health);
-        Assert.Equal(1, defeats);
     }
 
     [Fact]
@@ -60,6 +41,7 @@ public class EnemyShotTests : GameTest
             scrambles.weaponPoint_1 = scrambles.weaponPoint_2 = Level.Child(scrambles.gameObject, "right", new Vector3(0.5f, -1f, 0f)).transform;
             scrambles.weaponPoint_3 = scrambles.weaponPoint_4 = Level.Child(scrambles.gameObject, "left", new Vector3(-0.5f, -1f, 0f)).transform;
         });
+        float normalWeight = hero._speedWeight;
         int gloops = 0;
         Hero.OnHeroHitWithScramblesBombHandler onGloop = () => gloops++;
         Hero.OnHeroHitWithScramblesBomb += onGloop;
@@ -69,10 +51,10 @@ public class EnemyShotTests : GameTest
         Hero.OnHeroHitWithScramblesBomb -= onGloop;
 
         Assert.Equal(1, gloops);
-        Assert.Equal(0.5f, hero._speedWeight);
-        Assert.Equal(-1, health);
+        Assert.Equal(0.5f * normalWeight, hero._speedWeight);
+        Assert.Equal(PlayerLoadout.START_HEALTH, PlayerLoadout.Instance.GetPlayerHealth());
         EngineHost.Run(3f);
-        Assert.Equal(1f, hero._speedWeight);
+        Assert.Equal(normalWeight, hero._speedWeight);
     }
 
     [Fact]

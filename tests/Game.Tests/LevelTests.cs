@@ -35,7 +35,7 @@ public class LevelTests : GameTest
         Play("hold RightButton 1.31", "wait 0.2", "tap FireButton", "wait 0.4", "tap FireButton", "wait 0.4", "hold LeftButton 1.31");
     }
 
-    static float Heading() { return Hero.heroRef.transform.eulerAngles.z; }
+    static float Heading() { return Hero.heroRef.truckRef.eulerAngles.z; }
 
     static EnemyBehavior[] Enemies() { return Object.FindObjectsOfType<EnemyBehavior>(); }
 
@@ -124,13 +124,15 @@ public class LevelTests : GameTest
         EngineHost.LoadScene("__GameLevel_FUT_01");
         Play("wait 1", "hold RightButton 1");
         Assert.InRange(Heading(), 25f, 30f);
+        Transform truck = Hero.heroRef.truckRef;
+        Assert.True(Vector3.Angle(truck.up, truck.position) < 1f); // upright on the planet
         Play("hold LeftButton 1");
         Assert.InRange(Mathf.DeltaAngle(Heading(), 0f), -3f, 3f);
 
         Play("tap JumpButton", "wait 0.2");
-        Assert.InRange(Hero.heroRef.transform.position.magnitude, 31.5f, 33f);
+        Assert.InRange(Hero.heroRef.truckRef.position.magnitude, 31.5f, 33f);
         Play("wait 1");
-        Assert.InRange(Hero.heroRef.transform.position.magnitude, 30.9f, 31.1f);
+        Assert.InRange(Hero.heroRef.truckRef.position.magnitude, 30.9f, 31.1f);
 
         Play("tap FireButton", "wait 0.2");
         WelralinProjectile shot = Object.FindObjectOfType<WelralinProjectile>();
@@ -175,7 +177,8 @@ public class LevelTests : GameTest
         PlayFirstWaveOfFut1();
         Play("wait 20", "tap NextWaveButton", "wait 1", "tap FireButton", "wait 0.4", "tap FireButton", "wait 6");
         var boss = Object.FindObjectOfType<EnemyBehavior_Boss_FUT>();
-        Assert.Equal(6, Object.FindObjectsOfType<EnemyBehavior_BossProp_FUT_DTarget>().Count(t => t.UVQuarterOffset >= 0f));
+        var targets = Object.FindObjectsOfType<EnemyBehavior_BossProp_FUT_DTarget>();
+        Assert.Equal(6, targets.Count(t => t.UVQuarterOffset >= 0f && t.childGO.transform.position.magnitude > 45f));
 
         for (int i = 0; i < 7; i++) Play("hold RightButton 1.58", "wait 0.1", "tap FireButton", "wait 0.3");
         Play("wait 2");

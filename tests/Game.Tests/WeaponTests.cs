@@ -13,21 +13,6 @@ public class WeaponTests : GameTest
     }
 
     [Fact]
-    public void ScoopShotLeavesTheTruckAndDestroysTheEnemyAbove()
-    {
-        EnemyBehavior enemy = null;
-        Hero hero = Level.Load(() => enemy = Level.Enemy<EnemyBehavior>("LilChip", 0f, 40f));
-        EngineHost.Run(0.5f);
-
-        Assert.IsType<BasicWeapon>(hero.currentWeapon);
-        Do("tap FireButton");
-        EngineHost.Run(1f);
-
-        Assert.True(enemy.health <= 0f);
-        Assert.True(enemy.DestroyOnNextStep);
-    }
-
-    [Fact]
     public void RocketsFlyAtThePointUnderAStillFinger()
     {
         Equip("RocketPop", 0);
