@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    public const int GuiLayer = 18, HeroLayer = 21;
+    const int GuiLayer = 18, HeroLayer = 21;
     // The gameplay UI sits away from the planet, so that rays through the UI camera meet only the UI.
     static readonly Vector3 UiOrigin = new Vector3(5000f, 0f, 0f);
     // The buildings' headings about the planet's centre (degrees, as an enemy's heading).
