@@ -18,5 +18,8 @@ public static partial class Scenes
         EngineHost.RegisterScene("AttackTest", AttackTestScene);
         EngineHost.RegisterScene("PunkRockIT_AnimationFireTest", PunkRockITFireTest);
         EngineHost.RegisterScene("PutOnPathExample", PutOnPathScene);
+        EngineHost.RegisterScene("__GameLevel_FUT_00", Fut00);
+        EngineHost.RegisterScene("__GameLevel_FUT_01", Fut01);
+        EngineHost.RegisterScene("__GameLevel_ZALVANO_01", Zalvano01);
     }
 }

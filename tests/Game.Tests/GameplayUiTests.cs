@@ -6,7 +6,6 @@ using Xunit;
 // pressed through the UI camera as the player presses them.
 public class GameplayUiTests : GameTest
 {
-    const int UiLayer = 8;
     PRINORIA_GameplayUIManager manager;
 
     // The game as a new run starts it: set up from the config, its web requests sent to this machine.
@@ -18,49 +17,15 @@ public class GameplayUiTests : GameTest
         new GameObject("GameSettings").AddComponent<GameSettings>();
     }
 
-    // A level as its scene holds it: the UI camera, the world, the hero, the gameplay UI manager with its anchor, pause
-    // button and objectives popup, and the game controller, whose Start begins the level.
-    void BuildLevel()
+    // The level as the player reaches it: a new run's game (of a player who has met the level's enemies, so that no
+    // codex card comes up), the level's scene, and the music the loading screen starts.
+    void BuildLevel(string scene = "__GameLevel_FUT_01", string knownEnemies = "LilChip|Spinston")
     {
+        PlayerPrefs.SetString("ENEMY_TYPES", knownEnemies);
         StartGame();
-        var cam = new GameObject("Gameplay_UI_Camera").AddComponent<Camera>();
-        cam.orthographic = true;
-        cam.orthographicSize = 360f;
-        cam.cullingMask = 1 << UiLayer;
-        cam.transform.position = new Vector3(0f, 0f, -100f);
-        cam.gameObject.AddComponent<UICamera>();
-        var world = new GameObject("World").AddComponent<World>();
-        world.sectorId = "FUT";
-        world.planetId = "FUT1";
-        // The hero as BeginGameplay sets him up, held still: his driving and physics are not part of these jobs.
-        var hero = new GameObject("Hero");
-        hero.SetActive(false);
-        Hero h = hero.AddComponent<Hero>();
-        h.enabled = false;
-        h.truckRef = h.weaponMount = hero.transform;
-        h.pSys_Slow = h.pSys_Medium = h.pSys_Fast_L = h.pSys_Fast_R = hero.AddComponent<ParticleSystem>();
-        var truck = new GameObject("animatedTruck").AddComponent<Animation>();
-        truck.transform.parent = hero.transform;
-        foreach (string clip in new[] { "suspension", "rocking", "frontStop", "backStop", "hit" })
-            truck.AddClip(new AnimationClip { name = clip }, clip);
-        new GameObject("suspension").transform.parent = truck.transform;
-        h.rootJoint = new GameObject("rockerJoint").transform;
-        h.rootJoint.parent = truck.transform;
-        hero.SetActive(true);
-        var ui = new GameObject("PRINORIA_GameplayUIManager");
-        ui.SetActive(false);
-        ui.AddComponent<PRINORIA_LevelLoadStarter>();
-        manager = ui.AddComponent<PRINORIA_GameplayUIManager>();
-        manager.anchor = new GameObject("Anchor") { layer = UiLayer };
-        manager.guiCamera = cam;
-        var pause = new GameObject("PauseButton") { layer = UiLayer };
-        pause.transform.position = new Vector3(560f, 300f, 0f);
-        pause.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
-        pause.AddComponent<PRINORIA_Gameplay_UIRequest>().menuContext = PRINORIA_Gameplay_UIRequest.MenuContext.Pause;
-        manager.objectivePopup = NGUITools.AddChild(manager.anchor, Resources.Load<GameObject>("UI/UI_ObjectivePopup")).GetComponent<UI_Gameplay_ObjectivePopup>();
-        ui.SetActive(true);
-        new GameObject("WeaponProjectiles").AddComponent<SpawnPool>();
-        new GameObject("GameController").AddComponent<PRINORIA_GameController>(); // it begins the level on its Start
+        EngineHost.Step(); // the objects kept from scene to scene take their place
+        EngineHost.LoadScene(scene);
+        manager = Object.FindObjectOfType<PRINORIA_GameplayUIManager>();
         AudioManager.PlayMusic(AudioManager.MusicState.Gameplay);
         EngineHost.Run(0.5f);
     }
@@ -122,41 +87,36 @@ public class GameplayUiTests : GameTest
         Assert.Null(GameObject.Find("Alert_NeedMoreSK(Clone)"));
     }
 
-    // Job 40: an enemy met for the first time pauses the game behind its codex card until the player dismisses it.
+    // Job 40: an enemy seen for the first time pauses the game behind its codex card until the player dismisses it, and
+    // is known from then on.
     [Fact]
     public void CodexCardShowsTheNewEnemyUntilDismissed()
     {
-        BuildLevel();
-        EnemyCatalog.Instance.ForceShowCodex(EnemyBehavior.EnemyType.Scrambles);
-        EngineHost.Run(1f);
+        BuildLevel(knownEnemies: "LilChip");
+        EngineHost.Run(3f);
         Assert.Equal(0f, Time.timeScale);
-        Assert.Equal("Scrambles", Label("Anchor/UI_CodexCard(Clone)/Name"));
-        Assert.NotNull(GameObject.Find("Anchor/UI_CodexCard(Clone)/Card/Scrambles(Clone)"));
+        Assert.Equal("Spinston", Label("Anchor/UI_CodexCard(Clone)/Name"));
+        Assert.NotNull(GameObject.Find("Anchor/UI_CodexCard(Clone)/Card/Spinston(Clone)"));
+        Assert.Equal("LilChip|Spinston", PlayerPrefs.GetString("ENEMY_TYPES"));
 
         Do("tap DismissButton");
         Assert.Null(GameObject.Find("UI_CodexCard(Clone)"));
         Assert.Equal(1f, Time.timeScale);
     }
 
-    // Job 46/45: losing every citizen fails the level; the failed screen's restart reloads the level's scene.
+    // Job 46/45: losing every citizen (Zalvano's captors left alone) fails the level; the failed screen's restart reloads
+    // the level's scene.
     [Fact]
     public void LostLevelShowsTheFailedScreenAndRestarts()
     {
-        BuildLevel();
-        var citizen = new GameObject("Citizen");
-        citizen.AddComponent<Citizen>();
-        CitizenManager.Instance.citizenPrefabs = new System.Collections.Generic.List<GameObject> { citizen };
-        new GameObject("Building").AddComponent<Building>();
-        new GameObject("BuildingManager").AddComponent<BuildingManager>();
-        BuildingManager.Instance.PopulateBuildings();
-        BuildingManager.Instance.TakeCitizenFromBuilding(Object.FindObjectOfType<Building>()).MarkGone();
-        EngineHost.Run(2f);
+        BuildLevel("__GameLevel_ZALVANO_01");
+        EngineHost.Run(12f);
         Assert.NotNull(GameObject.Find("UI_LevelIncomplete(Clone)"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Empty(ObjectiveManager.Instance.ActiveObjectives);
 
         Do("tap RestartButton");
-        Assert.True(Logged("Loading scene: __GameLevel_FUT_01"));
+        Assert.True(Logged("Loading scene: __GameLevel_ZALVANO_01"));
         Assert.Equal(3, ObjectiveManager.Instance.ActiveObjectives.Count);
     }
 
@@ -198,13 +158,14 @@ public class GameplayUiTests : GameTest
         EngineHost.Run(8f);
         const string score = "Anchor/UI_LevelComplete(Clone)/ScoreSummary/";
         Assert.Equal("3 x 100 = 300", Label(score + "HealthBonus/Value"));
-        Assert.Equal("1000", Label(score + "FinalScore"));
+        Assert.Equal("1150", Label(score + "FinalScore"));
         for (int i = 1; i <= 3; i++) Assert.NotNull(GameObject.Find(score + "Star" + i + "/Earned"));
         Assert.NotNull(GameObject.Find(score + "NewHighScore"));
-        Assert.Equal("1000|3", PlayerPrefs.GetString("v2_score_FUT_FUT1"));
+        Assert.Equal("1150|3", PlayerPrefs.GetString("v2_score_FUT_FUT1"));
 
         Do("tap NextButton");
         Assert.True(Logged("Player won the level"));
+        Assert.Equal("__SectorMap", Object.FindObjectOfType<PRINORIA_DestinationObject>().destination);
     }
 
     // The pause menu's restart asks first: "no" leaves the game paused, "yes" restarts the level.
