@@ -15,6 +15,7 @@ public static partial class Scenes
         EngineHost.RegisterScene("GameLevel_TEMPLATE", () => new GameObject("GameLevel_TEMPLATE"));
         EngineHost.RegisterScene("DebugButtonHandler", DebugScreen);
         EngineHost.RegisterScene("OMG_Zalvano", ZalvanoPanel);
+        EngineHost.RegisterScene("Will_Test_Scene", WillTestScene);
         EngineHost.RegisterScene("AttackTest", AttackTestScene);
         EngineHost.RegisterScene("PunkRockIT_AnimationFireTest", PunkRockITFireTest);
         EngineHost.RegisterScene("PutOnPathExample", PutOnPathScene);

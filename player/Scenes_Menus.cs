@@ -175,4 +175,13 @@ public static partial class Scenes
             example.path[i].position = new Vector3(i * 4f - 6f, i % 2 * 3f, 0f);
         }
     }
+
+    // The gameplay UI's test harness, set up by the game as a level is: the jump button completes the first open objective
+    // of the harness's planet, the fire button shows a level complete with a made-up score.
+    static void WillTestScene()
+    {
+        _ = GameSettings.Instance;
+        GameplayUI();
+        new GameObject("Will_Test_Scene").AddComponent<Will_Test_Scene>();
+    }
 }

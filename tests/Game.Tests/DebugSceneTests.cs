@@ -52,6 +52,17 @@ public class DebugSceneTests : GameTest
         Assert.True(Logged("[achievement] ach_chipsahoy +2 steps (3 in all)"));
     }
 
+    // Job 58: the gameplay UI's harness: the fire button shows the level complete screen with its made-up score.
+    [Fact]
+    public void WillTestSceneShowsALevelCompleteOnAFireTap()
+    {
+        Load("Will_Test_Scene");
+        Do("tap FireButton");
+        EngineHost.Run(2f); // the score rolls up
+        Assert.True(Logged("FAKE LEVEL COMPLETE UI"));
+        Assert.Equal("100", GameObject.Find("FinalScore").GetComponent<UILabel>().text);
+    }
+
     // Job 59: the attack test makes its enemy fire every two seconds.
     [Fact]
     public void AttackTestFiresEveryTwoSeconds()

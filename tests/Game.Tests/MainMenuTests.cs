@@ -20,7 +20,6 @@ public class MainMenuTests : GameTest
     [Fact]
     public void PlayButtonPressedAndReleasedSendsAFirstPlayerToTheTutorial()
     {
-        EngineHost.RegisterScene(GameSceneDirectory.GAMELEVEL_TUTORIAL, () => { }); // the level itself is not this test's
         MainMenuButton play = Menu().playButton;
 
         Do("hold PlayButton 0.5");
