@@ -12,13 +12,6 @@ public static class ScreenText
         return Camera.allCameras.Where(c => (c.cullingMask & (1 << go.layer)) != 0).OrderByDescending(c => c.depth).FirstOrDefault();
     }
 
-    static bool Sees(Camera cam, GameObject go)
-    {
-        if ((cam.cullingMask & (1 << go.layer)) == 0) return false;
-        Vector3 v = cam.WorldToViewportPoint(go.transform.position);
-        return (cam.orthographic || v.z > 0f) && v.x >= -0.05f && v.x <= 1.05f && v.y >= -0.05f && v.y <= 1.05f;
-    }
-
     public static string Describe()
     {
         var sb = new StringBuilder();
@@ -28,7 +21,7 @@ public static class ScreenText
             var lines = new List<string>();
             foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
             {
-                if (go.GetComponent<Camera>() != null || !Sees(cam, go)) continue;
+                if (go.GetComponent<Camera>() != null || !cam.Sees(go)) continue;
                 string shown = Shows(go);
                 if (shown != null) lines.Add("  " + go.name + shown);
             }
