@@ -53,7 +53,7 @@ public static class Program
         {
             case "wait": EngineHost.Run(F(c[1])); break;
             case "tap":
-                Touch(c.Length >= 3 ? new Vector2(F(c[1]), F(c[2])) : PointOf(c[1]), null, 0f); break;
+                Touch(c.Length >= 3 && float.TryParse(c[1], NumberStyles.Float, CultureInfo.InvariantCulture, out _) ? new Vector2(F(c[1]), F(c[2])) : PointOf(string.Join(" ", c.Skip(1))), null, 0f); break;
             case "hold":
                 if (c.Length >= 4) Touch(new Vector2(F(c[1]), F(c[2])), null, F(c[3]));
                 else Touch(PointOf(c[1]), null, F(c[2]));

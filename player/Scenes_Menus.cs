@@ -82,11 +82,15 @@ public static partial class Scenes
         screen.cherryDropAnimation.gameObject.AddComponent<UISprite>().spriteName = "cherry";
     }
 
-    // The sector map: it counts the stars kept for the galaxy's planets when it opens.
+    // The sector map: it counts the stars kept for the galaxy's planets when it opens, and shows the planets as buttons
+    // that the UI camera's touches reach; a planet that can be played loads through the loading screen.
     static void SectorMapScene()
     {
         MenuCamera("Main Camera", 0).gameObject.AddComponent<SectorMap_PlanetDebugCamera>();
-        new GameObject("SectorMap").AddComponent<SectorMap>();
+        MenuCamera("UI Camera", FlatLayer).gameObject.AddComponent<UICamera>();
+        var map = new GameObject("SectorMap") { layer = FlatLayer };
+        map.AddComponent<PRINORIA_LevelLoadStarter>();
+        map.AddComponent<SectorMap>();
     }
 
     // A debug screen: NGUI buttons that reset the saved game, give 1000 SK and unlock every planet.

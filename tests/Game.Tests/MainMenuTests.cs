@@ -66,6 +66,42 @@ public class MainMenuTests : GameTest
         Assert.NotNull(GameObject.Find("SectorMap"));
     }
 
+    // Issue 11: the sector map shows each planet with its stars; a returning player's tap on a planet that can be played
+    // loads its level through the loading screen, and remembers it; a locked planet (the promotion's, off) does nothing.
+    [Fact]
+    public void TappingAPlanetThatCanBePlayedOnTheSectorMapLoadsItsLevel()
+    {
+        PlayerPrefs.SetString("PRINORIA_FIRST_INSTALL", "Not the first run of this game.");
+        GameDataManager.SetPlanetUnlock("FUT", "FUT1", true);
+        Menu();
+        Do("tap PlayButton");
+        EngineHost.Run(2f);
+        Assert.Equal("FUT 1 0/3 stars", GameObject.Find("FUT 1").GetComponent<UILabel>().text);
+
+        Do("tap Zalvano 1");
+        EngineHost.Run(2f);
+        Assert.Equal(GameSceneDirectory.SECTOR_MAP, Application.loadedLevelName);
+
+        Do("tap FUT 1");
+        EngineHost.Run(2f);
+        Assert.Equal("__GameLevel_FUT_01", Application.loadedLevelName);
+        Assert.Equal("FUT1", GameDataManager.GetLastPlanet());
+    }
+
+    // The debug unlock shows every planet as playable: the locked promotion planet loads too.
+    [Fact]
+    public void AfterTheDebugUnlockEveryPlanetOfTheSectorMapResponds()
+    {
+        PlayerPrefs.SetInt("UNLOCK_ALL_PLANETS", 1);
+        EngineHost.LoadScene("__SectorMap");
+        EngineHost.Step();
+
+        Do("tap Zalvano 1");
+        EngineHost.Run(2f);
+
+        Assert.Equal("__GameLevel_ZALVANO_01", Application.loadedLevelName);
+    }
+
     // Jobs 13, 52: the sector map counts the stars kept for the galaxy's planets (three a planet, none for the promotion's)
     // and the two star achievements report them.
     [Fact]
