@@ -1,6 +1,6 @@
-// The store scene (__Store): StoreMenu with its tabs, panels, buttons and truck under the UI camera, the item list
-// that the tabs fill, and the truck camera that shows the weapon models and currency packs. The loading screen that
-// loads it opens it.
+// The store scene (__Store): StoreMenu with its tabs, panels, buttons (one buys the next weapon slot from the
+// PlayerLoadout) and truck under the UI camera, the item list that the tabs fill, and the truck camera that shows the
+// weapon models and currency packs. The loading screen that loads it opens it.
 using UnityEngine;
 
 public static partial class Scenes
@@ -91,6 +91,8 @@ public static partial class Scenes
         menu.restoreButtonAnimation = Anim(Button("RestoreButton", root, -260f, -300f, "restore purchases", root, "RestorePurchaseButtonClicked"), "restore_purchase_animate_in");
         menu.skUILabel = Add("SKGiveAmount", root, 100f, -300f, "1000").GetComponent<UILabel>();
         Button("SKGiveButton", root, 260f, -300f, "give SK", root, "OnSKGiveClick");
+        PlayerLoadout loadout = PlayerLoadout.Instance;
+        Button("SlotButton", root, -40f, -300f, "weapon slot " + loadout.NextWeaponSlotCost(), loadout.gameObject, "UnlockWeaponSlot");
         Button("ContinueButton", root, 520f, -300f, "continue", root, "ContinueToLevel");
         menu.notEnoughSKAlert = NGUITools.AddChild(root, Resources.Load<GameObject>(UI_Manager.AssetTag + "/Alert_NeedMoreSK")).GetComponent<Alert_NotEnoughSK>();
 

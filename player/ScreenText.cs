@@ -1,5 +1,6 @@
 // The player's `screen` command: the text form of what the screen shows — the active objects that each camera sees,
-// with what each shows (a label's text, a slider's value, the clip it plays), and what OnGUI drew.
+// with what each shows (a renderer's material, a label's text, a slider's value, the clip it plays), and what OnGUI
+// drew.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -37,7 +38,7 @@ public static class ScreenText
     {
         var parts = new List<string>();
         Renderer r = go.GetComponent<Renderer>();
-        if (r != null && r.enabled) parts.Add("");
+        if (r != null && r.enabled) parts.Add(r.sharedMaterial != null ? " (" + r.sharedMaterial.name + ")" : "");
         foreach (UIWidget w in go.GetComponents<UIWidget>())
             if (w.enabled) parts.Add(w is UILabel l ? " \"" + l.text + "\"" : w is UISprite s && s.spriteName.Length > 0 ? " [" + s.spriteName + "]" : "");
         UISlider slider = go.GetComponent<UISlider>();

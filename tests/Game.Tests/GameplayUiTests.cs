@@ -148,6 +148,9 @@ public class GameplayUiTests : GameTest
         manager.OnWaveCompleteCoolDownBegin(true);
         EngineHost.Run(3f);
         Assert.Equal(new[] { "foil 3 captures 0/3", "save everyone 1/1 done", "avoid the gloop 1/1 done" }, Objectives());
+        string screen = ScreenText.Describe(); // the rows and the weapon bar's icon are on the UI camera's layer
+        Assert.Contains("UI_ObjectiveElement(Clone) \"save everyone\"", screen);
+        Assert.Contains("Icon [icon_SingleScoop]", screen);
 
         Do("tap NextButton"); // the objectives met are paid and give way to the next one
         EngineHost.Run(3f);

@@ -55,6 +55,7 @@ public class StoreTests : GameTest
         EngineHost.Run(1f);
         Assert.True(truck.weapons["Rocket Pop"].activeSelf);
         Assert.False(truck.weapons["Single Scoop"].activeSelf);
+        Assert.Equal("Locked", truck.weapons["Rocket Pop"].renderer.sharedMaterial.name);
 
         Do("tap 640 240"); // the focused item's buy button
         WeaponDataVO rocketPop = WeaponsCatalog.Instance.WeaponDataVOs["RocketPop"];
@@ -62,6 +63,7 @@ public class StoreTests : GameTest
         Assert.Equal(100u, ScoreManager.PlayerCurrency);
         Assert.Equal("800", Item(rocketPop).priceLabel.text);
         Assert.True(truck.weapons["Rocket Pop"].activeSelf);
+        Assert.Equal("RocketPop", truck.weapons["Rocket Pop"].renderer.sharedMaterial.name);
         Assert.True(Logged("[analytics] SK_Purchase"));
 
         Do("tap 640 170"); // its equip button
@@ -72,6 +74,40 @@ public class StoreTests : GameTest
         float yaw = menu.IdealYaw;
         Do("drag 800 580 500 580 0.3");
         Assert.True(menu.IdealYaw - yaw > 300f);
+    }
+
+    // Job 18: the slot button buys the second weapon slot with SK, and the next run finds it.
+    [Fact]
+    public void SlotButtonUnlocksASecondWeaponSlot()
+    {
+        ScoreManager.Instance.AwardCurrency(1000);
+        OpenStore();
+        Assert.Equal("weapon slot 500", GameObject.Find("SlotButton").GetComponent<UILabel>().text);
+
+        Do("tap SlotButton");
+        Assert.Equal(500u, ScoreManager.PlayerCurrency);
+
+        Application.Quit();
+        PlayerPrefs.FilePath = PrefsPath; // the next run
+        Assert.Equal(2, GameDataManager.GetWeaponSlotsAvailable());
+        Assert.Equal(500u, GameDataManager.GetCurrency());
+    }
+
+    // Job 15: a tab opened while the 4th weapon is focused shows its own, shorter list focused on its first item.
+    [Fact]
+    public void TabSwitchFocusesTheNewListsFirstItem()
+    {
+        OpenStore();
+        for (int i = 0; i < 3; i++)
+        {
+            Do("tap NextArrow");
+            EngineHost.Run(0.5f);
+        }
+        Do("tap CurrencyTab");
+        EngineHost.Run(1f);
+        StoreListItem first = Object.FindObjectsOfType<StoreListItem>().First(i => i.index == 0);
+        Assert.True(first.focusHighlight.activeSelf);
+        Assert.Equal(640f, Object.FindObjectOfType<UICamera>().camera.WorldToScreenPoint(first.transform.position).x, 0);
     }
 
     // Job 22: a weapon the player cannot afford brings up the alert with the pack that covers it; the player says no.

@@ -46,6 +46,7 @@ namespace PRINORIA.Store
         private void OnElementsLoaded(List<StoreListItem> items)
         {
             this.storeItems = items;
+            this.currentIndex = 0;
             this.ForceFocusSelect(0);
         }
 
