@@ -41,6 +41,7 @@ public static class Program
                 Console.WriteLine("bad command: " + line + " (" + e.Message + ")");
             }
         }
+        PlayerPrefs.Save(); // the run ends: Unity writes PlayerPrefs when the application quits
         return 0;
     }
 

@@ -93,7 +93,9 @@ public static partial class Scenes
             Hero();
             GameCamera();
             new GameObject("AnimationCurveManager").AddComponent<AnimationCurveManager>();
-            Curve("hover", 2f);
+            Curve("sweep", 2f, Vector2.zero, new Vector2(6f, 0f), Vector2.zero);
+            Curve("hover", 2f, Vector2.zero, new Vector2(0f, 1f), Vector2.zero);
+            Curve("still", 2f);
             if (waves.Length > 0)
             {
                 var enemies = Add<EnemyManager>(new GameObject("EnemyManager"), m =>
@@ -175,24 +177,36 @@ public static partial class Scenes
         cam.AddComponent<PRINORIA_GameCamera>();
     }
 
-    // A path that enemies follow: an animation clip that the AnimationCurveManager hands out by name.
-    static void Curve(string clip, float length)
+    // A path that enemies follow: an animation clip that the AnimationCurveManager hands out by name, which moves its
+    // object through the points (x: degrees about the planet, y: height) spread evenly over its length: "sweep" out to
+    // the side and back, "hover" up and down in place, "still" nowhere.
+    static void Curve(string clip, float length, params Vector2[] points)
     {
         GameObject go = new GameObject(clip);
         Animation a = go.AddComponent<Animation>();
         a.clip = new AnimationClip { name = clip, length = length, wrapMode = WrapMode.Loop };
+        var x = new Keyframe[points.Length];
+        var y = new Keyframe[points.Length];
+        for (int i = 0; i < points.Length; i++)
+        {
+            float time = length * i / (points.Length - 1);
+            x[i] = new Keyframe(time, points[i].x);
+            y[i] = new Keyframe(time, points[i].y);
+        }
+        a.clip.SetCurve("", typeof(Transform), "localPosition.x", new AnimationCurve(x));
+        a.clip.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(y));
         a.AddClip(a.clip, clip);
         go.AddComponent<WelralinAnimationCurve>();
     }
 
     // How a minor wave's enemies come and go: spawned rate seconds apart (all at once at 0) after the delay, each one
-    // stack higher than the one before, each stepping along the hover path as many times as repeats; a capture step
-    // takes a citizen from the building given, an attack step fires (the n-th enemy after the seconds that firing lists
-    // for it).
+    // stack higher than the one before, each stepping along its path (a captor hovers, the others sweep) as many times
+    // as repeats; a capture step takes a citizen from the building given, an attack step fires (the n-th enemy after the
+    // seconds that firing lists for it).
     public class Seq
     {
         public int repeats = 5, capture;
-        public string firing;
+        public string firing, path;
         public float rate = 0.5f, delay, stack = 4f;
         public Type wave = typeof(MinorWave);
     }
@@ -214,7 +228,7 @@ public static partial class Scenes
         }
         else vo = Add<AnimationStep>(wave, s => s.animationStepVO = new AnimationStepVO()).animationStepVO;
         vo.name = "Step 1";
-        vo.animationTargetName = "hover";
+        vo.animationTargetName = seq.path ?? (seq.capture > 0 ? "hover" : "sweep");
         vo.repeatCount = seq.repeats;
         AnimationStepSequence sequence = wave.AddComponent<AnimationStepSequence>();
         sequence.stepsInSequence.AddRange(wave.GetComponents<AnimationStep>());
@@ -376,7 +390,7 @@ public static partial class Scenes
     static MajorWaveBase WheelBossWave(Transform parent)
     {
         return Wave(Minor("FUTBoss", 1, 0f, 50f, new Seq { repeats = 100, wave = typeof(MinorWave_Boss_FUT) }),
-            Minor("DropTarget", 6, 0f, 0f, new Seq { repeats = 19, rate = 0f, stack = 0f, wave = typeof(MinorWave_BossProp_FUT) }))(parent);
+            Minor("DropTarget", 6, 0f, 0f, new Seq { repeats = 19, rate = 0f, stack = 0f, path = "still", wave = typeof(MinorWave_BossProp_FUT) }))(parent);
     }
 
     // The gameplay UI: the UI camera, the manager with its buttons and the HUD under the anchor.

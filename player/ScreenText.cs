@@ -1,5 +1,6 @@
 // The player's `screen` command: the text form of what the screen shows — the active objects that each camera sees,
-// with what each shows (a label's text, a slider's value, the clip it plays), and what OnGUI drew.
+// with what each shows (where a rendered object is on screen, a label's text, a slider's value, the clip it plays),
+// what OnGUI drew, and what the audio sources play.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -22,22 +23,28 @@ public static class ScreenText
             foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
             {
                 if (go.GetComponent<Camera>() != null || !cam.Sees(go)) continue;
-                string shown = Shows(go);
+                string shown = Shows(go, cam);
                 if (shown != null) lines.Add("  " + go.name + shown);
             }
             sb.AppendFormat(" camera {0}: {1} object(s)\n", cam.name, lines.Count);
             foreach (string l in lines) sb.Append(l).Append('\n');
         }
         foreach (string g in EngineHost.GuiLines) sb.Append(' ').Append(g).Append('\n');
+        foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>())
+            if (source.isPlaying && source.clip != null) sb.Append(" audio ").Append(source.clip.name).Append(source.mute ? " (muted)\n" : "\n");
         return sb.ToString().TrimEnd('\n');
     }
 
     // What an object shows on screen, or null when it shows nothing.
-    static string Shows(GameObject go)
+    static string Shows(GameObject go, Camera cam)
     {
         var parts = new List<string>();
         Renderer r = go.GetComponent<Renderer>();
-        if (r != null && r.enabled) parts.Add("");
+        if (r != null && r.enabled)
+        {
+            Vector3 p = cam.WorldToScreenPoint(go.transform.position);
+            parts.Add(string.Format(" at {0:0},{1:0}", p.x, p.y));
+        }
         foreach (UIWidget w in go.GetComponents<UIWidget>())
             if (w.enabled) parts.Add(w is UILabel l ? " \"" + l.text + "\"" : w is UISprite s && s.spriteName.Length > 0 ? " [" + s.spriteName + "]" : "");
         UISlider slider = go.GetComponent<UISlider>();

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): legacy Animation, AnimationState and AnimationClip — clips by name
-// with a length, whose states advance their time once a frame and stop, loop, bounce or hold at the clip's end.
+// with a length, whose states advance their time once a frame and stop, loop, bounce or hold at the clip's end — and
+// AnimationCurve with its Keyframes: a clip's curves move a transform's local position while it plays and when sampled.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,10 +14,53 @@ namespace UnityEngine
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
     public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 
+    public struct Keyframe
+    {
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
+    }
+
+    // Keys with Unity's default (flat) tangents: the value eases from each key to the next, and holds before the first
+    // and after the last.
+    public sealed class AnimationCurve
+    {
+        readonly Keyframe[] keys;
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+        public float Evaluate(float time)
+        {
+            if (keys.Length == 0) return 0f;
+            for (int i = 1; i < keys.Length; i++)
+                if (time < keys[i].time)
+                    return Mathf.SmoothStep(keys[i - 1].value, keys[i].value, (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+            return keys[keys.Length - 1].value;
+        }
+    }
+
     public sealed class AnimationClip : Object
     {
+        // The curves of a transform's local position ("localPosition.x", ".y" or ".z"), by the transform's path.
+        readonly List<(string path, int axis, AnimationCurve curve)> curves = new List<(string, int, AnimationCurve)>();
+
         public float length { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
+
+        public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+        {
+            curves.Add((relativePath, propertyName[propertyName.Length - 1] - 'x', curve));
+        }
+
+        internal void SampleAt(Transform root, float time)
+        {
+            foreach (var c in curves)
+            {
+                Transform t = root.Find(c.path);
+                if (t == null) continue;
+                Vector3 p = t.localPosition;
+                p[c.axis] = c.curve.Evaluate(time);
+                t.localPosition = p;
+            }
+        }
     }
 
     public sealed class AnimationState : TrackedReference
@@ -144,7 +188,7 @@ namespace UnityEngine
 
         public void Rewind() { foreach (AnimationState s in states) { s.time = 0f; s.direction = 1f; } }
         public void Rewind(string name) { AnimationState s = this[name]; if (s != null) { s.time = 0f; s.direction = 1f; } }
-        public void Sample() { }
+        public void Sample() { foreach (AnimationState s in states) if (s.enabled) SampleState(s); }
         public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
         public AnimationClip GetClip(string name) { return m_Clips.FirstOrDefault(e => e.name == name)?.clip; }
@@ -228,6 +272,7 @@ namespace UnityEngine
                     }
                 }
                 Advance(s, deltaTime);
+                if (s.enabled) SampleState(s);
             }
             if (queued.Count > 0 && !isPlaying)
             {
@@ -235,6 +280,13 @@ namespace UnityEngine
                 queued.RemoveAt(0);
                 Play(next.name, PlayMode.StopSameLayer);
             }
+        }
+
+        // A looping state's time past the clip's end is sampled as far into the clip's next pass.
+        void SampleState(AnimationState s)
+        {
+            WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : m_WrapMode;
+            s.clip.SampleAt(transform, mode == WrapMode.Loop ? Mathf.Repeat(s.time, s.length) : s.time);
         }
 
         void Advance(AnimationState s, float deltaTime)

@@ -31,7 +31,7 @@ public class LevelTests : GameTest
     static void PlayFirstWaveOfFut1()
     {
         StartLevel("__GameLevel_FUT_01", "LilChip|Spinston");
-        Play("wait 3", "tap FireButton", "wait 0.4", "tap FireButton", "wait 0.4");
+        Play("wait 3.6", "tap FireButton", "wait 0.4", "tap FireButton", "wait 0.4");
         Play("hold RightButton 1.31", "wait 0.2", "tap FireButton", "wait 0.4", "tap FireButton", "wait 0.4", "hold LeftButton 1.31");
     }
 
@@ -69,7 +69,7 @@ public class LevelTests : GameTest
         Play("tap FireButton", "wait 1.5");
         Assert.True(Logged("Beginning condition: EnemyDefeat"));
 
-        Play("tap DismissButton", "tap FireButton", "wait 0.5", "tap FireButton", "wait 1");
+        Play("tap DismissButton", "wait 0.8", "tap FireButton", "wait 0.5", "tap FireButton", "wait 1");
         Assert.True(Logged("Beginning condition: Radar"));
         Play("hold RightButton 2", "wait 2");
         Assert.True(Logged("new enemy detected: LilChip"));
@@ -144,13 +144,30 @@ public class LevelTests : GameTest
         Assert.Equal("rocket pop", Label("WeaponName"));
     }
 
+    // Job 33: an enemy follows its path: a second after it comes, a LilChip over the start has swept 6 degrees aside
+    // about the planet, at the height it came at, and so again a pass (two seconds) later.
+    [Fact]
+    public void EnemyFollowsItsPath()
+    {
+        StartLevel("__GameLevel_FUT_01", "LilChip|Spinston");
+        while (GameObject.Find("LilChip001") == null) EngineHost.Step();
+        Transform chip = GameObject.Find("LilChip001").transform;
+        Vector3 start = chip.position;
+        foreach (float seconds in new[] { 1f, 2f })
+        {
+            EngineHost.Run(seconds);
+            Assert.InRange(Vector3.Angle(start, chip.position), 5.5f, 6.5f);
+            Assert.InRange(chip.position.magnitude - start.magnitude, -0.1f, 0.1f);
+        }
+    }
+
     // Jobs 32, 41, 42: two shots bring down the LilChips over the start; each scores, the second within the first's
     // combo, and their sprinkletonium flies to the truck.
     [Fact]
     public void EnemiesShotDownScoreWithComboAndDropSK()
     {
         StartLevel("__GameLevel_FUT_01", "LilChip|Spinston");
-        Play("wait 3", "tap FireButton", "wait 0.4", "tap FireButton", "wait 2.5");
+        Play("wait 3.6", "tap FireButton", "wait 0.4", "tap FireButton", "wait 2.5");
         Assert.Equal("210", Label("ScoreLabel"));
         Assert.Equal("2", Label("Combo"));
         Assert.Equal("2", Label("SKDigits"));

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +20,18 @@ public class SaveTests : GameTest
         Assert.Equal("tab\there", DataStore.getString("name"));
         Assert.True(DataStore.hasKey("_Music"));
         Assert.False(DataStore.getBool("_Music"));
+    }
+
+    // The player's run ends as Unity quits: what the game set since it last saved is written, here the high score that
+    // the level complete screen sets.
+    [Fact]
+    public void ARunThatEndsKeepsWhatWasSet()
+    {
+        string script = PrefsPath + ".script";
+        File.WriteAllText(script, "wait 0.5\ntap FireButton\nwait 2\n");
+        Program.Main(new[] { "--prefs", PrefsPath, "--scene", "Will_Test_Scene", script });
+        File.Delete(script);
+        Assert.Contains("v2_score_", File.ReadAllText(PrefsPath));
     }
 
     [Fact]
