@@ -23,7 +23,8 @@ public static partial class Scenes
     public static readonly Action Stage = Level("FUT", "FUT1", null);
     // A captor at each building; then the prototype boss.
     static readonly Action Zalvano01 = Level("FUT", "ARB1", null, Wave(Minor("Spinston", 1, 40f, 40f, new Seq { capture = 1 }),
-        Minor("Spinston", 1, 144f, 40f, new Seq { capture = 2 }), Minor("Spinston", 1, 260f, 40f, new Seq { capture = 3 })), PrototypeBossWave);
+        Minor("Spinston", 1, 144f, 40f, new Seq { capture = 2 }), Minor("Spinston", 1, 260f, 40f, new Seq { capture = 3 })), PrototypeBossWave,
+        EnemyKindsWave);
 
     static GameObject Go(string name, Transform parent = null, float x = 0f, float y = 0f, float z = 0f)
     {
@@ -83,11 +84,13 @@ public static partial class Scenes
             _ = GameSettings.Instance; // kept from the menus, or made for a level started alone
             var controller = new GameObject("GameController").AddComponent<PRINORIA_GameController>();
             controller.audioManagerPrefab = Resources.Load<GameObject>("AudioManager");
-            Add<World>(new GameObject("World"), w => { w.sectorId = sectorId; w.planetId = planetId; w.citizenPrefabs = new List<GameObject> { Resources.Load<GameObject>("Citizens/Citizen") }; });
+            World world = Add<World>(new GameObject("World"), w => { w.sectorId = sectorId; w.planetId = planetId; w.citizenPrefabs = new List<GameObject> { Resources.Load<GameObject>("Citizens/Citizen") }; });
             GameObject planet = new GameObject("Planet") { tag = "Ground" };
             planet.AddComponent<SphereCollider>().radius = 30f;
             planet.AddComponent<PlanetGravityAttractor>();
-            planet.AddComponent<MeshRenderer>();
+            Renderer planetRenderer = planet.AddComponent<MeshRenderer>();
+            planetRenderer.sharedMaterial = new Material((Shader)null) { name = "Planet" };
+            Sky(world.gameObject, planetRenderer);
             Pools();
             Town();
             Hero();
@@ -120,6 +123,7 @@ public static partial class Scenes
 
     static void Town()
     {
+        Material town = new Material((Shader)null) { name = "Town" }; // shared, darkened by the day's light
         new GameObject("CitizenManager").AddComponent<CitizenManager>();
         new GameObject("BuildingManager").AddComponent<BuildingManager>();
         for (int i = 0; i < BuildingHeadings.Length; i++)
@@ -127,7 +131,9 @@ public static partial class Scenes
             GameObject b = Go("Building" + (i + 1));
             b.transform.position = OnPlanet(BuildingHeadings[i], 30f);
             b.transform.rotation = Quaternion.Euler(0f, 0f, BuildingHeadings[i]);
-            b.AddComponent<MeshRenderer>();
+            b.AddComponent<MeshRenderer>().sharedMaterial = town;
+            b.AddComponent<BuildingRenderer>();
+            if (i == 0) b.AddComponent<FUT_LightTimeShiftBuildingRenderer>();
             b.AddComponent<Building>().buildingId = i + 1;
         }
     }
@@ -142,7 +148,7 @@ public static partial class Scenes
         truck.layer = HeroLayer;
         truck.AddComponent<SphereCollider>().radius = 1f;
         truck.AddComponent<HeroPhysics>();
-        truck.AddComponent<MeshRenderer>();
+        var paint = truck.AddComponent<SkinnedMeshRenderer>();
         GameObject model = Go("animatedTruck", hero.transform, 0f, 31f);
         Clips(model, 0.5f, "suspension", "rocking", "frontStop", "backStop", "hit");
         Go("suspension", model.transform);
@@ -160,6 +166,10 @@ public static partial class Scenes
             h.pSys_Fast_L = Fx("SpeedFastL");
             h.pSys_Fast_R = Fx("SpeedFastR");
             h._speedWeight = 1200f; // degrees a second at full throttle, times the truck's distance from the centre
+            // What the player may own: the coin doubler (equipped where it was bought) and the truck's paint.
+            h.coinDoubler = Go("CoinDoubler", hero.transform).AddComponent<CoinMultiplier>();
+            h.heroSkin = Add<HeroSkin>(Go("Skin", hero.transform), s => s.skinMaterial = new Material((Shader)null) { name = "Truck" });
+            h.heroRenderer = paint;
         });
     }
 
@@ -419,16 +429,48 @@ public static partial class Scenes
             c.citizenUIPrefab = Resources.Load<GameObject>("UI/UI_CitizenIndicator");
             c.citizenDelay = 0.3f;
         });
+        // Each number is drawn only while its clip plays (scaled up from nothing and back).
         Add<UI_GameplayCountdown>(Go("Countdown", hud, 0f, 120f), c =>
         {
             c.number3 = Clips(Ui("Count3", c.transform, 0f, 0f, "3"), 1f, "count_in");
             c.number2 = Clips(Ui("Count2", c.transform, 0f, 0f, "2"), 1f, "count_in");
             c.number1 = Clips(Ui("Count1", c.transform, 0f, 0f, "1"), 1f, "count_in");
             c.stepFinal = Clips(Ui("CountGo", c.transform, 0f, 0f, "go!"), 1f, "count_in");
+            foreach (Transform number in c.transform) number.localScale = Vector3.zero;
         });
         Button("StoreButton", hud, 460f, 310f, "store", ui, "QuitGame");
         manager.waveCompleteUI = WaveComplete(anchor);
         manager.objectivePopup = NGUITools.AddChild(anchor.gameObject, Resources.Load<GameObject>("UI/UI_ObjectivePopup")).GetComponent<UI_Gameplay_ObjectivePopup>();
         return anchor;
+    }
+
+    // The day passing: World's Light_TimeShift takes the sun and the ambient light through the day's colours, a step at
+    // each wave, darkening the planet, the town and the sky (found by their markers); the sky's backplate behind the
+    // planet is a background layer that turns with the hero.
+    static void Sky(GameObject world, Renderer planet)
+    {
+        Add<Light_TimeShift>(world, t =>
+        {
+            t.OneLightRef = Go("Sun", null, 0f, 100f, 50f).AddComponent<Light>();
+            t.planetRenderer = planet;
+            t.colors = new List<Color> { new Color(0.9f, 0.9f, 0.9f, 0f), new Color(1f, 0.8f, 0.6f, 0f), new Color(0.6f, 0.5f, 0.8f, 0f), new Color(0.3f, 0.3f, 0.5f, 0f) };
+            t.changeTimes = new List<float> { 3f, 3f, 3f, 3f };
+        });
+        GameObject sky = Go("Sky", null, 0f, 40f, -60f);
+        sky.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "Sky" };
+        sky.AddComponent<FUT_LevelBackplateRenderer>();
+        sky.AddComponent<Parallax>();
+    }
+
+    // Zalvano 1's last wave: the other enemy kinds one after another near the start, each firing its own way at the
+    // truck below (so that each new kind's codex card comes up in turn): a LilChip2, a Ray with its beam, a Peaboty
+    // (twin shots), a Peaboty2 (totem discs), a PunkRockit (rockets), a Zippy, a Scrambles (gloop) and a Spinston2.
+    static MajorWaveBase EnemyKindsWave(Transform parent)
+    {
+        Seq Fires(float delay) { return new Seq { firing = "t|0_3", delay = delay }; }
+        return Wave(Minor("LilChip2", 1, 0f, 44f, Fires(0f)), Minor("Ray", 1, -12f, 40f, Fires(2.5f)),
+            Minor("Peaboty", 1, -22f, 44f, Fires(5f)), Minor("Peaboty2", 1, 22f, 44f, Fires(7.5f)),
+            Minor("PunkRockit", 1, 30f, 46f, Fires(10f)), Minor("Zippy", 1, 12f, 48f, Fires(12.5f)),
+            Minor("Scrambles", 1, -32f, 46f, Fires(15f)), Minor("Spinston2", 1, 40f, 40f, new Seq { delay = 17.5f }))(parent);
     }
 }

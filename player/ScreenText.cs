@@ -28,6 +28,8 @@ public static class ScreenText
             sb.AppendFormat(" camera {0}: {1} object(s)\n", cam.name, lines.Count);
             foreach (string l in lines) sb.Append(l).Append('\n');
         }
+        foreach (Light light in Object.FindObjectsOfType<Light>())
+            sb.AppendFormat(" light {0}: ambient {1}, intensity {2:0.00}\n", light.name, RenderSettings.ambientLight.ToString("F2"), light.intensity);
         foreach (string g in EngineHost.GuiLines) sb.Append(' ').Append(g).Append('\n');
         return sb.ToString().TrimEnd('\n');
     }
@@ -35,6 +37,11 @@ public static class ScreenText
     // What an object shows on screen, or null when it shows nothing.
     static string Shows(GameObject go)
     {
+        // An object of no size shows nothing, unless a clip plays on it (the stand-in's clips keep no curves: a clip
+        // that plays is taken to show what it animates).
+        Animation anim = go.GetComponent<Animation>();
+        Vector3 size = go.transform.lossyScale;
+        if ((size.x == 0f || size.y == 0f) && (anim == null || !anim.isPlaying)) return null;
         var parts = new List<string>();
         Renderer r = go.GetComponent<Renderer>();
         if (r != null && r.enabled) parts.Add("");
@@ -42,7 +49,6 @@ public static class ScreenText
             if (w.enabled) parts.Add(w is UILabel l ? " \"" + l.text + "\"" : w is UISprite s && s.spriteName.Length > 0 ? " [" + s.spriteName + "]" : "");
         UISlider slider = go.GetComponent<UISlider>();
         if (slider != null) parts.Add(" " + slider.sliderValue.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
-        Animation anim = go.GetComponent<Animation>();
         if (anim != null && anim.isPlaying && parts.Count > 0)
             foreach (AnimationState state in anim) if (state.enabled) parts.Add(" <" + state.name + ">");
         return parts.Count == 0 ? null : string.Join("", parts);

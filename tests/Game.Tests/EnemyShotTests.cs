@@ -103,4 +103,34 @@ public class EnemyShotTests : GameTest
         ray.SendMessage("EndFiring");
         Assert.Null(Object.FindObjectOfType<EnemyProjectile_Beam>());
     }
+
+    // An enemy of the level's prefab over the truck, at the heading (degrees) and height.
+    static T FromPrefab<T>(string prefab, float heading, float height) where T : EnemyBehavior
+    {
+        Quaternion rotation = Quaternion.Euler(0f, 0f, heading);
+        return ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Enemies/" + prefab), rotation * Vector3.up * height, rotation)).GetComponent<T>();
+    }
+
+    [Fact]
+    public void PeabotyTwinShotHitsTheHero()
+    {
+        EnemyBehavior_Attack_PewPew peaboty = null;
+        Level.Load(() => peaboty = FromPrefab<EnemyBehavior_Attack_PewPew>("Peaboty", 4f, 40f)); // its left shot falls on the truck
+
+        peaboty.SendMessage("DoFiring");
+        Assert.Equal(2, Object.FindObjectsOfType<EnemyProjectile_MingProjectile>().Length);
+        EngineHost.Run(2f);
+        Assert.Equal(2, health);
+    }
+
+    [Fact]
+    public void TotemDiscRollsRoundThePlanetIntoTheHero()
+    {
+        EnemyBehavior_Attack_Totem totem = null;
+        Level.Load(() => totem = FromPrefab<EnemyBehavior_Attack_Totem>("Peaboty2", 30f, 31f)); // low, beside the truck
+
+        totem.SendMessage("DoFiring");
+        EngineHost.Run(2f);
+        Assert.Equal(2, health);
+    }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -20,9 +21,9 @@ public class LevelTests : GameTest
     static string Label(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
 
     // Zalvano's first wave: the player saves the citizen of the first building from its captor, the other two are taken.
-    static void SaveOneCitizenInZalvano()
+    static void SaveOneCitizenInZalvano(string knownEnemies = "Spinston")
     {
-        StartLevel("__GameLevel_ZALVANO_01", "Spinston");
+        StartLevel("__GameLevel_ZALVANO_01", knownEnemies);
         Play("wait 3", "hold RightButton 1.31", "wait 0.3", "tap FireButton", "wait 0.4", "tap FireButton", "wait 11");
     }
 
@@ -48,9 +49,12 @@ public class LevelTests : GameTest
         Assert.True(GameObject.Find("Count1").animation.isPlaying);
         Assert.Empty(Enemies());
 
+        Assert.DoesNotContain("Count2", ScreenText.Describe()); // only the number whose clip plays is drawn // only the number whose clip plays is drawn
+
         EngineHost.Run(1f);
         Assert.True(GameObject.Find("CountGo").animation.isPlaying);
         Assert.NotEmpty(Enemies());
+        Assert.DoesNotContain("Count1", ScreenText.Describe());
     }
 
     // Job 51: after the story, the tutorial's conditions pass one by one as the player does what each popup asks, and
@@ -96,7 +100,7 @@ public class LevelTests : GameTest
         Assert.NotNull(Object.FindObjectOfType<EnemyBehavior_Boss_TEST>());
     }
 
-    // Job 36: the prototype boss comes down over the start, and the truck below it shoots it down; the level is won.
+    // Job 36: the prototype boss comes down over the start, and the truck below it shoots it down; its wave is won.
     [Fact]
     public void PrototypeBossIsShotDown()
     {
@@ -105,7 +109,55 @@ public class LevelTests : GameTest
         for (int i = 0; i < 5; i++) Play("tap FireButton", "wait 0.4");
         Play("wait 1");
         Assert.Null(Object.FindObjectOfType<EnemyBehavior_Boss_TEST>());
+        Assert.Equal(2, EngineHost.Lines.Count(l => l.Contains("CoolEndOfWave")));
+    }
+
+    // The prototype boss is on screen over the truck, rises and sweeps its beam, which reaches the ground and takes
+    // the hero's health.
+    [Fact]
+    public void PrototypeBossBeamReachesTheHeroBelow()
+    {
+        SaveOneCitizenInZalvano();
+        Play("tap NextWaveButton", "wait 3", "hold LeftButton 1.31", "wait 4");
+        Assert.Contains("  prototypeBoss\n", ScreenText.Describe());
+        Play("wait 7");
+        Assert.Contains("  Beam\n", ScreenText.Describe());
+        Assert.True(PlayerLoadout.Instance.GetPlayerHealth() < PlayerLoadout.START_HEALTH);
+    }
+
+    // Zalvano 1's last wave brings every other enemy kind, and each fires its own shot at the truck.
+    [Fact]
+    public void LastWaveOfZalvanoBringsEveryOtherEnemyKind()
+    {
+        SaveOneCitizenInZalvano("LilChip2|Scrambles|Spinston|Spinston2|Peaboty|Peaboty2|PunkRockit|Ray|Zippy");
+        Play("tap NextWaveButton", "wait 3", "hold LeftButton 1.31");
+        for (int i = 0; i < 5; i++) Play("tap FireButton", "wait 0.4");
+        Play("wait 4.4", "tap NextWaveButton", "wait 1", "tap FireButton", "wait 0.4", "tap FireButton"); // the LilChip2 over the truck
+        var seen = new HashSet<string>();
+        for (int i = 0; i < 60; i++)
+        {
+            Play("wait 0.5");
+            foreach (EnemyBehavior e in Object.FindObjectsOfType<EnemyBehavior>()) seen.Add(e.GetType().Name + " " + e.enemyType);
+            foreach (Hazard shot in Object.FindObjectsOfType<Hazard>()) seen.Add(shot.name.TrimEnd('0', '1', '2'));
+        }
+        Assert.Superset(new HashSet<string> { "EnemyBehavior_Attack LilChip2", "EnemyBehavior_Attack_Ray Ray",
+            "EnemyBehavior_Attack_PewPew Peaboty", "EnemyBehavior_Attack_Totem Peaboty2", "EnemyBehavior_Attack_PunkRockIT PunkRockit",
+            "EnemyBehavior_Attack_Speedy Zippy", "EnemyBehavior_Attack_Scrambles Scrambles", "EnemyBehavior_Capture Spinston2",
+            "RayBeam", "MingShot", "totemProjectile", "PunkMissile", "EnemyShot", "ScramblesBallBomb" }, seen);
         Assert.True(Logged("All Waves are completed"));
+    }
+
+    // Day and night: the light takes its next colour as a wave begins, and the sky turns by half the truck's turn.
+    [Fact]
+    public void LightChangesAtAWaveAndTheSkyTurnsWithTheTruck()
+    {
+        StartLevel("__GameLevel_FUT_01", "LilChip|Spinston");
+        Play("wait 6");
+        Assert.Equal(new Color(1f, 0.8f, 0.6f, 0f), RenderSettings.ambientLight);
+        Transform sky = GameObject.Find("Sky").transform;
+        float start = sky.eulerAngles.z;
+        Play("hold RightButton 1");
+        Assert.InRange(Mathf.DeltaAngle(start, sky.eulerAngles.z), 0.45f * Heading(), 0.55f * Heading());
     }
 
     // Jobs 27, 28, 30, 31: the arrows drive the truck round the planet, the jump button lifts it off the ground until it
@@ -154,6 +206,21 @@ public class LevelTests : GameTest
         Assert.Equal("210", Label("ScoreLabel"));
         Assert.Equal("2", Label("Combo"));
         Assert.Equal("2", Label("SKDigits"));
+    }
+
+    // The hero equips the coin doubler that the player owns: the same two LilChips drop twice the SK.
+    [Fact]
+    public void OwnedCoinDoublerDoublesTheSK()
+    {
+        PlayerPrefs.SetString("ENEMY_TYPES", "LilChip|Spinston");
+        GameplayUiTests.StartGame();
+        EngineHost.Step();
+        GameDataManager.SetHasCoinDoubler(true);
+        EngineHost.LoadScene("__GameLevel_FUT_01");
+        Play("wait 3", "tap FireButton", "wait 0.4", "tap FireButton", "wait 2.5");
+        string sk = Label("SKDigits");
+        ScoreManager.Instance.SetInitialCurrencyMultiplier(1); // kept from run to run, as in the game
+        Assert.Equal("4", sk);
     }
 
     // Jobs 37, 38: the captor shot down mid-capture lets its citizen go home; the one left alone carries its citizen off.
