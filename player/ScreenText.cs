@@ -37,11 +37,10 @@ public static class ScreenText
     // What an object shows on screen, or null when it shows nothing.
     static string Shows(GameObject go)
     {
-        // An object of no size shows nothing, unless a clip plays on it (the stand-in's clips keep no curves: a clip
-        // that plays is taken to show what it animates).
+        // An object of no size with clips of its own shows only while one plays (the stand-in's clips keep no curves: a
+        // clip that plays is taken to show the object that it scales up from nothing).
         Animation anim = go.GetComponent<Animation>();
-        Vector3 size = go.transform.lossyScale;
-        if ((size.x == 0f || size.y == 0f) && (anim == null || !anim.isPlaying)) return null;
+        if (anim != null && go.transform.localScale == Vector3.zero && !anim.isPlaying) return null;
         var parts = new List<string>();
         Renderer r = go.GetComponent<Renderer>();
         if (r != null && r.enabled) parts.Add("");
