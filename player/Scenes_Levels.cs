@@ -21,7 +21,7 @@ public static partial class Scenes
         Minor("LilChip", 2, 100f, 44f, new Seq { firing = "t|0_1|1_2", repeats = 10 })), WheelBossWave);
     // FUT 1 without its waves: the stage for enemies that a caller brings (the tests of single enemies and weapons).
     public static readonly Action Stage = Level("FUT", "FUT1", null);
-    // A captor at each building; then the prototype boss.
+    // A captor at each building; then the prototype boss; then the other enemy kinds, one after another.
     static readonly Action Zalvano01 = Level("FUT", "ARB1", null, Wave(Minor("Spinston", 1, 40f, 40f, new Seq { capture = 1 }),
         Minor("Spinston", 1, 144f, 40f, new Seq { capture = 2 }), Minor("Spinston", 1, 260f, 40f, new Seq { capture = 3 })), PrototypeBossWave,
         EnemyKindsWave);
