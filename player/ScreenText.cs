@@ -29,6 +29,8 @@ public static class ScreenText
             sb.AppendFormat(" camera {0}: {1} object(s)\n", cam.name, lines.Count);
             foreach (string l in lines) sb.Append(l).Append('\n');
         }
+        foreach (Light light in Object.FindObjectsOfType<Light>())
+            sb.AppendFormat(" light {0}: ambient {1}, intensity {2:0.00}\n", light.name, RenderSettings.ambientLight.ToString("F2"), light.intensity);
         foreach (string g in EngineHost.GuiLines) sb.Append(' ').Append(g).Append('\n');
         foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>())
             if (source.isPlaying && source.clip != null) sb.Append(" audio ").Append(source.clip.name).Append(source.mute ? " (muted)\n" : "\n");
@@ -38,6 +40,10 @@ public static class ScreenText
     // What an object shows on screen, or null when it shows nothing.
     static string Shows(GameObject go, Camera cam)
     {
+        // An object of no size with clips of its own shows only while one plays (the stand-in's clips keep no curves: a
+        // clip that plays is taken to show the object that it scales up from nothing).
+        Animation anim = go.GetComponent<Animation>();
+        if (anim != null && go.transform.localScale == Vector3.zero && !anim.isPlaying) return null;
         var parts = new List<string>();
         Renderer r = go.GetComponent<Renderer>();
         if (r != null && r.enabled)
@@ -49,7 +55,6 @@ public static class ScreenText
             if (w.enabled) parts.Add(w is UILabel l ? " \"" + l.text + "\"" : w is UISprite s && s.spriteName.Length > 0 ? " [" + s.spriteName + "]" : "");
         UISlider slider = go.GetComponent<UISlider>();
         if (slider != null) parts.Add(" " + slider.sliderValue.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
-        Animation anim = go.GetComponent<Animation>();
         if (anim != null && anim.isPlaying && parts.Count > 0)
             foreach (AnimationState state in anim) if (state.enabled) parts.Add(" <" + state.name + ">");
         return parts.Count == 0 ? null : string.Join("", parts);
