@@ -40,8 +40,8 @@ public static class ScreenText
     // What an object shows on screen, or null when it shows nothing.
     static string Shows(GameObject go, Camera cam)
     {
-        // An object of no size with clips of its own shows only while one plays (the stand-in's clips keep no curves: a
-        // clip that plays is taken to show the object that it scales up from nothing).
+        // An object of no size with clips of its own shows only while one plays: such a clip (the countdown's numbers)
+        // is taken to scale it up from nothing and back, as the game's clips do.
         Animation anim = go.GetComponent<Animation>();
         if (anim != null && go.transform.localScale == Vector3.zero && !anim.isPlaying) return null;
         var parts = new List<string>();
