@@ -90,11 +90,10 @@ public static partial class Scenes
             planet.AddComponent<PlanetGravityAttractor>();
             Renderer planetRenderer = planet.AddComponent<MeshRenderer>();
             planetRenderer.sharedMaterial = new Material((Shader)null) { name = "Planet" };
-            Sky(world.gameObject, planetRenderer);
             Pools();
             Town();
             Hero();
-            GameCamera();
+            Sky(world.gameObject, planetRenderer, GameCamera());
             new GameObject("AnimationCurveManager").AddComponent<AnimationCurveManager>();
             Curve("sweep", 2f, Vector2.zero, new Vector2(6f, 0f), Vector2.zero);
             Curve("hover", 2f, Vector2.zero, new Vector2(0f, 1f), Vector2.zero);
@@ -177,7 +176,7 @@ public static partial class Scenes
 
     // The game camera hangs from a pivot at the planet's centre, which turns with the truck; it looks at the planet
     // from in front, so that the truck's right is the screen's right.
-    static void GameCamera()
+    static Transform GameCamera()
     {
         GameObject pivot = new GameObject("CameraPivot");
         GameObject cam = Go("Main Camera", pivot.transform, 0f, 36f, 40f);
@@ -185,6 +184,7 @@ public static partial class Scenes
         cam.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
         cam.AddComponent<Camera>().cullingMask = ~(1 << GuiLayer);
         cam.AddComponent<PRINORIA_GameCamera>();
+        return cam.transform;
     }
 
     // A path that enemies follow: an animation clip that the AnimationCurveManager hands out by name, which moves its
@@ -211,8 +211,8 @@ public static partial class Scenes
 
     // How a minor wave's enemies come and go: spawned rate seconds apart (all at once at 0) after the delay, each one
     // stack higher than the one before, each stepping along its path (a captor hovers, the others sweep) as many times
-    // as repeats; a capture step takes a citizen from the building given, an attack step fires (the n-th enemy after the
-    // seconds that firing lists for it).
+    // as repeats; a captor's capture step, after one pass that brings it in, takes a citizen from the building given, an
+    // attack step fires (the n-th enemy after the seconds that firing lists for it).
     public class Seq
     {
         public int repeats = 5, capture;
@@ -226,6 +226,7 @@ public static partial class Scenes
         AnimationStepVO vo;
         if (seq.capture > 0)
         {
+            Add<AnimationStep>(wave, s => s.animationStepVO = new AnimationStepVO { name = "Step 1", animationTargetName = "hover" });
             var capture = new AnimationStepCaptureVO { buildingId = seq.capture, captureTimingModifier = 0.5f, stepType = AnimationStepVO.AnimationStepType.CaptureStep };
             Add<AnimationStep_Capture>(wave, s => s.animationStepVO = s.animationStepCaptureVO = capture);
             vo = capture;
@@ -237,7 +238,7 @@ public static partial class Scenes
             vo = attack;
         }
         else vo = Add<AnimationStep>(wave, s => s.animationStepVO = new AnimationStepVO()).animationStepVO;
-        vo.name = "Step 1";
+        vo.name = seq.capture > 0 ? "Step 2" : "Step 1";
         vo.animationTargetName = seq.path ?? (seq.capture > 0 ? "hover" : "sweep");
         vo.repeatCount = seq.repeats;
         AnimationStepSequence sequence = wave.AddComponent<AnimationStepSequence>();
@@ -460,8 +461,8 @@ public static partial class Scenes
 
     // The day passing: World's Light_TimeShift takes the sun and the ambient light through the day's colours, a step at
     // each wave, darkening the planet, the town and the sky (found by their markers); the sky's backplate behind the
-    // planet is a background layer that turns with the hero.
-    static void Sky(GameObject world, Renderer planet)
+    // planet is the level's background layer, which hangs from the game camera and turns back against the hero.
+    static void Sky(GameObject world, Renderer planet, Transform camera)
     {
         Add<Light_TimeShift>(world, t =>
         {
@@ -473,7 +474,7 @@ public static partial class Scenes
         GameObject sky = Go("Sky", null, 0f, 40f, -60f);
         sky.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "Sky" };
         sky.AddComponent<FUT_LevelBackplateRenderer>();
-        sky.AddComponent<Parallax>();
+        sky.AddComponent<Parallax_LevelBackground>().toParentTo = camera;
     }
 
     // Zalvano 1's last wave: the other enemy kinds one after another near the start, each firing its own way at the

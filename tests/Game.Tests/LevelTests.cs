@@ -155,6 +155,7 @@ public class LevelTests : GameTest
         Play("wait 6");
         Assert.Equal(new Color(1f, 0.8f, 0.6f, 0f), RenderSettings.ambientLight);
         Transform sky = GameObject.Find("Sky").transform;
+        Assert.Equal(Camera.main.transform, sky.parent); // the level's background layer hangs from the game camera
         float start = sky.eulerAngles.z;
         Play("hold RightButton 1");
         Assert.InRange(Mathf.DeltaAngle(start, sky.eulerAngles.z), 0.45f * Heading(), 0.55f * Heading());
@@ -251,6 +252,19 @@ public class LevelTests : GameTest
         Assert.Empty(town[2].citizens);
         Assert.True(town[2].citizenOut == null || town[2].citizenOut.isGone);
         Assert.Equal(2, CitizenManager.Instance.ActiveCitizenCount);
+    }
+
+    // Job 39: a captor comes onto the radar before it captures; while it takes its citizen, the radar's capture
+    // indicator shows the citizen and calls for help.
+    [Fact]
+    public void RadarWarnsOfACapture()
+    {
+        StartLevel("__GameLevel_FUT_01", "LilChip|Spinston");
+        Play("wait 5");
+        string screen = ScreenText.Describe();
+        Assert.Contains("Citizen [radar_citizen]", screen);
+        Assert.Contains("Help \"help!\"", screen);
+        Assert.False(Logged("is not in enemyDictionary"));
     }
 
     // Job 36: the wheel boss: a shot starts its wheel, another stops it, six drop targets rise with the wheel's colour
