@@ -250,7 +250,7 @@ public class AchievementManager
                     {
                         if (result)
                         {
-                            if (iosAchievements[id].completed)
+                            if (iosAchievements.ContainsKey(id) && iosAchievements[id].completed)
                             {
                                 iosAchievements.Remove(id);
                             }
@@ -267,7 +267,7 @@ public class AchievementManager
                     // report succeeded.
                     Social.ReportProgress(id, completion, success =>
                     {
-                        if (iosAchievements[id].completed)
+                        if (iosAchievements.ContainsKey(id) && iosAchievements[id].completed)
                         {
                             iosAchievements.Remove(id);
                         }
@@ -277,7 +277,7 @@ public class AchievementManager
                 {
                     ((PlayGamesPlatform)Social.Active).IncrementAchievement(id, increment, success =>
                     {
-                        if (success && iosAchievements[id].completed)
+                        if (success && iosAchievements.ContainsKey(id) && iosAchievements[id].completed)
                         {
                             iosAchievements.Remove(id);
                         }

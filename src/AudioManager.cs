@@ -163,6 +163,7 @@ public class AudioManager : MonoBehaviour
     public AudioClip StoreMusic;
 
     AudioSource AmbientSource;
+    bool musicPaused; // set when a pause stops music that was playing
 
     public float SoundFXVolume = 0.7f;
 
@@ -671,7 +672,7 @@ public class AudioManager : MonoBehaviour
                     }
                     case AudioState.EnemyProjectile_Hit:
                     {
-                        PlayAudioOneShot(RayHit);
+                        PlayAudioOneShot(RayHitTruck);
                         break;
                     }
                     case AudioState.EnemyProjectile_Load:
@@ -842,7 +843,7 @@ public class AudioManager : MonoBehaviour
         // Scan Through Any Existing Game ObjectSounds
         foreach (AudioSource audioSrc in soundSources)
         {
-            if (!audioSrc.isPlaying)
+            if (!audioSrc.isPlaying && !loopingChannels.ContainsValue(audioSrc))
             {
                 return audioSrc;
             }
@@ -962,6 +963,7 @@ public class AudioManager : MonoBehaviour
                 if (AmbientSource != null && AmbientSource.isPlaying)
                 {
                     AmbientSource.Pause();
+                    musicPaused = true;
                 }
             }
         }
@@ -982,10 +984,11 @@ public class AudioManager : MonoBehaviour
             // Unpause Music
             if (music)
             {
-                if (AmbientSource != null && !AmbientSource.isPlaying)
+                if (AmbientSource != null && !AmbientSource.isPlaying && musicPaused)
                 {
                     AmbientSource.Play();
                 }
+                musicPaused = false;
             }
         }
     }

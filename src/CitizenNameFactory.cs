@@ -63,7 +63,7 @@ public class CitizenNameFactory : MonoBehaviour
 
             fullName = firstName + " " + lastName;
             
-            if (!namesInUseCount.ContainsKey(fullName))
+            if (!uniqueNamesInUse.Contains(fullName))
             {
                 break;
             }
@@ -89,7 +89,7 @@ public class CitizenNameFactory : MonoBehaviour
 
             fullName = firstName + " " + lastName;
             
-            if (!namesInUseCount.ContainsKey(fullName))
+            if (!uniqueNamesInUse.Contains(fullName))
             {
                 break;
             }
@@ -130,7 +130,7 @@ public class CitizenNameFactory : MonoBehaviour
 
             fullName = firstName + " " + lastName;
             
-            if (!namesInUseCount.ContainsKey(fullName))
+            if (!uniqueNamesInUse.Contains(fullName))
             {
                 break;
             }

@@ -127,7 +127,7 @@ public class GameItemDataVO
 
     protected bool CanDeserializeData(XmlNode inData)
     {
-        if (inData.Value != null || inData.Value != string.Empty)
+        if (inData.Value != null && inData.Value != string.Empty)
         {
             return true;
         }

@@ -73,9 +73,9 @@ public class MinorWave : MonoBehaviour
 		minorWaveListId = inMinorWaveListId;
 		minorWaveId = inMinorWaveId;
 
-		Begin();
-
 		enemyMinorWaveName = gameObject.name;
+
+		Begin();
 	}
 	
 	public virtual void Begin()
@@ -235,8 +235,6 @@ public class MinorWave : MonoBehaviour
 		// are within the scope of an EnemyBehavior object
 		completeEnemy.OnEnemyComplete -= OnEnemyComplete;
 		
-		HandleCasualty(completeEnemy);
-		
 		// Check to see if this enemy was the last in the wave list
 		if(activeEnemyList.Contains(completeEnemy))
 		{
@@ -247,6 +245,8 @@ public class MinorWave : MonoBehaviour
 				waveComplete = true;
 			}
 		}
+		
+		HandleCasualty(completeEnemy);
 	}
 
 	protected virtual void SpawnNext()

@@ -107,13 +107,13 @@ public class MinorWaveList_Tutorial : MinorWaveList
 				activeMinorWaves.Remove(completeWaves[i]);
 			}
 		}
-		
-		completeWaves.Clear();
 
-		if(activeMinorWaves.Count == 0)
+		if(completeWaves.Count > 0 && activeMinorWaves.Count == 0)
 		{
 			NotifyGlobalMinorWaveListComplete();
 		}
+		
+		completeWaves.Clear();
 	}
 
 	void OnConditionComplete()

@@ -33,7 +33,7 @@ public class PRINORIAPlayground : MonoBehaviour {
 		if(launchArguments.Contains("prinoria://award/")) {
 			string token = launchArguments.Replace("prinoria://award/", string.Empty);
 			mainActivity.CallStatic("postHTTP", 
-				"http://robots.fenvilor.com/award", 
+				"https://robots.fenvilor.com/award", 
 				"token=" + token, 
 				"PRINORIAPlayground", 
 				"CheckAwardSK");
@@ -76,17 +76,17 @@ public class PRINORIAPlayground : MonoBehaviour {
 					+ "&progress2=" + progress2
 					+ "&progress3=" + progress3
 					+ "&session_token=" + sessionToken;
-			mainActivity.CallStatic("postHTTP", "http://robots.fenvilor.com/updateSession", args, "PRINORIAPlayground", "Ignore");
+			mainActivity.CallStatic("postHTTP", "https://robots.fenvilor.com/updateSession", args, "PRINORIAPlayground", "Ignore");
 		}		
 	}
 	
 	public static void RegisterWithPlayground () {
 		
-		mainActivity.CallStatic("openWebview", "http://robots.fenvilor.com/register?session_token=" + sessionToken);	
+		mainActivity.CallStatic("openWebview", "https://robots.fenvilor.com/register?session_token=" + sessionToken);	
 	}
 	
 	public static void LogEvent(string type = "", string key = "", string value = "") {
-		mainActivity.CallStatic("postHTTP", "http://robots.fenvilor.com/logEvent", "type=" + type + "&key=" + key + "&value=" + value + "&session_token=" + sessionToken, "PRINORIAPlayground", "Ignore");
+		mainActivity.CallStatic("postHTTP", "https://robots.fenvilor.com/logEvent", "type=" + type + "&key=" + key + "&value=" + value + "&session_token=" + sessionToken, "PRINORIAPlayground", "Ignore");
 	}
 	
 	public void HandleSessionStarted(string reply) {

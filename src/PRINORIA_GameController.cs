@@ -228,10 +228,9 @@ public class PRINORIA_GameController : MonoBehaviour {
 		if (world != null) 
 		{
 			ScoreManager.Instance.InitGameplayLevel(world.sectorId, world.planetId);
+			ObjectiveManager.Instance.BeginLevelObjectives(world.planetId, 3);
+			AnalyticsManager.LogEvent("Level", "Start", world.planetId);
 		}
-		
-        ObjectiveManager.Instance.BeginLevelObjectives(world.planetId, 3);
-        AnalyticsManager.LogEvent("Level", "Start", world.planetId);
 
 		heroRef = (Hero) FindObjectOfType(typeof(Hero));
 		heroRef.Setup();

@@ -97,7 +97,7 @@ public class PlaygroundSDK : MonoBehaviour {
 		if(launchArguments != null && launchArguments.Contains("prinoria://award/")) {
 			Dictionary<string, object> args = new Dictionary<string, object>();
 			args.Add("token", launchArguments.Replace("prinoria://award/", string.Empty));
-			coroutineQueue.Enqueue(() => PostJSON("http://robots.fenvilor.com/award", args, delegate(object obj) {
+			coroutineQueue.Enqueue(() => PostJSON("https://robots.fenvilor.com/award", args, delegate(object obj) {
 				instance.StartCoroutine(CheckAwardSK(obj));
 			}));
 		}
@@ -130,7 +130,7 @@ public class PlaygroundSDK : MonoBehaviour {
 	}
 
 	private void OnApplicationPause(bool paused) {
-		if (!paused && mainActivity.CallStatic<bool>("getFacebookState") && !FB.IsLoggedIn) {
+		if (!paused && mainActivity != null && mainActivity.CallStatic<bool>("getFacebookState") && !FB.IsLoggedIn) {
 			FB.Login("email,user_likes", delegate(FBResult result) {
 				if(FB.IsLoggedIn) {
 					GameSettings.Instance.AwardFreeSK("{\"amount\":\"" + 1000 + "\"}");
@@ -144,7 +144,7 @@ public class PlaygroundSDK : MonoBehaviour {
 							Hashtable headers = new Hashtable();
 							headers.Add("Content-Type", "application/json");
 							headers.Add("Content-Length", output.Length);
-							WWW www = new WWW("http://robots.fenvilor.com/facebook_register", System.Text.Encoding.UTF8.GetBytes(output), headers);
+							WWW www = new WWW("https://robots.fenvilor.com/facebook_register", System.Text.Encoding.UTF8.GetBytes(output), headers);
 						}
 					});
 					FB.API ("/me/likes", Facebook.HttpMethod.GET, delegate(FBResult r3) {
@@ -155,7 +155,7 @@ public class PlaygroundSDK : MonoBehaviour {
 							Hashtable headers = new Hashtable();
 							headers.Add("Content-Type", "application/json");
 							headers.Add("Content-Length", output.Length);
-							WWW www = new WWW("http://robots.fenvilor.com/facebook_register", System.Text.Encoding.UTF8.GetBytes(output), headers);
+							WWW www = new WWW("https://robots.fenvilor.com/facebook_register", System.Text.Encoding.UTF8.GetBytes(output), headers);
 						}
 					});
 				}
@@ -171,7 +171,7 @@ public class PlaygroundSDK : MonoBehaviour {
 		if(launchArguments != null && launchArguments.Contains("prinoria://award/")) {
 			Dictionary<string, object> args = new Dictionary<string, object>();
 			args.Add("token", launchArguments.Replace("prinoria://award/", string.Empty));
-			coroutineQueue.Enqueue(() => PostJSON("http://robots.fenvilor.com/award", args, delegate(object obj) {
+			coroutineQueue.Enqueue(() => PostJSON("https://robots.fenvilor.com/award", args, delegate(object obj) {
 				instance.StartCoroutine(CheckAwardSK(obj));
 			}));
 		}
@@ -208,7 +208,7 @@ public class PlaygroundSDK : MonoBehaviour {
 		args.Add("android", RuntimePlatform.Android == Application.platform);
 		
 		// Data structure is session_token, show_url_in_web_view, award_sk
-		coroutineQueue.Enqueue(() => PostJSON("http://robots.fenvilor.com/startSession", args, delegate(object obj) {
+		coroutineQueue.Enqueue(() => PostJSON("https://robots.fenvilor.com/startSession", args, delegate(object obj) {
 			Dictionary<string, object> answers = (Dictionary<string,object>)obj;
 			Debug.Log ("Made it back...");
 			sessionToken = (string)answers["session_token"];
@@ -242,6 +242,7 @@ public class PlaygroundSDK : MonoBehaviour {
 	
 	public static void UpdatePlaygroundSession(double softcurrency = 0, double hardcurrency = 0, int progress1 = 0, int progress2 = 0, int progress3 = 0) {
 		Debug.Log ("Call: UpdatePlaygroundSession");
+		if (coroutineQueue == null) return; // Awake found no supported platform
 		// Retry safety mechanism, ensures that everything will sync when the session is valid
 		if(sessionToken == null) {
 			coroutineQueue.Enqueue(() => ReAttemptPlaygroundSession(delegate {
@@ -258,7 +259,7 @@ public class PlaygroundSDK : MonoBehaviour {
 		args.Add("progress2", progress2);
 		args.Add("progress3", progress3);
 		args.Add("session_token", sessionToken);
-		coroutineQueue.Enqueue(() => PostJSON("http://robots.fenvilor.com/updateSession", args, null));
+		coroutineQueue.Enqueue(() => PostJSON("https://robots.fenvilor.com/updateSession", args, null));
 	}
 	
 	public static void RegisterWithPlayground () {
@@ -270,6 +271,7 @@ public class PlaygroundSDK : MonoBehaviour {
 			mainActivity.CallStatic("showToast", "Requires Internet connection", true);
 		}
 		Debug.Log("Session token for Playground: " + (sessionToken != null ? "present" : "missing"));
+		if (coroutineQueue == null) return; // Awake found no supported platform
 		
 		// Retry mechanism, allows sign-in if the session is valid
 		if(sessionToken == null) {
@@ -282,10 +284,10 @@ public class PlaygroundSDK : MonoBehaviour {
 		
 		switch(Application.platform) {
 			case RuntimePlatform.Android:
-				mainActivity.CallStatic("openWebview", "http://robots.fenvilor.com/register?session_token=" + sessionToken);
+				mainActivity.CallStatic("openWebview", "https://robots.fenvilor.com/register?session_token=" + sessionToken);
 				break;
 			case RuntimePlatform.IPhonePlayer:
-				_OpenWebView("http://robots.fenvilor.com/register?session_token=" + sessionToken);
+				_OpenWebView("https://robots.fenvilor.com/register?session_token=" + sessionToken);
 				break;
 			default:
 				throw new System.PlatformNotSupportedException("Unable to open webview on unsupported platform!");
@@ -294,6 +296,7 @@ public class PlaygroundSDK : MonoBehaviour {
 	
 	public static void LogEvent(string type = "", string key = "", string value = "") {
 		Debug.Log ("Call: LogEvent");
+		if (coroutineQueue == null) return; // Awake found no supported platform
 		if(sessionToken == null) {
 			coroutineQueue.Enqueue(() => ReAttemptPlaygroundSession(delegate {
 				LogEvent(type, key, value);
@@ -306,7 +309,7 @@ public class PlaygroundSDK : MonoBehaviour {
 		args.Add("key", key);
 		args.Add("value", value);
 		args.Add("session_token", sessionToken);
-		coroutineQueue.Enqueue(() => PostJSON("http://robots.fenvilor.com/logEvent", args, null));
+		coroutineQueue.Enqueue(() => PostJSON("https://robots.fenvilor.com/logEvent", args, null));
 	}
 	
 	public static void ShowFreeSKSuccess() {

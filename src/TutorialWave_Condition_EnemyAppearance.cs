@@ -40,6 +40,7 @@ public class TutorialWave_Condition_EnemyAppearance : TutorialWave_Condition
 		base.DeRegisterEvents();
 		MinorWave.OnNewEnemyFound -= HandleOnEnemyAppeared;
 		UI_CodexCard.OnDismissed -= HandlePopupManuallyDismissed;
+		CancelInvoke("TransitionInPopup");
 	}
 	#endregion // Condition Methods
 	

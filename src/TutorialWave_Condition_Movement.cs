@@ -42,7 +42,7 @@ public class TutorialWave_Condition_Movement : TutorialWave_Condition
 	{
 		if(marker != null)
 		{
-			marker.OnMarkerHit -= null;
+			marker.OnMarkerHit -= OnMarkerReached;
 		}
 	}
 	#endregion // Condition Methods

@@ -92,6 +92,11 @@ public class Will_Test_Scene : MonoBehaviour {
 		}
 	}
 	
+	void OnDestroy () {
+		PRINORIA_GameplayUIManager.OnInitiateJump -= TestObjective;
+		PRINORIA_GameplayUIManager.OnTapDefault_Weapon -= TestLevelComplete;
+	}
+	
 	
 	
 	

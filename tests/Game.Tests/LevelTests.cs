@@ -57,13 +57,30 @@ public class LevelTests : GameTest
         Assert.DoesNotContain("Count1", ScreenText.Describe());
     }
 
+    // A level scene without a World (its citizen manager holding the citizens) begins all the same: its countdown
+    // sends the first wave.
+    [Fact]
+    public void ALevelWithoutAWorldStillStarts()
+    {
+        StartLevel("__GameLevel_FUT_01");
+        World world = World.Instance;
+        CitizenManager.Instance.citizenPrefabs = world.GetCitizenPrefabs();
+        Object.DestroyImmediate(world.gameObject);
+        EngineHost.Run(2.2f);
+        Assert.False(Logged("NullReferenceException"));
+        Assert.NotEmpty(Enemies());
+    }
+
     // Job 51: after the story, the tutorial's conditions pass one by one as the player does what each popup asks, and
     // its wave ends once the last is met.
     [Fact]
     public void TutorialStepsPassOneByOne()
     {
         StartLevel("__GameLevel_FUT_00");
+        int listsEnded = 0;
+        MinorWaveList.OnGlobalMinorWaveListComplete += () => listsEnded++;
         Play("wait 0.2", "tap Narrative", "wait 3");
+        Assert.Equal(0, listsEnded); // the first steps have no enemies: none are defeated while they last
         Assert.Equal("drive to the flag with the arrows", GameObject.Find("TutorialMove(Clone)").GetComponent<UILabel>().text);
 
         Play("hold RightButton 1");

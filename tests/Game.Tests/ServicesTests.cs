@@ -122,6 +122,28 @@ public class ServicesTests : CoreTest
         Assert.True(Received("POST /startSession {\"api_key\""));
         Assert.True(Received("POST /updateSession {\"softcurrency\":20,\"hardcurrency\":2,\"progress1\":2,\"progress2\":0,\"progress3\":0,\"session_token\":\"session-1\"}"));
         Assert.True(Received("POST /logEvent {\"type\":\"Level\",\"key\":\"Start\",\"value\":\"FUT1\",\"session_token\":\"session-1\"}"));
+
+        PlaygroundSDK.RegisterWithPlayground(); // the session token leaves the device only over HTTPS
+        Assert.True(Logged("[web view] https://robots.fenvilor.com/register?session_token=session-1"));
+    }
+
+    // Off Android the partner SDK's calls do nothing: on a desktop its object is gone at Awake, and on iOS, where no
+    // Android activity is, coming back from the background does not ask one.
+    [Fact]
+    public void PlaygroundOffAndroidLeavesTheGameRunning()
+    {
+        foreach (string field in new[] { "mainActivity", "coroutineQueue", "sessionToken" }) // a new run of the app
+            typeof(PlaygroundSDK).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        EngineHost.Platform = RuntimePlatform.WindowsPlayer;
+        new GameObject("PlaygroundSDK").AddComponent<PlaygroundSDK>();
+        PlaygroundSDK.UpdatePlaygroundSession(20, 2, 2);
+        PlaygroundSDK.LogEvent("Level", "Start", "FUT1");
+
+        EngineHost.Platform = RuntimePlatform.IPhonePlayer;
+        new GameObject("PlaygroundSDK").AddComponent<PlaygroundSDK>();
+        Do("pause");
+        Do("resume");
+        Assert.False(Logged("NullReferenceException"));
     }
 
     [Fact]
