@@ -21,7 +21,7 @@ public class EnemyBehavior_Capture : EnemyBehavior {
 
 	void OnEnable() {
         AnimationStep_Capture.OnEnemyCaptureStepBegin += NoteCaptureStepBegin;
-        AnimationStep_Capture.OnEnemyCaptureEnd += NoteCaptureStepEnd;
+        AnimationStep_Capture.OnEnemyCaptureSuccess += NoteCaptureStepEnd;
 
 		Hero.OnPlayerDefeated += this.HandleOnPlayerDefeated;
 	}
@@ -32,7 +32,7 @@ public class EnemyBehavior_Capture : EnemyBehavior {
 
 	void OnDisable() {
         AnimationStep_Capture.OnEnemyCaptureStepBegin -= NoteCaptureStepBegin;
-        AnimationStep_Capture.OnEnemyCaptureEnd -= NoteCaptureStepEnd;
+        AnimationStep_Capture.OnEnemyCaptureSuccess -= NoteCaptureStepEnd;
 
 		Hero.OnPlayerDefeated -= this.HandleOnPlayerDefeated;
 
@@ -42,6 +42,7 @@ public class EnemyBehavior_Capture : EnemyBehavior {
     public override void SetProps(int inEnemyId, AnimationStepSequence inSequence, float angleHeading, float inHeight, int inMinorWaveListId, int inMinorWaveId, string inMinorWaveName, bool inIsNewEnemyType) {
         base.SetProps(inEnemyId, inSequence, angleHeading, inHeight, inMinorWaveListId, inMinorWaveId, inMinorWaveName, inIsNewEnemyType);
         hasStartedCapture = false;
+        hasFinishedCapture = false;
     }
     
 	#endregion
@@ -56,7 +57,7 @@ public class EnemyBehavior_Capture : EnemyBehavior {
 
     void NoteCaptureStepEnd(string inEnemyName) {
         Debug.Log("NoteCaptureStepEnd");
-		hasFinishedCapture = false;
+		if (inEnemyName == name) hasFinishedCapture = true;
 	}
 	
 	#endregion

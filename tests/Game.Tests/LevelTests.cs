@@ -254,6 +254,18 @@ public class LevelTests : GameTest
         Assert.Equal(2, CitizenManager.Instance.ActiveCitizenCount);
     }
 
+    // The captor shot down mid-capture is reported defeated; the one that carried its citizen off and left is not.
+    [Fact]
+    public void OnlyTheCaptorShotMidCaptureIsReportedDefeated()
+    {
+        var defeats = new List<bool>();
+        EnemyBehavior_Capture.OnCaptureEnemyDefeated += started => defeats.Add(started);
+        PlayFirstWaveOfFut1();
+        Play("wait 20");
+        Assert.True(Logged("CoolEndOfWave"));
+        Assert.Equal(new List<bool> { true }, defeats);
+    }
+
     // Job 39: a captor comes onto the radar before it captures; while it takes its citizen, the radar's capture
     // indicator shows the citizen and calls for help.
     [Fact]
