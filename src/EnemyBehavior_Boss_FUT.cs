@@ -160,7 +160,7 @@ public class EnemyBehavior_Boss_FUT : EnemyBehavior_Boss {
 		public void OnStopTriggerEnter(Collider interactiveTriggerCollider) {
 			wasWheelHit = true;
 			
-			float fResult = uvOffset.x % (3.0f/4.0f);
+			float fResult = uvOffset.x % 1.0f;
 			
 			float toUVOffset = 0.0f;
 			
@@ -200,7 +200,7 @@ public class EnemyBehavior_Boss_FUT : EnemyBehavior_Boss {
 		}
 	
 		private void AssessGameShowResult() {
-			float fResult = uvOffset.x % (3.0f/4.0f);
+			float fResult = uvOffset.x % 1.0f;
 			
 			Debug.LogError("uvOffset == " + uvOffset + ", result == " + fResult);
 	
