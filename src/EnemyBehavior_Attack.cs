@@ -26,8 +26,8 @@ public class EnemyBehavior_Attack : EnemyBehavior
 		StopCoroutine ("DoFire");
 		if (childMesh.animation.GetClip("idle") != null) {
 			childMesh.animation.Play ("idle");
-            AudioManager.StopAudio(name);
         }
+        AudioManager.StopAudio(name);
 	}
 	
 	public virtual bool CanFire ()

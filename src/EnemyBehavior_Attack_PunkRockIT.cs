@@ -97,6 +97,7 @@ public class EnemyBehavior_Attack_PunkRockIT : EnemyBehavior_Attack
 		}
 		else
 		{
+			childMesh.animation.Play(firingStates[fireStep].name);
 			fireStep++;
 		}
 	}

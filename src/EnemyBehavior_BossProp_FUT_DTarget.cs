@@ -89,7 +89,7 @@ public class EnemyBehavior_BossProp_FUT_DTarget : EnemyBehavior
 
 	public void Descend()
 	{
-		iTween.MoveBy(childGO.gameObject, iTween.Hash("y", 0f, "time", 1.5f, "easetype", iTween.EaseType.easeOutQuart));
+		iTween.MoveBy(childGO.gameObject, iTween.Hash("y", -46f, "time", 1.5f, "easetype", iTween.EaseType.easeOutQuart));
 	}
 
 	

@@ -171,7 +171,7 @@ public class EnemyBehavior_Boss_TEST : EnemyBehavior
 		
 		yield return new WaitForSeconds(0.8f);
 		
-		Transform leftMissile = PoolManager.Pools["EnemyProjectiles"].Spawn(punkProjectilePrefab, punkLaunchPointL.position, punkLaunchPointR.rotation);
+		Transform leftMissile = PoolManager.Pools["EnemyProjectiles"].Spawn(punkProjectilePrefab, punkLaunchPointL.position, punkLaunchPointL.rotation);
 		PunkMissile leftPunkMissile = leftMissile.GetComponent<PunkMissile>();
 		leftPunkMissile.SetSide(PunkMissile.MissileSide.LEFT, transform.rotation.eulerAngles.z + EnemyBehavior_Attack_PunkRockIT.WEAPON_ANGLE_OFFSET);
 		
@@ -253,7 +253,7 @@ public class EnemyBehavior_Boss_TEST : EnemyBehavior
 		// Fire
 		if(!hasRayBeamProjectile)
 		{
-			Transform spawnPoint = rayLaunchPoint ?? gameObject.transform;
+			Transform spawnPoint = rayLaunchPoint != null ? rayLaunchPoint : gameObject.transform;
 			Transform newProjectile = PoolManager.Pools["EnemyProjectiles"].Spawn(rayProjectilePrefab, spawnPoint.position, spawnPoint.rotation);
 			rayBeamRay = newProjectile.gameObject.GetComponent<EnemyProjectile_RayBeam>();
 			newProjectile.parent = spawnPoint.transform;
@@ -268,7 +268,7 @@ public class EnemyBehavior_Boss_TEST : EnemyBehavior
 		else if(!rayBeamRay.gameObject.activeSelf)
 		{
 			rayBeamRay.gameObject.SetActive(true);
-			Transform spawnPoint = rayLaunchPoint ?? gameObject.transform;
+			Transform spawnPoint = rayLaunchPoint != null ? rayLaunchPoint : gameObject.transform;
 			rayBeamRay.Init(transform.rotation.eulerAngles.z, spawnPoint.localRotation, gameObject.name);
 		}
 

@@ -58,9 +58,10 @@ public class EnemySMesh_Liason : MonoBehaviour {
         var newcolors = new Color[oldvertices.Length];
         
         for (int i = 0; i < oldvertices.Length; i++)
-			newcolors[i] = Color.white;
+			newcolors[i] = damageColor;
 			
-		_mesh.colors = newcolors;
+		if (_sMeshRenderer.sharedMesh == _mesh) _sMeshRenderer.sharedMesh = (Mesh)Instantiate(_mesh); // this enemy's own copy
+		_sMeshRenderer.sharedMesh.colors = newcolors;
     }
 
     #endregion
