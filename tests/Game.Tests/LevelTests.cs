@@ -254,7 +254,8 @@ public class LevelTests : GameTest
         Assert.Equal(2, CitizenManager.Instance.ActiveCitizenCount);
     }
 
-    // The captor shot down mid-capture is reported defeated; the one that carried its citizen off and left is not.
+    // Job 37: the captor shot down mid-capture is reported defeated; the one that carried its citizen off and left is
+    // not.
     [Fact]
     public void OnlyTheCaptorShotMidCaptureIsReportedDefeated()
     {
