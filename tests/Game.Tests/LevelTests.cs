@@ -254,8 +254,7 @@ public class LevelTests : GameTest
         Assert.Equal(2, CitizenManager.Instance.ActiveCitizenCount);
     }
 
-    // Job 37: the captor shot down mid-capture is reported defeated; the one that carried its citizen off and left is
-    // not.
+    // Job 37: a captor shot down mid-capture is reported defeated; one that carried its citizen off and left is not.
     [Fact]
     public void OnlyTheCaptorShotMidCaptureIsReportedDefeated()
     {
