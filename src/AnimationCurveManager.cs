@@ -44,7 +44,7 @@ public class AnimationCurveManager : MonoBehaviour
 
     public void RegisterAnimationCurveInstance(WelralinAnimationCurve inAnimCurveTest)
     {
-        if (!curveDictionary.ContainsKey(inAnimCurveTest.name))
+        if (!curveDictionary.ContainsKey(inAnimCurveTest.animation.clip.name))
         {
             curveDictionary.Add(inAnimCurveTest.animation.clip.name, inAnimCurveTest);
             inAnimCurveTest.animation.Stop();

@@ -12,6 +12,7 @@ public class ApproachInvoked : ApproachSimple {
 	
 	public override void Step() 
 	{
-		base.Step();
+		if (_canApproach)
+			base.Step();
 	}	
 }

@@ -16,7 +16,6 @@ public class AttackSimple : AttackComponent
     public override void Step () {
         Debug.Log("AttackSimple :: Step()");
         if(CanFire()) {
-			currentAmmo++;
             DoFire();
         }
     }

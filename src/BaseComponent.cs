@@ -38,6 +38,9 @@ public class BaseComponent : MonoBehaviour
 
 	public virtual void Init(EnemyBehavior inEB, string inStateName) {
 		_eb = inEB;
+		_ebTransform = _eb.transform;
+		ebCreationTime = _eb.CreationTime;
+		hasInitd = true;
 		stateName = inStateName;
 	}
 

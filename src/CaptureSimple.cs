@@ -4,12 +4,12 @@ public class CaptureSimple : CaptureComponent
 {
     public override void Init(EnemyBehavior inEB) {
         base.Init(inEB);
-
-        StartCoroutine("MoveOverTime", captureTime);
     }
 
     public override void Init(EnemyBehavior inEB, Building inBuilding) {
         base.Init(inEB, inBuilding);
+
+        StartCoroutine("MoveOverTime", captureTime);
     }
 
     // called when the state "ends"

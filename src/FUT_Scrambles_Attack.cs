@@ -99,6 +99,7 @@ public class FUT_Scrambles_Attack : AttackComponent
         }
         
         fireCount++;
+        lastFiringTime = Mathf.Infinity; // no other volley starts until this one ends
         
         childMesh.animation.Blend(animName, 0.9f);
         

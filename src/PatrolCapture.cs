@@ -62,10 +62,10 @@ public class PatrolCapture : PatrolSimple {
 								_degreeDifference = captureTarget.heading - eHeading;
 							}
 							else {
-								_degreeDifference = -(360 - eHeading + captureTarget.heading);	
+								_degreeDifference = 360 - eHeading + captureTarget.heading;	
 							}	
 						}
-						_targetHeading = eHeading + _degreeDifference;		
+						_targetHeading = (eHeading + _degreeDifference) % 360;		
 						if(_targetHeading < 0) {
 							_targetHeading = 360 + _targetHeading;	
 						}	

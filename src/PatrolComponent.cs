@@ -64,7 +64,7 @@ public class PatrolComponent : BaseComponent {
 		
 		// Setup local timeouteSing
 		if(patrolTimeout != 0.0f) {
-			if(patrolTimeoutTimeLeft == 0.0f) {
+			if(patrolTimeoutTimeLeft <= 0.0f) {
 				patrolTimeoutTimeLeft = patrolTimeout;
 			}
 			

@@ -51,6 +51,11 @@ public class Patrol_ITweenPath : PatrolComponent {
 		} else {
 			Debug.Log("didn't Step");
 		}
+		
+		// Should check for LOS
+		if(LOS_Active) {
+			CheckForLOS();
+		}
 	}
 	
 	/// <summary>
@@ -105,6 +110,11 @@ public class Patrol_ITweenPath_YOnly : Patrol_ITweenPath {
 		}
 		else {
 			
+		}
+		
+		// Should check for LOS
+		if(LOS_Active) {
+			CheckForLOS();
 		}
 	}
 }

@@ -41,10 +41,10 @@ public class PatrolSine : PatrolComponent {
 	///
 	protected override void Translate(float x) {
 		if(yMagnitude != 0)
-			_eb.yPos += yMagnitude * Mathf.Sin(yWaveFrequency * (Time.time - ebCreationTime));	
+			_eb.yPos += yMagnitude * Mathf.Sin(yWaveFrequency * (Time.time - ebCreationTime + timeOffset));	
 		
 		if(xMagnitude != 0) {
-			lastX = xMagnitude * Mathf.Sin(xWaveFrequency * (Time.time - ebCreationTime));
+			lastX = xMagnitude * Mathf.Sin(xWaveFrequency * (Time.time - ebCreationTime + timeOffset));
 			x = lastX;
 		}
 		

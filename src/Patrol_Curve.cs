@@ -81,16 +81,19 @@ public class Patrol_Curve : PatrolSimple {
 	/// Step this instance.
 	/// </summary>
 	public override void Step () {
+		if(animationCurveRef == null) return;	// no curve to follow: Init warned of it
+		
 		// Get the current time of the stage
 		float time 								= (Time.time - timeOfInit) * speed;
 		
 		// Check to see if the time is equal to or greater than the start time of the loop
 		if(time/nextLoopTime >= 1) {
-			time 								= (time - nextLoopTime) * speed;
-			
 			previousPosition					= startPosition;
 			nextLoopTime 						+= animationCurveRefLength;
 		}
+		
+		// The time within the current pass of the curve
+		time 									-= nextLoopTime - animationCurveRefLength;
 		
 		// Obtain the position of the current time on the animation curve
 		Vector3 curvePosition					= animationCurveRef.SimulateCurvePosAtTime(time);
