@@ -216,6 +216,7 @@ public class BoomsicleWeapon : Weapon
 			Debug.Log("-------------------------> TIER 3 BOOMSICLE MAXED AT " + TIER_3_MAX_CHAIN + " EXPLOSIONS");
 			return;
 		}
+		if (Random.value > explosionProbability) return;
 
 		Vector3 enemyPos = enemy.transform.position;
 		Transform newExplosion = PoolManager.Pools["WeaponProjectiles"].Spawn(explosionProjectile, enemyPos, Quaternion.identity);

@@ -184,8 +184,6 @@ public void OnDisable(){
 	}
 	PRINORIA_GameplayUIManager.OnShowLevelComplete -= ShowFanfare;
 	Hazard.OnPlayerEnteredHazard -= OnPlayerHit;
-	truckRef = null;
-	turretBaseRef = null;
 	equippables = null;
 	isSetup = false;
 	StopAllCoroutines();
@@ -482,6 +480,7 @@ public void ChangeWeapon(int inWeaponIndex){
 	currentWeapon.gameObject.SetActive(false);
 	currentWeapon.DeactivateWeapon();
 	currentWeapon = PlayerLoadout.Instance.GetActiveWeaponAtIndex(inWeaponIndex);
+	currentWeaponIndex = inWeaponIndex;
 	currentWeapon.gameObject.SetActive(true);
 	currentWeapon.ActivateWeapon(_heroTransform);
 	AudioManager.PlayAudio(AudioManager.AudioState.Truck_SwitchWeapons, string.Empty);
@@ -489,9 +488,12 @@ public void ChangeWeapon(int inWeaponIndex){
 
 public void SetAnimRates(float speed){
 
-	float absSpeed = Mathf.Abs(_speed);
+	float absSpeed = Mathf.Abs(speed);
 		
-	if(absSpeed < 0.4f)
+	if(absSpeed == 0f)
+	{
+		ShowSpeedLevel(0);
+	} else if(absSpeed < 0.4f)
 	{
 		ShowSpeedLevel(1);
 	} else if(absSpeed< 0.88f) {

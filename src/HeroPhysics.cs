@@ -287,8 +287,8 @@ public class HeroPhysics : PlayerGravityBody
 			if(c.transform == upTrans)
 			{
 				upTrans = null;
-				m_Grounded--;
 			}
+			m_Grounded--;
 		}
 	}
 	#endregion

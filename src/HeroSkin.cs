@@ -33,6 +33,7 @@ public class HeroSkin : PlayerEquippable {
 				fx[i].Deactivate();
 			}
 		}
+		isActivated = false;
 	}
 
 }

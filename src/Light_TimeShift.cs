@@ -123,9 +123,9 @@ public class Light_TimeShift : MonoBehaviour
 
             if (currentColor != 0)
             {
-                // This is integer division. With 4 colors and step 2 the result is 1 - 2 = -1, and
-                // at step 0 the value from the previous step is kept.
-                newIntensity = 1 - (colors.Count / currentColor);
+                // With 4 colors, step 1 gives 0.75 and step 2 gives 0.5; at step 0 the value from
+                // the previous step is kept.
+                newIntensity = 1 - ((float)currentColor / colors.Count);
             }
 
             float totalIntensity = newIntensity * maxLightIntensity;
@@ -142,7 +142,7 @@ public class Light_TimeShift : MonoBehaviour
             if( planetRenderer != null )
                 planetRenderer.sharedMaterial.SetFloat("_RimPower", WelralinUtils.Remap(nightAmount, 0, 1, 3.5f, 8f));
 
-            for( j = 0; j < numCitizenBuildings; j++)
+            for( j = 0; j < citizenBuildingRenderer.Count; j++)
             {
                 citizenBuildingRenderer[j].sharedMaterial.SetFloat("_NightAmount", nightAmount);
             }

@@ -18,19 +18,19 @@ public class RotationBob : MonoBehaviour
         if (axis == BobAxis.XAxis)
         {
             this.transform.rotation = Quaternion.Euler(this.angle*Mathf.Sin(this.bobWeight*Time.time),
-                                                       this.transform.rotation.y,
-                                                       this.transform.rotation.z);
+                                                       this.transform.eulerAngles.y,
+                                                       this.transform.eulerAngles.z);
         }
         else if (axis == BobAxis.YAxis)
         {
-            this.transform.rotation = Quaternion.Euler(this.transform.rotation.x,
+            this.transform.rotation = Quaternion.Euler(this.transform.eulerAngles.x,
                                                        this.angle*Mathf.Sin(this.bobWeight*Time.time),
-                                                       this.transform.rotation.z);
+                                                       this.transform.eulerAngles.z);
         }
         else
         {
-            this.transform.rotation = Quaternion.Euler(this.transform.rotation.x,
-                                                       this.transform.rotation.y,
+            this.transform.rotation = Quaternion.Euler(this.transform.eulerAngles.x,
+                                                       this.transform.eulerAngles.y,
                                                        this.angle*Mathf.Sin(this.bobWeight*Time.time));
         }
     }

@@ -104,7 +104,7 @@ public class ShakePosition : MonoBehaviour
 			x *= currentMagnitude * damper;
 			y *= currentMagnitude * damper;
 			
-			transformToShake.position = new Vector3(x, y, startPosition.z);
+			transformToShake.position = new Vector3(startPosition.x + x, startPosition.y + y, startPosition.z);
 			
 			yield return null;
 		}

@@ -447,7 +447,7 @@ public class Weapon : MonoBehaviour
 	{
 		// Order matters: lastFire is stamped before the round is spent, which also holds back
 		// Update's refill by reloadTime.
-		if(CanDecrementAmmo(true))
+		if(CanDecrementAmmo(useTime))
 		{
             SetLastFireTime();
 			DispatchEvents();
@@ -465,7 +465,7 @@ public class Weapon : MonoBehaviour
 	
 	protected virtual bool CanDecrementAmmo ( bool useTime = true )
 	{
-		return HasHitReloadTime() && HasAmmo();
+		return (!useTime || HasHitReloadTime()) && HasAmmo();
 	}
 	
 	protected virtual bool HasAmmo ()

@@ -19,7 +19,10 @@ public class WeaponMountProxy : MonoBehaviour
 				previousWeapon.DeactivateWeapon();
 			}
 
-			weaponToActivate.ActivateWeapon();
+			if (weaponToActivate != null)
+			{
+				weaponToActivate.ActivateWeapon();
+			}
 			previousWeapon = weaponToActivate;
 		}
 	}

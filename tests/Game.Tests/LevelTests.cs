@@ -147,13 +147,14 @@ public class LevelTests : GameTest
         Assert.True(Logged("All Waves are completed"));
     }
 
-    // Day and night: the light takes its next colour as a wave begins, and the sky turns by half the truck's turn.
+    // Day and night: the light takes its next colour and dims as a wave begins, and the sky turns by half the truck's turn.
     [Fact]
     public void LightChangesAtAWaveAndTheSkyTurnsWithTheTruck()
     {
         StartLevel("__GameLevel_FUT_01", "LilChip|Spinston");
         Play("wait 6");
         Assert.Equal(new Color(1f, 0.8f, 0.6f, 0f), RenderSettings.ambientLight);
+        Assert.InRange(Object.FindObjectOfType<Light>().intensity, 0.127f, 0.128f); // a step of four darker: 0.75 of 0.17
         Transform sky = GameObject.Find("Sky").transform;
         Assert.Equal(Camera.main.transform, sky.parent); // the level's background layer hangs from the game camera
         float start = sky.eulerAngles.z;

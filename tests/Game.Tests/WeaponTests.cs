@@ -25,11 +25,48 @@ public class WeaponTests : GameTest
         EngineHost.Run(1f);
         Assert.True(enemy.health <= 0f);
     }
+
+    // A weapon given a list of marked targets sends a shot at each of them at once.
+    [Fact]
+    public void EachMarkedTargetGetsAShot()
+    {
+        Equip("SingleScoop", 0);
+        EnemyBehavior left = null, right = null;
+        Hero hero = Level.Load(() =>
+        {
+            left = Level.Enemy<EnemyBehavior>("Left", 10f, 40f);
+            right = Level.Enemy<EnemyBehavior>("Right", -10f, 40f);
+        });
+        EngineHost.Run(0.5f);
+        var marked = new TargetPro.TargetList { new TargetPro.Target(left.transform), new TargetPro.Target(right.transform) };
+        Assert.True(hero.currentWeapon.DischargeWeapon(marked));
+        Assert.Equal(2, System.Linq.Enumerable.Count(Object.FindObjectsOfType<WelralinProjectile>(), p => p.IsFlying));
+    }
+
+    // A weapon mount takes off its weapon when it is given none, and puts it on again when it is given it back.
+    [Fact]
+    public void MountTakesItsWeaponOffAndOnAgain()
+    {
+        Hero hero = Level.Load();
+        EngineHost.Run(0.5f);
+        Weapon weapon = hero.currentWeapon;
+        var mount = new GameObject("Mount").AddComponent<WeaponMountProxy>();
+        mount.weaponToActivate = weapon;
+        EngineHost.Run(0.1f);
+        mount.weaponToActivate = null;
+        EngineHost.Run(0.1f);
+        Assert.False(weapon.gameObject.activeSelf);
+        mount.weaponToActivate = weapon;
+        EngineHost.Run(0.1f);
+        Assert.True(weapon.gameObject.activeSelf);
+        Assert.False(Logged("Exception"));
+    }
 }
 
 public class BoomsicleTests : GameTest
 {
-    Hero LoadWithBoomsicle(int tier, out EnemyBehavior[] row)
+    // The chance is the weapon's chance of a further blast where a blast hits an enemy.
+    Hero LoadWithBoomsicle(int tier, out EnemyBehavior[] row, float chance = 1f)
     {
         WeaponTests.Equip("Boomsicle", tier);
         var enemies = new EnemyBehavior[4];
@@ -40,6 +77,7 @@ public class BoomsicleTests : GameTest
         row = enemies;
         EngineHost.Run(0.5f);
         Assert.IsType<BoomsicleWeapon>(hero.currentWeapon);
+        ((BoomsicleWeapon)hero.currentWeapon).explosionProbability = chance;
         return hero;
     }
 
@@ -73,6 +111,17 @@ public class BoomsicleTests : GameTest
         Do("tap FireButton");
         EngineHost.Run(2f);
         Assert.True(row[2].health <= 0f);
+        Assert.Equal(1f, row[3].health);
+    }
+
+    [Fact]
+    public void BlastChainsOnlyByItsChance()
+    {
+        LoadWithBoomsicle(2, out EnemyBehavior[] row, 0f);
+        Do("tap FireButton");
+        EngineHost.Run(2f);
+        Assert.True(row[0].health <= 0f);
+        Assert.Equal(1f, row[2].health);
         Assert.Equal(1f, row[3].health);
     }
 }
