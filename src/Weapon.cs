@@ -2,10 +2,10 @@
  * Base weapon component that turns touch events into pooled projectile shots and refills ammo over
  * time. On Awake it registers the projectile prefab in the shared "WeaponProjectiles" pool.
  * ActivateWeapon subscribes the chosen input handlers, and DeactivateWeapon removes them. Every
- * shot path goes through DecrementAmmo, which checks the reload gap and the remaining ammo, stamps
- * lastFire, raises OnWeaponFired and spends a round; SpawnNewProjectile then takes an instance
- * from the pool. Update adds rounds back once reloadTime has passed since the last shot, and hooks
- * such as AimWeapon and PlayFireSound are left empty for subclasses.
+ * shot path goes through DecrementAmmo, which checks the reload gap (unless useTime is false) and
+ * the remaining ammo, stamps lastFire, raises OnWeaponFired and spends a round; SpawnNewProjectile
+ * then takes an instance from the pool. Update adds rounds back once reloadTime has passed since
+ * the last shot, and hooks such as AimWeapon and PlayFireSound are left empty for subclasses.
  */
 using UnityEngine;
 using System.Collections;

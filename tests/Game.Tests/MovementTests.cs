@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 50: the background layers turn with the truck as it drives around the planet.
+// Job 50: the background layers turn with the truck as it drives around the planet; the truck on roofs and the ground.
 public class MovementTests : GameTest
 {
     static float Heading(Transform t) { return Mathf.Atan2(-t.position.x, t.position.y) * Mathf.Rad2Deg; }
@@ -56,7 +56,7 @@ public class MovementTests : GameTest
         Hero hero = Level.Load(() => { Roof("Roof1", 0f); Roof("Roof2", 4f); });
         EngineHost.Run(0.5f);
         Do("hold RightButton 1");
-        Assert.True(Heading(hero.truckRef) > 12f, "heading " + Heading(hero.truckRef)); // past both roofs
+        Assert.True(Heading(hero.truckRef) > 12f); // past both roofs
         EngineHost.Run(0.5f);
         float once = HighestAfterJumps(hero.truckRef, 1.5f, 0f);
         float twice = HighestAfterJumps(hero.truckRef, 1.5f, 0f, 0.3f);
