@@ -184,6 +184,8 @@ public void OnDisable(){
 	}
 	PRINORIA_GameplayUIManager.OnShowLevelComplete -= ShowFanfare;
 	Hazard.OnPlayerEnteredHazard -= OnPlayerHit;
+	truckRef = null;
+	turretBaseRef = null;
 	equippables = null;
 	isSetup = false;
 	StopAllCoroutines();

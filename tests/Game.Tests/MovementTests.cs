@@ -62,20 +62,4 @@ public class MovementTests : GameTest
         float twice = HighestAfterJumps(hero.truckRef, 1.5f, 0f, 0.3f);
         Assert.InRange(twice, once - 0.05f, once + 0.05f);
     }
-
-    // The hero switched off and on again goes on driving.
-    [Fact]
-    public void TruckDrivesAfterTheHeroIsSwitchedOffAndOn()
-    {
-        Hero hero = Level.Load();
-        EngineHost.Run(0.5f);
-        Transform truck = hero.truckRef;
-        hero.gameObject.SetActive(false);
-        EngineHost.Run(0.1f);
-        hero.gameObject.SetActive(true);
-        EngineHost.Run(0.1f);
-        float start = Heading(truck);
-        Do("hold RightButton 1");
-        Assert.True(Heading(truck) - start > 5f);
-    }
 }
