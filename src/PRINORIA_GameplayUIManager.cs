@@ -200,7 +200,7 @@ public class PRINORIA_GameplayUIManager : MonoBehaviour
     // Subscribe to user input
     void OnEnable()
     {
-        InitPrefabs();
+        if (pausePanel == null) InitPrefabs();
         PlayerLoadout.OnNotEnoughSK += HandleOnNotEnoughSK;
         RegisterTouchEvents();
         Hero.OnForceThrottleUpdate += StartSlowdown;
@@ -351,6 +351,7 @@ public class PRINORIA_GameplayUIManager : MonoBehaviour
 
     private void RegisterTouchEvents()
     {
+        DeRegisterTouchEvents();
         FingerGestures.OnFingerTap += FingerGestures_OnFingerTap;
         FingerGestures.OnFingerDragBegin += FingerGestures_OnFingerDragBegin;
         FingerGestures.OnFingerDragMove += FingerGestures_OnFingerDragMove;

@@ -158,10 +158,13 @@ public class PRINORIA_Gameplay_CitizenUIContainer : MonoBehaviour
 
 	void ReturnCitizen( string id )
 	{
-		// The id must have been stored by TakeCitizen, or the indexer throws. The marker stays in
+		// An id that found no free marker in TakeCitizen has nothing to refill. The marker stays in
 		// use until its refill ends, not when it leaves the dictionary here.
-		_currentCapturedDictionary[id].ShowSaved();
-		_currentCapturedDictionary.Remove(id);
+		if( _currentCapturedDictionary.ContainsKey( id ) )
+		{
+			_currentCapturedDictionary[id].ShowSaved();
+			_currentCapturedDictionary.Remove(id);
+		}
 	}
 
 	//DEBUG ONLY

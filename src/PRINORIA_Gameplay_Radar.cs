@@ -115,7 +115,7 @@ public class PRINORIA_Gameplay_Radar : MonoBehaviour
 	//SAME CODE, JUST ADDITIONAL DICTIONARY FLAGGING IT CAPTURE
 	private void OnCaptureEnemyDeployed( EnemyBehavior enemyBehavior )
 	{
-		if ( enemyCaptureRadarDictionary.Contains( enemyBehavior.name ) )
+		if ( enemyCaptureRadarDictionary.Contains( ENEMY_RADAR_PREFIX + enemyBehavior.name ) )
 		{
 			Debug.LogError ( "Capturing enemy has already been added or was never destroyed!" );
 		}
@@ -237,12 +237,10 @@ public class PRINORIA_Gameplay_Radar : MonoBehaviour
 		//INITIALLY KILL THIS
 		if( enemyDictionary.Contains( enemyName ) )
 		{
-			// The enemy entry goes at once; its blip is destroyed after the wait.
+			// The enemy entry and its blip's entries go at once, so that the dictionaries stay
+			// paired and the name is free again; the blip stays where it is until the wait ends.
 			enemyDictionary.Remove( enemyName );
 		}
-		
-		//WAIT A WHILE
-		yield return new WaitForSeconds(2f);
 		
 		//COPY PASTED BECAUSE I'VE SEPARATED IT FROM THE ABOVE CALL! :D
 		if( enemyCaptureRadarDictionary.Contains( ENEMY_RADAR_PREFIX + enemyName ) )
@@ -250,6 +248,8 @@ public class PRINORIA_Gameplay_Radar : MonoBehaviour
 			WelralinUISpriteAnimation captureSprite = (WelralinUISpriteAnimation)enemyCaptureRadarDictionary[ ENEMY_RADAR_PREFIX + enemyName ];
 			enemyCaptureRadarDictionary.Remove( ENEMY_RADAR_PREFIX + enemyName );
 			enemyRadarDictionary.Remove( ENEMY_RADAR_PREFIX + enemyName );
+			//WAIT A WHILE
+			yield return new WaitForSeconds(2f);
 			Object.DestroyImmediate( captureSprite.gameObject );
 		}
 		else
@@ -257,6 +257,7 @@ public class PRINORIA_Gameplay_Radar : MonoBehaviour
 			UISprite eBlip = (UISprite)enemyRadarDictionary[ENEMY_RADAR_PREFIX + enemyName];
 			enemyRadarDictionary.Remove(ENEMY_RADAR_PREFIX + enemyName);
 			
+			yield return new WaitForSeconds(2f);
 			Object.DestroyImmediate( eBlip.gameObject );
 		}
 	}

@@ -266,6 +266,7 @@ public class PRINORIA_Gameplay_ScoreUIIndicators: MonoBehaviour{
 		while(currentDisplayedScore < (float)scoreToHit){
 			_timeAtCurrentFrame = Time.realtimeSinceStartup;
 			deltaTime = _timeAtCurrentFrame - _timeAtLastFrame;
+			_timeAtLastFrame = _timeAtCurrentFrame;
 			
 			// MoveTowards never overshoots, so the last step lands exactly on the target.
 			currentDisplayedScore = Mathf.MoveTowards(currentDisplayedScore, (float)scoreToHit, (float)(speed * deltaTime));

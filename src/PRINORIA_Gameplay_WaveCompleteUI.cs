@@ -246,10 +246,10 @@ public class PRINORIA_Gameplay_WaveCompleteUI: MonoBehaviour {
 					
 					break;
             }
-            // Ends when the displayed total reaches newTotalPlanetScore, or when the negative case
-            // above has set the bonus to 1. It then waits 3 seconds before notifying listeners and
-            // hiding the panel.
-            if (_waveStats.newTotalPlanetScore == _currentTotalScoreDisplayed || (isPlaying == false && _currentTimeBonusDisplay == 1)){
+            // Ends when the displayed total reaches newTotalPlanetScore, or when the time bonus has
+            // reached timeDiff or the negative case above has set it to 1. It then waits 3 seconds
+            // before notifying listeners and hiding the panel.
+            if (_waveStats.newTotalPlanetScore == _currentTotalScoreDisplayed || isPlaying == false){
                 isPlaying = false;
 				hasCounted = true;
 				yield return new WaitForSeconds(3);
@@ -280,11 +280,12 @@ public class PRINORIA_Gameplay_WaveCompleteUI: MonoBehaviour {
 	}
 	
     /// <summary>
-    /// Hides the panel without waiting for the count to finish; the out animation still ends in the
-    /// menu request and OnNextWaveButtonClick.
+    /// Hides the panel without waiting for the count to finish, which it stops; the out animation
+    /// still ends in the menu request and OnNextWaveButtonClick.
     /// </summary>
     public void NextWaveButtonClick(){
 		Debug.Log("NextWaveButtonClick");
+		StopCoroutine("UpdateWaveCompleteUI");
 		HideWaveCompleteResults();
     }
 	

@@ -152,9 +152,9 @@ public class PRINORIA_Gameplay_WeaponUI: MonoBehaviour {
 	
 	private void AnimateWeaponLabel(){
 		// The label jumps to its initial scale times selectedWeaponLabelTweenStart (1.05 by
-		// default), then tweens toward a zero vector over selectedLabelTweenTime with ease-in.
+		// default), then tweens back to the initial scale over selectedLabelTweenTime with ease-in.
 		selectedWeaponLabel.transform.localScale = Vector3.Scale( selectedWeaponLabelInitialScale, selectedWeaponLabelTweenStart);
-        TweenScale tween = TweenScale.Begin(selectedWeaponLabel.gameObject, this.selectedLabelTweenTime, new Vector3());
+        TweenScale tween = TweenScale.Begin(selectedWeaponLabel.gameObject, this.selectedLabelTweenTime, selectedWeaponLabelInitialScale);
         tween.method = UITweener.Method.EaseIn;
 	}
 }

@@ -29,7 +29,7 @@ public class PRINORIA_MainMenu : MonoBehaviour
     {
         GameSettings.Instance.Setup();
         this.levelLoadStarter = this.GetComponent<PRINORIA_LevelLoadStarter>();
-        _mainMenuLayerMask = _mainMenuLayerMask << 18;
+        _mainMenuLayerMask = 1 << 18;
     }
 
     private void Start()
@@ -83,7 +83,10 @@ public class PRINORIA_MainMenu : MonoBehaviour
                 {
                     //this also prevents a button getting stuck depressed when the finger
                     //slides off it onto something that is not a menu button
-                    currentlySelectedMenuButton.Deselect();
+                    if (currentlySelectedMenuButton)
+                    {
+                        currentlySelectedMenuButton.Deselect();
+                    }
                     currentlySelectedMenuButton = null;
                 }
             }
@@ -174,7 +177,7 @@ public class PRINORIA_MainMenu : MonoBehaviour
         var ray = this.guiCamera.ScreenPointToRay(screenPos);
 
         RaycastHit hit;
-        if (Physics.Raycast(ray, out hit, _mainMenuLayerMask))
+        if (Physics.Raycast(ray, out hit, Mathf.Infinity, _mainMenuLayerMask))
         {
             return hit.collider.gameObject;
         }

@@ -49,6 +49,7 @@ public class StoreTabs : MonoBehaviour
             default:
                 break;
         }
+        currentStoreTabType = inStoreViewType;
 
         if(OnStoreTabEvent != null)
             OnStoreTabEvent(inStoreViewType);

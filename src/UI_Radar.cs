@@ -294,7 +294,7 @@ public class UI_Radar : MonoBehaviour
 				
 				//adding in .2f because otherwise the Enemies on the radar would never fade completely out 
 				//ex. If enemy was last registered 179 degrees away, they would never fade out because 179 is not 180
-				activeRadarInd.ColorIntensity = 1f - (percentage - opactiyFudge);
+				activeRadarInd.ColorIntensity = 1f - (percentage + opactiyFudge);
 				
 				//CONVERT FROM SCREEN POS TO WORLD POS
 				screenYPos = uiCamera.ScreenToWorldPoint(new Vector3(0, screenYPos, 0f)).y;

@@ -11,6 +11,7 @@ public class UI_RadarEnemyIndicator : UI_RadarIndicator
 		if (_uiSprite == null)
 		{
 			Debug.LogWarning("No UISprite was found. Will create an empty component just in case as a fallback");
+			_uiSprite = gameObject.AddComponent<UISprite>();
 		}
 		else
 		{

@@ -162,7 +162,10 @@ namespace PRINORIA.Store
 
         private void ForceFocusSelect(int index)
         {
-            this.storeItems[index].Focus();
+            if (this.storeItems.Count > index)
+            {
+                this.storeItems[index].Focus();
+            }
             this.DoSpringPanel(index);
             this.UpdateArrows();
         }
