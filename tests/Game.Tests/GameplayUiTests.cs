@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -188,5 +189,45 @@ public class GameplayUiTests : GameTest
         Do("tap RestartButton");
         Do("tap YesButton");
         Assert.True(Logged("Loading scene: __GameLevel_FUT_01"));
+    }
+
+    // The score rolls up to a new total over about a second of real time, at a steady pace, not faster each frame.
+    [Fact]
+    public void ScoreRollsUpAtASteadyPace()
+    {
+        BuildLevel();
+        ScoreManager.Instance.OnFakeScore(700);
+        EngineHost.Run(0.5f);
+        int shown = int.Parse(Label("ScoreLabel"));
+        Assert.InRange(shown, 250, 450);
+
+        EngineHost.Run(1f);
+        Assert.Equal("700", Label("ScoreLabel"));
+    }
+
+    // The weapon's name pulses when the level starts and settles back to its own size.
+    [Fact]
+    public void WeaponNameSettlesBackToItsSize()
+    {
+        BuildLevel();
+        EngineHost.Run(11f);
+        Assert.Equal(Vector3.one, GameObject.Find("WeaponName").transform.localScale);
+    }
+
+    // The game paused and resumed with the back key behind a codex card, then the card dismissed: the level's touch
+    // handlers are each held once, so that leaving the level lets go of them all.
+    [Fact]
+    public void TouchesAreLetGoOfAfterPausingBehindTheCodexCard()
+    {
+        BuildLevel(knownEnemies: "LilChip");
+        EngineHost.Run(3f);
+        Do("key Escape");
+        Do("key Escape");
+        Do("tap DismissButton");
+        EngineHost.Run(0.5f);
+
+        EngineHost.LoadScene("__MainMenu");
+        var tap = (System.Delegate)typeof(FingerGestures).GetField("OnFingerTap", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Assert.Null(tap);
     }
 }
