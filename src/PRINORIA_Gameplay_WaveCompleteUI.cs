@@ -280,12 +280,11 @@ public class PRINORIA_Gameplay_WaveCompleteUI: MonoBehaviour {
 	}
 	
     /// <summary>
-    /// Hides the panel without waiting for the count to finish, which it stops; the out animation
-    /// still ends in the menu request and OnNextWaveButtonClick.
+    /// Hides the panel without waiting for the count to finish; the out animation still ends in the
+    /// menu request and OnNextWaveButtonClick.
     /// </summary>
     public void NextWaveButtonClick(){
 		Debug.Log("NextWaveButtonClick");
-		StopCoroutine("UpdateWaveCompleteUI");
 		HideWaveCompleteResults();
     }
 	

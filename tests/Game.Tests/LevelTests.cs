@@ -100,6 +100,20 @@ public class LevelTests : GameTest
         Assert.NotNull(Object.FindObjectOfType<EnemyBehavior_Boss_TEST>());
     }
 
+    // FUT 1's first wave won late, its first captor left alone (the LilChips over the start shot down): the results
+    // roll the time bonus up to the time saved, short of the planet's total, then give way to the next wave by
+    // themselves.
+    [Fact]
+    public void WaveResultsGiveWayToTheNextWaveByThemselves()
+    {
+        StartLevel("__GameLevel_FUT_01", "LilChip|Spinston");
+        Play("wait 3.6", "tap FireButton", "wait 0.4", "tap FireButton", "wait 0.4", "wait 34");
+        Assert.Equal("7.4 x 50 = 372", Label("WaveBonus"));
+        Play("wait 4");
+        Assert.Single(EngineHost.Lines, l => l == "OnNextWaveButtonClick");
+        Assert.Null(GameObject.Find("WaveCompleteUI"));
+    }
+
     // Job 36: the prototype boss comes down over the start, and the truck below it shoots it down; its wave is won.
     [Fact]
     public void PrototypeBossIsShotDown()

@@ -33,6 +33,21 @@ public class MainMenuTests : GameTest
         Assert.Equal(GameSceneDirectory.GAMELEVEL_TUTORIAL, Application.loadedLevelName);
     }
 
+    // The menu's touches look only at the menu's layer: an object of another layer before Play (here a backdrop with
+    // a collider, nearer the camera) does not take its tap.
+    [Fact]
+    public void PlayIsPressedThroughAnObjectOfAnotherLayer()
+    {
+        Menu();
+        var backdrop = new GameObject("Backdrop");
+        backdrop.transform.position = new Vector3(0f, -200f, -5f);
+        backdrop.AddComponent<BoxCollider>().size = new Vector3(1280f, 720f, 1f);
+
+        Do("tap PlayButton");
+
+        Assert.True(PlayerPrefs.HasKey("PRINORIA_FIRST_INSTALL"));
+    }
+
     [Fact]
     public void AFingerSlidingOffAButtonReleasesIt()
     {
