@@ -583,6 +583,7 @@ public class PRINORIA_GameplayUIManager : MonoBehaviour
                 SetMoveDirection(Hero.MoveDirection.Left);
 				movementFingerIndex = fingerIndex;
             }
+            lastDragGO = hitObject;
             return;
         }
         else if (hitObject == rightThrottleButton) {
@@ -592,6 +593,7 @@ public class PRINORIA_GameplayUIManager : MonoBehaviour
                 SetMoveDirection(Hero.MoveDirection.Right);
 				movementFingerIndex = fingerIndex;
             }
+            lastDragGO = hitObject;
             return;
         }
         if (lastDragGO == leftThrottleButton || lastDragGO == rightThrottleButton) 
