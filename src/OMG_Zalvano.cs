@@ -142,11 +142,10 @@ public class OMG_Zalvano : MonoBehaviour {
     void IncrementAchievement() {
         Debug.Log("Incremented Achievement");
 
-        // The running press count is sent as the step amount: the first press sends 1, the second
-        // 2, the third 3.
+        // Each press adds one step, so the progress follows the running press count.
         incrementCount++;
         if (IncrementalAchievementID != null) {
-            ((PlayGamesPlatform)Social.Active).IncrementAchievement(IncrementalAchievementID, incrementCount, (bool success) => {
+            ((PlayGamesPlatform)Social.Active).IncrementAchievement(IncrementalAchievementID, 1, (bool success) => {
                 // handle success or failure
                 if (success) {
                     debugText += "Reported Progress Successfully! Incremented Achievement to " + incrementCount + ".";

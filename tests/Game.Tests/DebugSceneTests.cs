@@ -37,7 +37,7 @@ public class DebugSceneTests : GameTest
         Assert.True(EngineHost.QuitRequested);
     }
 
-    // Job 57: the promotion panel signs in, shows the flag, and its buttons report a win and growing increments.
+    // Job 57: the promotion panel signs in, shows the flag, and its buttons report a win and one step a press.
     [Fact]
     public void ZalvanoPanelShowsThePromotionAndReportsAchievements()
     {
@@ -49,7 +49,7 @@ public class DebugSceneTests : GameTest
 
         Do("tap 1030 320"); // Increment Achievement!, twice
         Do("tap 1030 320");
-        Assert.True(Logged("[achievement] ach_chipsahoy +2 steps (3 in all)"));
+        Assert.True(Logged("[achievement] ach_chipsahoy +1 steps (2 in all)"));
     }
 
     // Job 58: the gameplay UI's harness: the fire button shows the level complete screen with its made-up score.
