@@ -59,7 +59,7 @@ namespace UnityEngine
         public static void UnloadUnusedAssets() { }
     }
 
-    // Reads the prefab files of DESIGN.md: a GameObject element with one element per component and child GameObjects.
+    // Reads the prefab files under src/Resources: a GameObject element with one element per component and child GameObjects.
     internal static class PrefabFile
     {
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();

@@ -1,6 +1,6 @@
 using Xunit;
 
-// The config files read with WelralinUtils.DeserializeTextAsset (the rest of job 1 is in SetupTests).
+// The config files read with WelralinUtils.DeserializeTextAsset.
 public class ConfigTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The debug screens and test harnesses (jobs 56-59), each in the scene of its own that the player loads by name.
+// The debug screens and test harnesses, each in the scene of its own that the player loads by name.
 public class DebugSceneTests : GameTest
 {
     static void Load(string scene)
@@ -11,7 +11,7 @@ public class DebugSceneTests : GameTest
         EngineHost.Step();
     }
 
-    // Job 56: free SK is kept; unlocking every planet is kept for the next run's set-up, and quits.
+    // Free SK is kept; unlocking every planet is kept for the next run's set-up, and quits.
     [Fact]
     public void DebugButtonsGiveSKThenUnlockEveryPlanetAndQuit()
     {
@@ -37,7 +37,7 @@ public class DebugSceneTests : GameTest
         Assert.True(EngineHost.QuitRequested);
     }
 
-    // Job 57: the promotion panel signs in, shows the flag, and its buttons report a win and one step a press.
+    // The promotion panel signs in, shows the flag, and its buttons report a win and one step a press.
     [Fact]
     public void ZalvanoPanelShowsThePromotionAndReportsAchievements()
     {
@@ -52,7 +52,7 @@ public class DebugSceneTests : GameTest
         Assert.True(Logged("[achievement] ach_chipsahoy +1 steps (2 in all)"));
     }
 
-    // Job 58: the gameplay UI's harness: the fire button shows the level complete screen with its made-up score.
+    // The gameplay UI's harness: the fire button shows the level complete screen with its made-up score.
     [Fact]
     public void WillTestSceneShowsALevelCompleteOnAFireTap()
     {
@@ -63,7 +63,7 @@ public class DebugSceneTests : GameTest
         Assert.Equal("100", GameObject.Find("FinalScore").GetComponent<UILabel>().text);
     }
 
-    // Job 59: the attack test makes its enemy fire every two seconds.
+    // The attack test makes its enemy fire every two seconds.
     [Fact]
     public void AttackTestFiresEveryTwoSeconds()
     {
@@ -72,7 +72,7 @@ public class DebugSceneTests : GameTest
         Assert.Equal(2, Object.FindObjectsOfType<EnemyProjectile>().Length);
     }
 
-    // Job 59: E plays PunkRockIT's next firing step, which fires a missile out to either side.
+    // E plays PunkRockIT's next firing step, which fires a missile out to either side.
     [Fact]
     public void PunkRockITFiresAMissileToEitherSide()
     {
@@ -86,7 +86,7 @@ public class DebugSceneTests : GameTest
         Assert.True(xs[0] < -1f && xs[1] > 1f);
     }
 
-    // Job 59: the path sample's slider puts the object at that share of the path.
+    // The path sample's slider puts the object at that share of the path.
     [Fact]
     public void PathSliderPutsTheObjectOnThePath()
     {

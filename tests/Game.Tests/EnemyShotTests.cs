@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 29 and 34: enemies fire from the pool at the hero, who is slowed by gloop, and loses health to rockets and beams.
+// Enemies fire from the pool at the hero, who is slowed by gloop, and loses health to rockets and beams.
 public class EnemyShotTests : GameTest
 {
     int health = -1;

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The level's own UI (jobs 7, 22, 40, 43-47): the panels that PRINORIA_GameplayUIManager loads from src/Resources,
+// The level's own UI: the panels that PRINORIA_GameplayUIManager loads from src/Resources,
 // pressed through the UI camera as the player presses them.
 public class GameplayUiTests : GameTest
 {
@@ -35,7 +35,7 @@ public class GameplayUiTests : GameTest
 
     static AudioSource Music() { return GameObject.Find("MusicSource")?.GetComponent<AudioSource>(); }
 
-    // Job 44: the pause button stops time and the looping music and shows the pause panel; resume starts them again.
+    // The pause button stops time and the looping music and shows the pause panel; resume starts them again.
     [Fact]
     public void PauseStopsTheGameAndResumeStartsIt()
     {
@@ -54,7 +54,7 @@ public class GameplayUiTests : GameTest
     }
 
 
-    // Job 7: the pause panel's switches mute the music and the sounds, and the next run finds them off.
+    // The pause panel's switches mute the music and the sounds, and the next run finds them off.
     [Fact]
     public void MusicAndSoundSwitchedOffAreKept()
     {
@@ -74,7 +74,7 @@ public class GameplayUiTests : GameTest
         Assert.False(GameDataManager.GetAudioState());
     }
 
-    // Job 22: a weapon the player cannot afford brings up the alert with the pack that covers it; the player says no.
+    // A weapon the player cannot afford brings up the alert with the pack that covers it; the player says no.
     [Fact]
     public void NotEnoughSKAlertOffersThePackThatCoversTheCost()
     {
@@ -88,7 +88,7 @@ public class GameplayUiTests : GameTest
         Assert.Null(GameObject.Find("Alert_NeedMoreSK(Clone)"));
     }
 
-    // Job 40: an enemy seen for the first time pauses the game behind its codex card until the player dismisses it, and
+    // An enemy seen for the first time pauses the game behind its codex card until the player dismisses it, and
     // is known from then on.
     [Fact]
     public void CodexCardShowsTheNewEnemyUntilDismissed()
@@ -105,7 +105,7 @@ public class GameplayUiTests : GameTest
         Assert.Equal(1f, Time.timeScale);
     }
 
-    // Job 46/45: losing every citizen (Zalvano's captors left alone) fails the level; the failed screen's restart reloads
+    // Losing every citizen (Zalvano's captors left alone) fails the level; the failed screen's restart reloads
     // the level's scene.
     [Fact]
     public void LostLevelShowsTheFailedScreenAndRestarts()
@@ -127,7 +127,7 @@ public class GameplayUiTests : GameTest
             .Select(e => e.titleLabel.text + " " + e.progressLabel.text + (e.IsCompleted ? " done" : "")).ToArray();
     }
 
-    // Job 43: the level begins with a popup of its three objectives, which goes once the player has had time to read it.
+    // The level begins with a popup of its three objectives, which goes once the player has had time to read it.
     [Fact]
     public void ObjectivesPopupShowsTheLevelsObjectivesAtTheStart()
     {
@@ -139,7 +139,7 @@ public class GameplayUiTests : GameTest
         Assert.Equal(Vector3.zero, GameObject.Find("Objective1").transform.localScale);
     }
 
-    // Job 43/47: the last wave won, the level complete screen audits the objectives, then rolls the score rows up to
+    // The last wave won, the level complete screen audits the objectives, then rolls the score rows up to
     // the total, earns the stars and keeps the new high score.
     [Fact]
     public void LevelCompleteShowsObjectivesThenScoreStarsAndHighScore()

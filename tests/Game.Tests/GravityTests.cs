@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 27/28: bodies on the round planet fall to its surface and rest there, turned upright.
+// Bodies on the round planet fall to its surface and rest there, turned upright.
 public class GravityTests : GameTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The prototype loaders (job 12): an IMGUI play button, a loading screen that loads a level beside itself.
+// The prototype loaders: an IMGUI play button, a loading screen that loads a level beside itself.
 public class LegacyLoaderTests : GameTest
 {
     [Fact]

@@ -40,7 +40,7 @@ public class LevelTests : GameTest
 
     static EnemyBehavior[] Enemies() { return Object.FindObjectsOfType<EnemyBehavior>(); }
 
-    // Job 26: the countdown's numbers play one a second, and at "go!" the first wave sends its enemies.
+    // The countdown's numbers play one a second, and at "go!" the first wave sends its enemies.
     [Fact]
     public void CountdownStartsTheFirstWave()
     {
@@ -71,7 +71,7 @@ public class LevelTests : GameTest
         Assert.NotEmpty(Enemies());
     }
 
-    // Job 51: after the story, the tutorial's conditions pass one by one as the player does what each popup asks, and
+    // After the story, the tutorial's conditions pass one by one as the player does what each popup asks, and
     // its wave ends once the last is met.
     [Fact]
     public void TutorialStepsPassOneByOne()
@@ -104,7 +104,7 @@ public class LevelTests : GameTest
         Assert.True(Logged("All Waves are completed"));
     }
 
-    // Jobs 32/47: a wave that is not the last ends in its results, which roll up; the next wave comes when asked for.
+    // A wave that is not the last ends in its results, which roll up; the next wave comes when asked for.
     [Fact]
     public void WaveCompleteShowsItsResultsAndTheNextWaveFollows()
     {
@@ -131,7 +131,7 @@ public class LevelTests : GameTest
         Assert.Null(GameObject.Find("WaveCompleteUI"));
     }
 
-    // Job 36: the prototype boss comes down over the start, and the truck below it shoots it down; its wave is won.
+    // The prototype boss comes down over the start, and the truck below it shoots it down; its wave is won.
     [Fact]
     public void PrototypeBossIsShotDown()
     {
@@ -193,7 +193,7 @@ public class LevelTests : GameTest
         Assert.InRange(Mathf.DeltaAngle(start, sky.eulerAngles.z), 0.45f * Heading(), 0.55f * Heading());
     }
 
-    // Jobs 27, 28, 30, 31: the arrows drive the truck round the planet, the jump button lifts it off the ground until it
+    // The arrows drive the truck round the planet, the jump button lifts it off the ground until it
     // lands again, fire sends a shot up from its weapon, and the weapon bar changes the weapon, for a player who has
     // bought a second weapon and a slot for it.
     [Fact]
@@ -229,7 +229,7 @@ public class LevelTests : GameTest
         Assert.Equal("rocket pop", Label("WeaponName"));
     }
 
-    // Job 33: an enemy follows its path: a second after it comes, a LilChip over the start has swept 6 degrees aside
+    // An enemy follows its path: a second after it comes, a LilChip over the start has swept 6 degrees aside
     // about the planet, at the height it came at, and so again a pass (two seconds) later.
     [Fact]
     public void EnemyFollowsItsPath()
@@ -246,7 +246,7 @@ public class LevelTests : GameTest
         }
     }
 
-    // Jobs 32, 41, 42: two shots bring down the LilChips over the start; each scores, the second within the first's
+    // Two shots bring down the LilChips over the start; each scores, the second within the first's
     // combo, and their sprinkletonium flies to the truck.
     [Fact]
     public void EnemiesShotDownScoreWithComboAndDropSK()
@@ -273,7 +273,7 @@ public class LevelTests : GameTest
         Assert.Equal("4", sk);
     }
 
-    // Jobs 37, 38: the captor shot down mid-capture lets its citizen go home; the one left alone carries its citizen off.
+    // The captor shot down mid-capture lets its citizen go home; the one left alone carries its citizen off.
     [Fact]
     public void OneCitizenIsSavedAndOneCaptured()
     {
@@ -286,7 +286,7 @@ public class LevelTests : GameTest
         Assert.Equal(2, CitizenManager.Instance.ActiveCitizenCount);
     }
 
-    // Job 37: a captor shot down mid-capture is reported defeated; one that carried its citizen off and left is not.
+    // A captor shot down mid-capture is reported defeated; one that carried its citizen off and left is not.
     [Fact]
     public void OnlyTheCaptorShotMidCaptureIsReportedDefeated()
     {
@@ -298,7 +298,7 @@ public class LevelTests : GameTest
         Assert.Equal(new List<bool> { true }, defeats);
     }
 
-    // Job 39: a captor comes onto the radar before it captures; while it takes its citizen, the radar's capture
+    // A captor comes onto the radar before it captures; while it takes its citizen, the radar's capture
     // indicator shows the citizen and calls for help.
     [Fact]
     public void RadarWarnsOfACapture()
@@ -311,7 +311,7 @@ public class LevelTests : GameTest
         Assert.False(Logged("is not in enemyDictionary"));
     }
 
-    // Job 36: the wheel boss: a shot starts its wheel, another stops it, six drop targets rise with the wheel's colour
+    // The wheel boss: a shot starts its wheel, another stops it, six drop targets rise with the wheel's colour
     // on three; once those three are hit, a shot at the boss brings it down and the level is won when the targets leave.
     [Fact]
     public void WheelBossIsBeaten()
@@ -329,7 +329,7 @@ public class LevelTests : GameTest
         Assert.True(Logged("All Waves are completed"));
     }
 
-    // Job 46: the truck that stays under the shooting LilChips is hit three times and the level is lost.
+    // The truck that stays under the shooting LilChips is hit three times and the level is lost.
     [Fact]
     public void HeroHitThreeTimesLosesTheLevel()
     {
@@ -339,7 +339,7 @@ public class LevelTests : GameTest
         Assert.NotNull(GameObject.Find("UI_LevelIncomplete(Clone)"));
     }
 
-    // Job 49: the store button leaves the level for the store; the level complete screen's menu button for the map.
+    // The store button leaves the level for the store; the level complete screen's menu button for the map.
     [Fact]
     public void LeavingTheLevelGoesToTheStoreOrTheMap()
     {

@@ -3,7 +3,7 @@ using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
 
-// The front end (jobs 9-11, 13, 52): the main menu's buttons pressed by the player's touches, the loading screen with
+// The front end: the main menu's buttons pressed by the player's touches, the loading screen with
 // a tip and the sector map's stars.
 public class MainMenuTests : GameTest
 {
@@ -16,7 +16,7 @@ public class MainMenuTests : GameTest
         return Object.FindObjectOfType<PRINORIA_MainMenu>();
     }
 
-    // Jobs 9, 10: Play, pressed and released, shows itself pressed and sends a first player to the tutorial.
+    // Play, pressed and released, shows itself pressed and sends a first player to the tutorial.
     [Fact]
     public void PlayButtonPressedAndReleasedSendsAFirstPlayerToTheTutorial()
     {
@@ -62,7 +62,7 @@ public class MainMenuTests : GameTest
         Assert.False(PlayerPrefs.HasKey("PRINORIA_FIRST_INSTALL"));
     }
 
-    // Job 11: after the first run, Play goes through the loading screen, which shows a tip of the config while it loads
+    // After the first run, Play goes through the loading screen, which shows a tip of the config while it loads
     // the sector map beside itself, then removes itself.
     [Fact]
     public void PlayAfterTheFirstRunLoadsTheSectorMapThroughTheLoadingScreen()
@@ -81,7 +81,7 @@ public class MainMenuTests : GameTest
         Assert.NotNull(GameObject.Find("SectorMap"));
     }
 
-    // Issue 11: the sector map shows each planet with its stars; a returning player's tap on a planet that can be played
+    // The sector map shows each planet with its stars; a returning player's tap on a planet that can be played
     // loads its level through the loading screen, and remembers it; a locked planet (the promotion's, off) does nothing.
     [Fact]
     public void TappingAPlanetThatCanBePlayedOnTheSectorMapLoadsItsLevel()
@@ -117,7 +117,7 @@ public class MainMenuTests : GameTest
         Assert.Equal("__GameLevel_ZALVANO_01", Application.loadedLevelName);
     }
 
-    // Jobs 13, 52: the sector map counts the stars kept for the galaxy's planets (three a planet, none for the promotion's)
+    // The sector map counts the stars kept for the galaxy's planets (three a planet, none for the promotion's)
     // and the two star achievements report them.
     [Fact]
     public void SectorMapReportsTheKeptStarsToTheStarAchievements()

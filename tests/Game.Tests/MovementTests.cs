@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 50: the background layers turn with the truck as it drives around the planet; the truck on roofs and the ground.
+// The background layers turn with the truck as it drives around the planet; the truck on roofs and the ground.
 public class MovementTests : GameTest
 {
     static float Heading(Transform t) { return Mathf.Atan2(-t.position.x, t.position.y) * Mathf.Rad2Deg; }

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// A planet's objectives (job 43): begun with the level, failed or completed by what happens in it, and the completed
+// A planet's objectives: begun with the level, failed or completed by what happens in it, and the completed
 // ones kept, so that the next run of the planet brings in the next objective.
 public class ObjectiveTests : CoreTest
 {

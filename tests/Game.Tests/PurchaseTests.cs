@@ -2,8 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// What the player buys with SK: weapons and their tiers (job 17), refused when short (job 22), and weapon slots
-// (job 18).
+// What the player buys with SK: weapons and their tiers, refused when short, and weapon slots.
 public class PurchaseTests : CoreTest
 {
     static StoreWeaponItem WeaponItem(string weaponId)

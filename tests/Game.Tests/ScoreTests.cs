@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Points and sprinkletonium (SK): the combo (job 41), pickups (job 42), the coin doubler (job 20), the debug give
-// (job 56) and the save after a level (job 48).
+// Points and sprinkletonium (SK): the combo, pickups, the coin doubler, the debug give
+// and the save after a level.
 public class ScoreTests : CoreTest
 {
     GameObject hero;

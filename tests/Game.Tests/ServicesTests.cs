@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
-// The device and the online services as the game's own code reaches them (jobs 4, 5, 8, 21, 24, 52-55). The stand-in
+// The device and the online services as the game's own code reaches them. The stand-in
 // game server runs in the test on a free port, and WWW's loopback setting points every request at it.
 public class ServicesTests : CoreTest
 {

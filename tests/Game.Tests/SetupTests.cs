@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Start-up from the config (job 1) and the player's profile (job 2).
+// Start-up from the config and the player's profile.
 public class SetupTests : CoreTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The store (jobs 14-17, 19, 21-23): the player's __Store scene, loaded after the main menu through the loading screen
+// The store: the player's __Store scene, loaded after the main menu through the loading screen
 // as a level's quit loads it, and pressed through its UI camera as the player presses it.
 public class StoreTests : GameTest
 {
@@ -26,7 +26,7 @@ public class StoreTests : GameTest
 
     static StoreWeaponItem Item(WeaponDataVO weapon) { return Object.FindObjectsOfType<StoreWeaponItem>().First(i => i.weaponDataVO == weapon); }
 
-    // Job 14/15: the store opens when the loading screen is done; each tab lists its items from the catalogues.
+    // The store opens when the loading screen is done; each tab lists its items from the catalogues.
     [Fact]
     public void TabsListTheirItems()
     {
@@ -43,7 +43,7 @@ public class StoreTests : GameTest
         Assert.False(truck.gameObject.activeSelf);
     }
 
-    // Job 16/17/19: the next item is focused and the truck shows its weapon; bought with SK it goes up a tier and the
+    // The next item is focused and the truck shows its weapon; bought with SK it goes up a tier and the
     // truck rebuilds it; equipped, it takes the loadout's one slot; a drag on the truck turns it.
     [Fact]
     public void WeaponBoughtAndEquippedFromTheStoreShowsOnTheTruck()
@@ -76,7 +76,7 @@ public class StoreTests : GameTest
         Assert.True(menu.IdealYaw - yaw > 300f);
     }
 
-    // Job 18: the slot button buys the second weapon slot with SK, and the next run finds it.
+    // The slot button buys the second weapon slot with SK, and the next run finds it.
     [Fact]
     public void SlotButtonUnlocksASecondWeaponSlot()
     {
@@ -93,7 +93,7 @@ public class StoreTests : GameTest
         Assert.Equal(500u, GameDataManager.GetCurrency());
     }
 
-    // Job 15: a tab opened while the 4th weapon is focused shows its own, shorter list focused on its first item.
+    // A tab opened while the 4th weapon is focused shows its own, shorter list focused on its first item.
     [Fact]
     public void TabSwitchFocusesTheNewListsFirstItem()
     {
@@ -110,7 +110,7 @@ public class StoreTests : GameTest
         Assert.Equal(640f, Object.FindObjectOfType<UICamera>().camera.WorldToScreenPoint(first.transform.position).x, 0);
     }
 
-    // Job 22: a weapon the player cannot afford brings up the alert with the pack that covers it; the player says no.
+    // A weapon the player cannot afford brings up the alert with the pack that covers it; the player says no.
     [Fact]
     public void NotEnoughSKOffersAPack()
     {
@@ -125,7 +125,7 @@ public class StoreTests : GameTest
         Assert.Null(GameObject.Find("Alert_NeedMoreSK(Clone)"));
     }
 
-    // Job 21: a currency pack's buy button asks the app store, which leaves it unpaid; restore finds nothing.
+    // A currency pack's buy button asks the app store, which leaves it unpaid; restore finds nothing.
     [Fact]
     public void CurrencyPackLeftUnpaidAndRestoreFindsNothing()
     {
@@ -139,7 +139,7 @@ public class StoreTests : GameTest
         Assert.True(Logged("[billing] restore: no purchases found"));
     }
 
-    // Job 23: the debug give button adds the amount in its label to the player's SK.
+    // The debug give button adds the amount in its label to the player's SK.
     [Fact]
     public void DebugGiveAddsSK()
     {
@@ -148,7 +148,7 @@ public class StoreTests : GameTest
         Assert.Equal(1000u, ScoreManager.PlayerCurrency);
     }
 
-    // Job 14: continue goes through the loading screen to the current planet's level.
+    // Continue goes through the loading screen to the current planet's level.
     [Fact]
     public void ContinueLoadsTheCurrentPlanetsLevel()
     {

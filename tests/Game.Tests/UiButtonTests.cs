@@ -26,7 +26,7 @@ public class UiButtonTests : GameTest
         return go;
     }
 
-    // Job 44: the pause button's UIRequest turns a click into a menu request.
+    // The pause button's UIRequest turns a click into a menu request.
     [Fact]
     public void PauseButtonClickRequestsThePauseMenu()
     {

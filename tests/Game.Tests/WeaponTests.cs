@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 30: the hero's weapons shoot from the pool and their shots destroy the enemies they hit.
+// The hero's weapons shoot from the pool and their shots destroy the enemies they hit.
 public class WeaponTests : GameTest
 {
     // A returning player who owns the weapon at the tier (0..2) and has it equipped.
