@@ -535,7 +535,7 @@ public bool FireWeapon(Vector2 inTargetPosition){
 		float b = hit.point.magnitude;
 		float a = turretBaseTransform.position.magnitude;
 
-		float tiltAngle = 180f-(Mathf.Acos((Mathf.Pow(b,2) - Mathf.Pow(c,2) - Mathf.Pow(a,2))/(-2*c*a)))*(57.29578f);
+		float tiltAngle = 180f-(Mathf.Acos((Mathf.Pow(b,2) - Mathf.Pow(c,2) - Mathf.Pow(a,2))/(-2*c*a)))*Mathf.Rad2Deg;
 		if(shouldInvert)
 		{
 			tiltAngle *=-1;
@@ -568,7 +568,7 @@ public bool RotateTurretTo(Vector3 inWorldPos) {
 	
 	Vector2 heroPosition = new Vector2(0,0);
 	Vector2 targetPosition = new Vector2(0,0);
-	float heroAngle = 0.0174532924f*_heroTransform.rotation.eulerAngles.z;// / 180.0f * Mathf.PI;
+	float heroAngle = Mathf.Deg2Rad*_heroTransform.rotation.eulerAngles.z;// / 180.0f * Mathf.PI;
 	float y = Mathf.Sqrt(Mathf.Pow(turretBaseRef.position.x, 2) + Mathf.Pow(turretBaseRef.position.y, 2));
 	targetPosition.y = heroPosition.y + (int)Mathf.Round(y*Mathf.Sin(heroAngle));
 	targetPosition.x = heroPosition.x + (int)Mathf.Round(y*Mathf.Cos(heroAngle));
@@ -652,7 +652,7 @@ private void SetSlow(){
 	if(OnHeroHitWithScramblesBomb != null)
 		OnHeroHitWithScramblesBomb();
 
-	_speedWeight = 0.5f*initialSpeedWeight;
+	_speedWeight = SLOW_WEIGHT*initialSpeedWeight;
 	_timeOfSlow = Time.time;
 	if(slow !=null){ slow.Play(true); }
 }
