@@ -99,7 +99,7 @@ public class Weapon : MonoBehaviour
 
 	protected virtual void CreateProjectilePool () 
 	{
-		if ((bool)projectileType)
+		if (projectileType)
 		{
 			PrefabPool projectilePool = new PrefabPool(projectileType.transform);
 			// Preloads two more than the clip: with totalAmmo 3, five instances are created.
@@ -132,7 +132,7 @@ public class Weapon : MonoBehaviour
 	protected virtual void Start () 
 	{
 		pManRef = WelralinParticleManager.Instance;
-		if ((bool)animationRoot)
+		if (animationRoot)
 		{
 			// Falls back to a clip named "fire" when none is set, and plays that state at seven
 			// times normal speed.
