@@ -56,7 +56,7 @@ public class HeroPhysics : PlayerGravityBody
 	private Transform _animationRoot;
 	private float _currentSpeed;
 	Vector3 startAngle = Vector3.zero;
-	bool doA = true;
+	bool instantJump = true;
 
 	float jumpStartTime;
 	public float JUMP_DURATION = .5f;
@@ -164,7 +164,7 @@ public class HeroPhysics : PlayerGravityBody
 		}
 		else if(m_Jumping)
 		{
-			if (doA)
+			if (instantJump)
 			{
 
 				rigidbody.velocity = transform.up * (m_JumpSpeed * m_JumpWeight);

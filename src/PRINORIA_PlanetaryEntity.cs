@@ -7,7 +7,7 @@ public class PRINORIA_PlanetaryEntity : PRINORIA_Entity
 	protected float initialAngle;
 	protected float currentHeight;
 	[HideInInspector]public Quaternion heading = Quaternion.identity;
-	protected Vector3 kg = Vector3.up;
+	protected Vector3 upAxis = Vector3.up;
 	public static Vector3 perpendicular = new Vector3(0f, 0f, -1f);
 	
 	// Convert this object to have a planetary rotation
@@ -40,7 +40,7 @@ public class PRINORIA_PlanetaryEntity : PRINORIA_Entity
 	{
 		currentHeight += offset.y;
 		Quaternion axis = Quaternion.AngleAxis(offset.x, perpendicular);
-		Quaternion extra = Quaternion.AngleAxis(0.0f, kg);
+		Quaternion extra = Quaternion.AngleAxis(0.0f, upAxis);
 		heading *= extra * axis;
 	}
 	
