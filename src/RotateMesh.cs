@@ -36,7 +36,7 @@ public class RotateMesh : MonoBehaviour
 	{
 		// For example, yAmount 90 at 60 fps gives 1.5 degrees per frame, and disabled axes get
 		// zero.
-		Vector3 vector = new Vector3((!rotateAroundX) ? 0f : (xAmount * Time.deltaTime), (!rotateAroundY) ? 0f : (yAmount * Time.deltaTime), (!rotateAroundZ) ? 0f : (zAmount * Time.deltaTime));
-		base.transform.Rotate(vector);
+		Vector3 eulerStep = new Vector3((!rotateAroundX) ? 0f : (xAmount * Time.deltaTime), (!rotateAroundY) ? 0f : (yAmount * Time.deltaTime), (!rotateAroundZ) ? 0f : (zAmount * Time.deltaTime));
+		base.transform.Rotate(eulerStep);
 	}
 }
