@@ -12,7 +12,7 @@ public class LevelStatsVO
 			{
 				stars++;
 			}
-			if (healthRemaining == 3)
+			if (healthRemaining == PlayerLoadout.START_HEALTH)
 			{
 				stars++;
 			}

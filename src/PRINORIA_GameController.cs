@@ -129,7 +129,7 @@ public class PRINORIA_GameController : MonoBehaviour {
 		StartCoroutine("CoolEndOfWave", wasLastWave);
 		if (wasLastWave && OnLevelComplete !=null)
 		{
-			AudioManager.PlayMusic(AudioManager.MusicState.Winning, 0.1f);
+			AudioManager.PlayMusic(AudioManager.MusicState.Winning, AudioManager.SLOW_FADE_SPEED);
 			ScoreManager.CommitLevelCurrency();
 			PRINORIA_GameplayUIManager.Instance.canPause = false;
 			heroRef.ShowFanfare();
