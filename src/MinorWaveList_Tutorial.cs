@@ -161,7 +161,6 @@ public class MinorWaveList_Tutorial : MinorWaveList
 	{
 		for(int i = 0; i < minorWaves.Count; ++i)
 		{
-			MinorWave mw = minorWaves[i];
 			minorWaves[i].SetEnemyTypeUnknown(inEnemyType);
 		}
 	}
