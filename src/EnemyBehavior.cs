@@ -70,7 +70,7 @@ public class EnemyBehavior : PRINORIA_PlanetaryEntity {
 
     protected float initialXPos;
 
-	protected AnimationState kh;
+	protected AnimationState idleState;
 
 	/// <summary>
 	/// The child mesh for the auto rotation.
@@ -413,11 +413,11 @@ public class EnemyBehavior : PRINORIA_PlanetaryEntity {
 
         if (childMesh.animation) {
 
-            kh = childMesh.animation["idle"];
+            idleState = childMesh.animation["idle"];
 
-            if ( kh != null ) {
-                kh.layer = 1;
-                kh.blendMode = AnimationBlendMode.Blend;
+            if ( idleState != null ) {
+                idleState.layer = 1;
+                idleState.blendMode = AnimationBlendMode.Blend;
             }
         }
 
