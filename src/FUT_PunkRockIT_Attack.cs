@@ -75,8 +75,8 @@ public class FUT_PunkRockIT_Attack : AttackComponent
         
         lastFire = Time.time;
         
-        string firstStateA = firingStates[fireStep].name;
-        childMesh.animation.Play(firstStateA);
+        string firingStateName = firingStates[fireStep].name;
+        childMesh.animation.Play(firingStateName);
         
         fireStep++;
 
