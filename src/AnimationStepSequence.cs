@@ -88,11 +88,11 @@ public class AnimationStepSequence : MonoBehaviour
 			
 			if (step is AnimationStep_Attack)
 			{
-				stepVOs.Add (((step as AnimationStep_Attack).animationAttackStepVO) as AnimationStepVO);
+				stepVOs.Add ((step as AnimationStep_Attack).animationAttackStepVO);
 			}
 			else if (step is AnimationStep_Capture)
 			{
-				stepVOs.Add (((step as AnimationStep_Capture).animationStepCaptureVO) as AnimationStepVO);
+				stepVOs.Add ((step as AnimationStep_Capture).animationStepCaptureVO);
 			}
 			else
 			{

@@ -235,7 +235,7 @@ public class EnemyBehavior_Boss_FUT : EnemyBehavior_Boss {
 				if (result[i] == 1)
 					curTarget.SetTargetColor(_gameshowColor);
 				else
-					curTarget.SetTargetColor((float)quartersCopy[result[i] - 2]);
+					curTarget.SetTargetColor(quartersCopy[result[i] - 2]);
 			}
 		}
 	

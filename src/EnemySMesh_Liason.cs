@@ -32,7 +32,7 @@ public class EnemySMesh_Liason : MonoBehaviour {
 	#region INITIALIZATION
 	
 	void Awake() {
-		_sMeshRenderer = GetComponent<SkinnedMeshRenderer>() as SkinnedMeshRenderer;
+		_sMeshRenderer = GetComponent<SkinnedMeshRenderer>();
         _mesh = _sMeshRenderer.sharedMesh;
 	}
 

@@ -11,7 +11,7 @@ public class ShieldBubbleCollision : MonoBehaviour {
 		if (projectile != null) {
 			Debug.Log("projectile: " + projectile);
 			ContactPoint contact = collision.contacts[0];
-			Transform impactFX = PoolManager.Pools["ImpactFX"].Spawn(impactPrefab, contact.point, Quaternion.identity) as Transform;
+			Transform impactFX = PoolManager.Pools["ImpactFX"].Spawn(impactPrefab, contact.point, Quaternion.identity);
 			
 			PRINORIA_AutoDespawnParticleFX despawnFX = impactFX.gameObject.GetComponent<PRINORIA_AutoDespawnParticleFX>();
 			if (despawnFX == null) {
