@@ -86,7 +86,7 @@ public class EnemyBehavior_Attack_PunkRockIT : EnemyBehavior_Attack
 		Transform rightMissile = PoolManager.Pools["EnemyProjectiles"].Spawn(projectilePrefab, weaponPoint_R.position, weaponPoint_R.parent.rotation);
 		rightMissile.Rotate(new Vector3(0,180,0),Space.Self);
 		PunkMissile rightPunkMissile = rightMissile.GetComponent<PunkMissile>();
-		rightPunkMissile.SetSide(PunkMissile.MissileSide.RIGHT, transform.rotation.eulerAngles.z - 5f);
+		rightPunkMissile.SetSide(PunkMissile.MissileSide.RIGHT, transform.rotation.eulerAngles.z - WEAPON_ANGLE_OFFSET);
 		
 		// start the firing animation...
 		

@@ -132,7 +132,7 @@ public class EnemyBehavior_Boss_FUT : EnemyBehavior_Boss {
 		 **/
 		protected override void OnTriggerEnter(Collider other) {
 			// If we are hit 
-			if (other.tag == "Projectile" && numCorrectAnswers == 3) {
+			if (other.tag == "Projectile" && numCorrectAnswers == NUM_CORRECTREQUIRED) {
 				numCorrectAnswers = 0;
 				health--;
 				ReleaseCitizen();

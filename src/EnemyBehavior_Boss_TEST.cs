@@ -178,7 +178,7 @@ public class EnemyBehavior_Boss_TEST : EnemyBehavior
 		Transform rightMissile = PoolManager.Pools["EnemyProjectiles"].Spawn(punkProjectilePrefab, punkLaunchPointR.position, punkLaunchPointR.rotation);
 		rightMissile.Rotate(new Vector3(0, 180, 0), Space.Self);
 		PunkMissile rightPunkMissile = rightMissile.GetComponent<PunkMissile>();
-		rightPunkMissile.SetSide(PunkMissile.MissileSide.RIGHT, transform.rotation.eulerAngles.z - 5);
+		rightPunkMissile.SetSide(PunkMissile.MissileSide.RIGHT, transform.rotation.eulerAngles.z - EnemyBehavior_Attack_PunkRockIT.WEAPON_ANGLE_OFFSET);
 		
 		yield return new WaitForSeconds(1f);
 		
