@@ -72,7 +72,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
 
     public void TransitionIn()
     {
-        state = 0;
+        state = TRANSITIONING_IN;
         ObjectiveManager.Instance.EndLevelObjectives();
         gameObject.SetActive(true);
         objectivesHeader.animation.Play(objectivesHeaderTransitionIn.name);
@@ -81,7 +81,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
 
     public void TransitionOut()
     {
-        state = 4;
+        state = TRANSITIONING_OUT;
         objectivesHeader.animation.Play(objectivesHeaderTransitionOut.name);
         UI_Gameplay_ObjectiveElement[] elements = sortedObjectiveElements;
         foreach (UI_Gameplay_ObjectiveElement element in elements)
@@ -137,7 +137,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         }
         if (displayedObjectives.Count == 0)
         {
-            state = 3;
+            state = STEADY_NEXT_OBJECTIVES;
             if (DisplayedObjectives == 0)
             {
                 ShowAllCompleted();
@@ -285,7 +285,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         {
             return;
         }
-        if (state == 0)
+        if (state == TRANSITIONING_IN)
         {
             found = false;
             UI_Gameplay_ObjectiveElement[] elementsToCheck = sortedObjectiveElements;
@@ -298,14 +298,14 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
             }
             if (found)
             {
-                state = 1;
+                state = STEADY_COMPLETED_OBJECTIVES;
             }
             else
             {
-                state = 3;
+                state = STEADY_NEXT_OBJECTIVES;
             }
         }
-        if (state == 2 || state == 3)
+        if (state == TRANSITION_ROBOTS || state == STEADY_NEXT_OBJECTIVES)
         {
             Debug.Log("KEEP AUDITING");
             AuditObjectiveElements();
@@ -324,14 +324,14 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         if (nextCompletedObjective == null)
         {
             Debug.Log("ALL DONE -- NEXT OBJECTIVES ARE SHOWING!");
-            state = 3;
+            state = STEADY_NEXT_OBJECTIVES;
             return;
         }
         nextCompletedObjective.TransitionOutCompletedObjective();
         canExit = false;
         ObjectiveManager.Instance.canSkip = false;
         finishedObjectives.Add(nextCompletedObjective.objective);
-        state = 2;
+        state = TRANSITION_ROBOTS;
     }
 
     private void AuditObjectiveElements(UITweener tween)
