@@ -83,8 +83,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
     {
         state = TRANSITIONING_OUT;
         objectivesHeader.animation.Play(objectivesHeaderTransitionOut.name);
-        UI_Gameplay_ObjectiveElement[] elements = sortedObjectiveElements;
-        foreach (UI_Gameplay_ObjectiveElement element in elements)
+        foreach (UI_Gameplay_ObjectiveElement element in sortedObjectiveElements)
         {
             if (element != null)
             {
@@ -118,8 +117,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         else
         {
             displayedObjectives = new List<Objective>();
-            UI_Gameplay_ObjectiveElement[] elements = sortedObjectiveElements;
-            foreach (UI_Gameplay_ObjectiveElement element in elements)
+            foreach (UI_Gameplay_ObjectiveElement element in sortedObjectiveElements)
             {
                 if (element != null)
                 {
@@ -173,8 +171,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         get
         {
             int count = 0;
-            UI_Gameplay_ObjectiveElement[] elements = sortedObjectiveElements;
-            foreach (UI_Gameplay_ObjectiveElement element in elements)
+            foreach (UI_Gameplay_ObjectiveElement element in sortedObjectiveElements)
             {
                 if (element != null)
                 {
@@ -216,8 +213,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         foreach (UI_Gameplay_ObjectiveElement objectiveElement in objectiveElements)
         {
             freeElement = objectiveElement;
-            UI_Gameplay_ObjectiveElement[] sorted = sortedObjectiveElements;
-            foreach (UI_Gameplay_ObjectiveElement sortedElement in sorted)
+            foreach (UI_Gameplay_ObjectiveElement sortedElement in sortedObjectiveElements)
             {
                 if (objectiveElement == sortedElement)
                 {
@@ -252,8 +248,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
 
     public void TransitionInObjectives()
     {
-        UI_Gameplay_ObjectiveElement[] elements = sortedObjectiveElements;
-        foreach (UI_Gameplay_ObjectiveElement element in elements)
+        foreach (UI_Gameplay_ObjectiveElement element in sortedObjectiveElements)
         {
             if (element == null)
             {
@@ -271,8 +266,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
     {
         Debug.Log("ContinueSteps");
         bool found = false;
-        UI_Gameplay_ObjectiveElement[] elements = sortedObjectiveElements;
-        foreach (UI_Gameplay_ObjectiveElement element in elements)
+        foreach (UI_Gameplay_ObjectiveElement element in sortedObjectiveElements)
         {
             if (element != null && !element.TransitionedIn)
             {
@@ -288,8 +282,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         if (state == TRANSITIONING_IN)
         {
             found = false;
-            UI_Gameplay_ObjectiveElement[] elementsToCheck = sortedObjectiveElements;
-            foreach (UI_Gameplay_ObjectiveElement elementToCheck in elementsToCheck)
+            foreach (UI_Gameplay_ObjectiveElement elementToCheck in sortedObjectiveElements)
             {
                 if (elementToCheck != null && elementToCheck.objective.State == Objective.COMPLETE)
                 {
@@ -389,8 +382,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
     private UI_Gameplay_ObjectiveElement GetNextCompletedObjective()
     {
         UI_Gameplay_ObjectiveElement result = null;
-        UI_Gameplay_ObjectiveElement[] elements = sortedObjectiveElements;
-        foreach (UI_Gameplay_ObjectiveElement element in elements)
+        foreach (UI_Gameplay_ObjectiveElement element in sortedObjectiveElements)
         {
             if (element == null)
             {
