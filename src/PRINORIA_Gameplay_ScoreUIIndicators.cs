@@ -131,7 +131,7 @@ public class PRINORIA_Gameplay_ScoreUIIndicators: MonoBehaviour{
 	public void InitializeElements(uint newScore){
 		UpdateCurrentScore(newScore);
 		positiveCurrencyDigits.text = ScoreManager.PlayerCurrency.ToString();
-		lastCurrencyDigitsDisplayed = (int)positiveCurrencyDigits.text.Length;
+		lastCurrencyDigitsDisplayed = positiveCurrencyDigits.text.Length;
 		// Width is numeral width times digit count plus padding on both sides: 1234 with width 58
 		// and padding 10 gives 58*4 + 20 = 252. It is set directly here, without a tween, for the
 		// starting value.
@@ -183,7 +183,7 @@ public class PRINORIA_Gameplay_ScoreUIIndicators: MonoBehaviour{
 		 * 
 		 */
 		if(lastCurrencyDigitsDisplayed != positiveCurrencyDigits.text.Length){
-			lastCurrencyDigitsDisplayed = (int)positiveCurrencyDigits.text.Length;
+			lastCurrencyDigitsDisplayed = positiveCurrencyDigits.text.Length;
 			float adjustedXScale = currencyNumeralWidth * lastCurrencyDigitsDisplayed + (currencyBackgroundPadding * 2);
 			Vector3 adjustedScale = new Vector3(adjustedXScale, _startingCurrencyBackScale.y, _startingCurrencyBackScale.z);
 			TweenScale tweenScale = TweenScale.Begin(currencyBackground.gameObject, 1, adjustedScale);
@@ -269,7 +269,7 @@ public class PRINORIA_Gameplay_ScoreUIIndicators: MonoBehaviour{
 			_timeAtLastFrame = _timeAtCurrentFrame;
 			
 			// MoveTowards never overshoots, so the last step lands exactly on the target.
-			currentDisplayedScore = Mathf.MoveTowards(currentDisplayedScore, (float)scoreToHit, (float)(speed * deltaTime));
+			currentDisplayedScore = Mathf.MoveTowards(currentDisplayedScore, (float)scoreToHit, speed * deltaTime);
 			
 			// Shown truncated to a whole number.
 			string newScore = ((int)currentDisplayedScore).ToString();
@@ -281,7 +281,7 @@ public class PRINORIA_Gameplay_ScoreUIIndicators: MonoBehaviour{
 			
 			
 			if(lastScoreDigitsDisplayed != newScore.Length){
-				lastScoreDigitsDisplayed = (int)newScore.Length;
+				lastScoreDigitsDisplayed = newScore.Length;
 				float adjustedXScale = scoreNumeralWidth * lastScoreDigitsDisplayed + (backgroundPadding * 2);
 				
 				Vector3 adjustedScale = new Vector3(adjustedXScale, _startingBackScale.y, _startingBackScale.z);

@@ -225,7 +225,7 @@ public class PRINORIA_Gameplay_WaveCompleteUI: MonoBehaviour {
 						// The time bonus rolls toward timeDiff at numberTweenSpeed per second of
 						// real time; at the default of 1, a difference of 2.5 takes about 2.5
 						// seconds.
-						_currentTimeBonusDisplay = Mathf.MoveTowards(_currentTimeBonusDisplay, (float)timeDiff, (float)(numberTweenSpeed * deltaTime));
+						_currentTimeBonusDisplay = Mathf.MoveTowards(_currentTimeBonusDisplay, (float)timeDiff, numberTweenSpeed * deltaTime);
 						
 						// A negative timeDiff drives the value below zero on the first step. It is
 						// then set to 1 and the roll stops, so the wave bonus becomes 1 x the

@@ -33,7 +33,7 @@ public class PRINORIA_LoadingScreen : MonoBehaviour
         }
 
         //the sector should always have a black bar UI object parented to it to add anamorphic blacks
-        var blackBar = (GameObject) Resources.Load<GameObject>(UI_Manager.AssetTag + "/Sector_UI_Blackbars");
+        var blackBar = Resources.Load<GameObject>(UI_Manager.AssetTag + "/Sector_UI_Blackbars");
         if(blackBar != null) NGUITools.AddChild(anchor, blackBar);
 
         try

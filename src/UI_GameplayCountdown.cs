@@ -25,25 +25,25 @@ public class UI_GameplayCountdown : MonoBehaviour
         switch (tickNum)
         {
             case 3:
-                if ((bool)number3)
+                if (number3)
                 {
                     number3.Play();
                 }
                 break;
             case 2:
-                if ((bool)number2)
+                if (number2)
                 {
                     number2.Play();
                 }
                 break;
             case 1:
-                if ((bool)number1)
+                if (number1)
                 {
                     number1.Play();
                 }
                 break;
             case 0:
-                if ((bool)stepFinal)
+                if (stepFinal)
                 {
                     stepFinal.Play();
                 }

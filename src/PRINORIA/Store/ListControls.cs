@@ -138,7 +138,7 @@ namespace PRINORIA.Store
                 for (int i = 0; i < this.storeItems.Count; i++)
                 {
                     closest = this.storeItems[i];
-                    float sqrDist = Vector3.SqrMagnitude(((Component) closest).transform.position - futurePos);
+                    float sqrDist = Vector3.SqrMagnitude(closest.transform.position - futurePos);
                     if (sqrDist < min)
                     {
                         min = sqrDist;
@@ -192,7 +192,7 @@ namespace PRINORIA.Store
                     if (this.mDrag.scale.y == 0f) offset.y = 0f;
                     if (this.mDrag.scale.z == 0f) offset.z = 0f;
                     this.currentSpringToTarget = this.storeItems[index];
-                    var sp2 = SpringPanel.Begin(((Component) this.mDrag).gameObject, mTrans.localPosition - offset,
+                    var sp2 = SpringPanel.Begin(this.mDrag.gameObject, mTrans.localPosition - offset,
                                                 this.springStrength);
                     sp2.onFinished = OnSpringPanelFinished;
                 }
