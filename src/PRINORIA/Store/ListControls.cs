@@ -89,38 +89,38 @@ namespace PRINORIA.Store
 
         private void UpdateArrows()
         {
-            bool disablePrevious;
-            bool disableNext = false;
+            bool enablePrevious;
+            bool enableNext = false;
 
             if (this.currentIndex == 0)
             {
-                disablePrevious = false;
-                disableNext = true;
+                enablePrevious = false;
+                enableNext = true;
             }
             else if (this.currentIndex == this.storeItems.Count - 1)
             {
-                disablePrevious = true;
-                disableNext = false;
+                enablePrevious = true;
+                enableNext = false;
             }
             else
             {
-                disablePrevious = disableNext = true;
+                enablePrevious = enableNext = true;
             }
 
             if (previousButton != null)
             {
-                previousButton.isEnabled = disablePrevious;
+                previousButton.isEnabled = enablePrevious;
             }
 
             if (nextButton != null)
             {
-                nextButton.isEnabled = disableNext;
+                nextButton.isEnabled = enableNext;
             }
         }
 
         private void OnCenterChildFinished()
         {
-            StoreListItem closest = null;
+            StoreListItem item = null;
             var sp = this.mDrag.panel.clipRange;
             Transform mTrans = this.mDrag.panel.cachedTransform;
             Vector3 pickingPoint = mTrans.localPosition;
@@ -137,8 +137,8 @@ namespace PRINORIA.Store
             {
                 for (int i = 0; i < this.storeItems.Count; i++)
                 {
-                    closest = this.storeItems[i];
-                    float sqrDist = Vector3.SqrMagnitude(closest.transform.position - futurePos);
+                    item = this.storeItems[i];
+                    float sqrDist = Vector3.SqrMagnitude(item.transform.position - futurePos);
                     if (sqrDist < min)
                     {
                         min = sqrDist;
