@@ -109,7 +109,7 @@ public class PRINORIA_Gameplay_WeaponUI: MonoBehaviour {
         this.weaponButtons[this._selectedIndex].Deselect();
         this._selectedIndex = inIndex;
         this.weaponButtons[this._selectedIndex].Select();
-        selectedWeaponLabel.text = selectedWeaponLabel.text = weaponButtons[_selectedIndex].nameToDisplay.ToLower();
+        selectedWeaponLabel.text = weaponButtons[_selectedIndex].nameToDisplay.ToLower();
 		AnimateWeaponLabel();
 		
 		selectedWeaponLabel.color = startTweenColor;
@@ -143,10 +143,8 @@ public class PRINORIA_Gameplay_WeaponUI: MonoBehaviour {
     public delegate void OnWeaponChangeHandler(int inWeaponIndex);
 
     public void OnReadyClick() {
-        var _weaponId = -1;
-		_weaponId = _selectedIndex;
-        if ((_weaponId != -1) && (OnWeaponChange != null)) {
-            OnWeaponChange(_weaponId);
+        if ((_selectedIndex != -1) && (OnWeaponChange != null)) {
+            OnWeaponChange(_selectedIndex);
         }
     }
 	
