@@ -113,11 +113,9 @@ public class UI_Radar : MonoBehaviour
 		string tmpStrKey = ENEMY_RADAR_PREFIX + tmpName;
 		radInd_Left.name = tmpStrKey;
 		radInd_Right.name = tmpStrKey;
-
-		tmpName = tmpStrKey;
 		
-		enemyRadarDictionary_Left.Add(tmpName, radInd_Left);
-		enemyRadarDictionary_Right.Add(tmpName, radInd_Right);
+		enemyRadarDictionary_Left.Add(tmpStrKey, radInd_Left);
+		enemyRadarDictionary_Right.Add(tmpStrKey, radInd_Right);
 	}
 
 	void OnCaptureEnemyDeployed(EnemyBehavior enemyBehavior)
@@ -147,10 +145,8 @@ public class UI_Radar : MonoBehaviour
 			radInd_Left.name = tmpStrKey;
 			radInd_Right.name = tmpStrKey;
 			
-			string tmpName = tmpStrKey;
-			
-			enemyRadarDictionary_Left.Add(tmpName, radInd_Left);
-			enemyRadarDictionary_Right.Add(tmpName, radInd_Right);
+			enemyRadarDictionary_Left.Add(tmpStrKey, radInd_Left);
+			enemyRadarDictionary_Right.Add(tmpStrKey, radInd_Right);
 			
 			enemyBehavior.OnEnemyComplete += OnEnemyComplete;
 		}

@@ -53,14 +53,13 @@ public class UI_RadarCaptureIndicator : UI_RadarIndicator
 			{
 				return;
 			}
-			UISprite tmpSprite = _arrowSprite;
 			Color tmpColor = Color.Lerp(farColor, nearColor, value);
 			
 			_helpLabel.color = tmpColor;
 			_citizenSprite.color = tmpColor;
 
 				
-			tmpSprite.color = tmpColor;
+			_arrowSprite.color = tmpColor;
 		}
 	}
 	
@@ -68,7 +67,6 @@ public class UI_RadarCaptureIndicator : UI_RadarIndicator
 	{
 		_capturing = true;
 		
-		UISprite tmpSprite = _arrowSprite;
 		Color tmpColor;
 		
 		tmpColor = nearColor;
@@ -77,7 +75,7 @@ public class UI_RadarCaptureIndicator : UI_RadarIndicator
 		_helpLabel.color = tmpColor;
 		_citizenSprite.color = tmpColor;
 	
-		tmpSprite.color = tmpColor;
+		_arrowSprite.color = tmpColor;
 		
 		spriteContainer.transform.localScale = startScale;
 		
