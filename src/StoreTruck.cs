@@ -162,8 +162,8 @@ public class StoreTruck : MonoBehaviour
     /// <param name="callingGameObject"></param>
     public void SwitchWeapon(GameObject callingGameObject)
     {
-        StoreWeaponItem sip = callingGameObject.GetComponent<StoreWeaponItem>();
-        DoSwitch(sip);
+        StoreWeaponItem weaponItem = callingGameObject.GetComponent<StoreWeaponItem>();
+        DoSwitch(weaponItem);
     }
 
     /// <summary>
@@ -202,11 +202,11 @@ public class StoreTruck : MonoBehaviour
     /// <param name="inItem"></param>
 	public void OnSelectedElementChanged(int index, StoreListItem inItem)
 	{
-		StoreWeaponItem sip = inItem.gameObject.GetComponent<StoreWeaponItem>();
+		StoreWeaponItem weaponItem = inItem.gameObject.GetComponent<StoreWeaponItem>();
 
-        if (sip != null)
+        if (weaponItem != null)
         {
-            DoSwitch(sip);
+            DoSwitch(weaponItem);
         }
 	}
 }
