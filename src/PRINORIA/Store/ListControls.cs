@@ -50,7 +50,7 @@ namespace PRINORIA.Store
             this.ForceFocusSelect(0);
         }
 
-        private void OnItemFocus(int inIndex, StoreListItem storeWeaponItem)
+        private void OnItemFocus(int inIndex, StoreListItem inItem)
         {
             if (this.storeItems != null && this.storeItems.Count > inIndex)
             {
