@@ -72,7 +72,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
 
     public void TransitionIn()
     {
-        state = 0;
+        state = TRANSITIONING_IN;
         ObjectiveManager.Instance.EndLevelObjectives();
         gameObject.SetActive(true);
         objectivesHeader.animation.Play(objectivesHeaderTransitionIn.name);
@@ -81,10 +81,9 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
 
     public void TransitionOut()
     {
-        state = 4;
+        state = TRANSITIONING_OUT;
         objectivesHeader.animation.Play(objectivesHeaderTransitionOut.name);
-        UI_Gameplay_ObjectiveElement[] elements = sortedObjectiveElements;
-        foreach (UI_Gameplay_ObjectiveElement element in elements)
+        foreach (UI_Gameplay_ObjectiveElement element in sortedObjectiveElements)
         {
             if (element != null)
             {
@@ -118,8 +117,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         else
         {
             displayedObjectives = new List<Objective>();
-            UI_Gameplay_ObjectiveElement[] elements = sortedObjectiveElements;
-            foreach (UI_Gameplay_ObjectiveElement element in elements)
+            foreach (UI_Gameplay_ObjectiveElement element in sortedObjectiveElements)
             {
                 if (element != null)
                 {
@@ -137,7 +135,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         }
         if (displayedObjectives.Count == 0)
         {
-            state = 3;
+            state = STEADY_NEXT_OBJECTIVES;
             if (DisplayedObjectives == 0)
             {
                 ShowAllCompleted();
@@ -173,8 +171,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         get
         {
             int count = 0;
-            UI_Gameplay_ObjectiveElement[] elements = sortedObjectiveElements;
-            foreach (UI_Gameplay_ObjectiveElement element in elements)
+            foreach (UI_Gameplay_ObjectiveElement element in sortedObjectiveElements)
             {
                 if (element != null)
                 {
@@ -216,8 +213,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         foreach (UI_Gameplay_ObjectiveElement objectiveElement in objectiveElements)
         {
             freeElement = objectiveElement;
-            UI_Gameplay_ObjectiveElement[] sorted = sortedObjectiveElements;
-            foreach (UI_Gameplay_ObjectiveElement sortedElement in sorted)
+            foreach (UI_Gameplay_ObjectiveElement sortedElement in sortedObjectiveElements)
             {
                 if (objectiveElement == sortedElement)
                 {
@@ -252,8 +248,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
 
     public void TransitionInObjectives()
     {
-        UI_Gameplay_ObjectiveElement[] elements = sortedObjectiveElements;
-        foreach (UI_Gameplay_ObjectiveElement element in elements)
+        foreach (UI_Gameplay_ObjectiveElement element in sortedObjectiveElements)
         {
             if (element == null)
             {
@@ -271,8 +266,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
     {
         Debug.Log("ContinueSteps");
         bool found = false;
-        UI_Gameplay_ObjectiveElement[] elements = sortedObjectiveElements;
-        foreach (UI_Gameplay_ObjectiveElement element in elements)
+        foreach (UI_Gameplay_ObjectiveElement element in sortedObjectiveElements)
         {
             if (element != null && !element.TransitionedIn)
             {
@@ -285,11 +279,10 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         {
             return;
         }
-        if (state == 0)
+        if (state == TRANSITIONING_IN)
         {
             found = false;
-            UI_Gameplay_ObjectiveElement[] elementsToCheck = sortedObjectiveElements;
-            foreach (UI_Gameplay_ObjectiveElement elementToCheck in elementsToCheck)
+            foreach (UI_Gameplay_ObjectiveElement elementToCheck in sortedObjectiveElements)
             {
                 if (elementToCheck != null && elementToCheck.objective.State == Objective.COMPLETE)
                 {
@@ -298,14 +291,14 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
             }
             if (found)
             {
-                state = 1;
+                state = STEADY_COMPLETED_OBJECTIVES;
             }
             else
             {
-                state = 3;
+                state = STEADY_NEXT_OBJECTIVES;
             }
         }
-        if (state == 2 || state == 3)
+        if (state == TRANSITION_ROBOTS || state == STEADY_NEXT_OBJECTIVES)
         {
             Debug.Log("KEEP AUDITING");
             AuditObjectiveElements();
@@ -324,14 +317,14 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
         if (nextCompletedObjective == null)
         {
             Debug.Log("ALL DONE -- NEXT OBJECTIVES ARE SHOWING!");
-            state = 3;
+            state = STEADY_NEXT_OBJECTIVES;
             return;
         }
         nextCompletedObjective.TransitionOutCompletedObjective();
         canExit = false;
         ObjectiveManager.Instance.canSkip = false;
         finishedObjectives.Add(nextCompletedObjective.objective);
-        state = 2;
+        state = TRANSITION_ROBOTS;
     }
 
     private void AuditObjectiveElements(UITweener tween)
@@ -389,8 +382,7 @@ public class UI_Gameplay_LevelComplete_ObjectivesSummary : MonoBehaviour
     private UI_Gameplay_ObjectiveElement GetNextCompletedObjective()
     {
         UI_Gameplay_ObjectiveElement result = null;
-        UI_Gameplay_ObjectiveElement[] elements = sortedObjectiveElements;
-        foreach (UI_Gameplay_ObjectiveElement element in elements)
+        foreach (UI_Gameplay_ObjectiveElement element in sortedObjectiveElements)
         {
             if (element == null)
             {

@@ -50,7 +50,7 @@ namespace PRINORIA.Store
             this.ForceFocusSelect(0);
         }
 
-        private void OnItemFocus(int inIndex, StoreListItem storeWeaponItem)
+        private void OnItemFocus(int inIndex, StoreListItem inItem)
         {
             if (this.storeItems != null && this.storeItems.Count > inIndex)
             {
@@ -89,38 +89,38 @@ namespace PRINORIA.Store
 
         private void UpdateArrows()
         {
-            bool disablePrevious;
-            bool disableNext = false;
+            bool enablePrevious;
+            bool enableNext = false;
 
             if (this.currentIndex == 0)
             {
-                disablePrevious = false;
-                disableNext = true;
+                enablePrevious = false;
+                enableNext = true;
             }
             else if (this.currentIndex == this.storeItems.Count - 1)
             {
-                disablePrevious = true;
-                disableNext = false;
+                enablePrevious = true;
+                enableNext = false;
             }
             else
             {
-                disablePrevious = disableNext = true;
+                enablePrevious = enableNext = true;
             }
 
             if (previousButton != null)
             {
-                previousButton.isEnabled = disablePrevious;
+                previousButton.isEnabled = enablePrevious;
             }
 
             if (nextButton != null)
             {
-                nextButton.isEnabled = disableNext;
+                nextButton.isEnabled = enableNext;
             }
         }
 
         private void OnCenterChildFinished()
         {
-            StoreListItem closest = null;
+            StoreListItem item = null;
             var sp = this.mDrag.panel.clipRange;
             Transform mTrans = this.mDrag.panel.cachedTransform;
             Vector3 pickingPoint = mTrans.localPosition;
@@ -137,8 +137,8 @@ namespace PRINORIA.Store
             {
                 for (int i = 0; i < this.storeItems.Count; i++)
                 {
-                    closest = this.storeItems[i];
-                    float sqrDist = Vector3.SqrMagnitude(((Component) closest).transform.position - futurePos);
+                    item = this.storeItems[i];
+                    float sqrDist = Vector3.SqrMagnitude(item.transform.position - futurePos);
                     if (sqrDist < min)
                     {
                         min = sqrDist;
@@ -192,7 +192,7 @@ namespace PRINORIA.Store
                     if (this.mDrag.scale.y == 0f) offset.y = 0f;
                     if (this.mDrag.scale.z == 0f) offset.z = 0f;
                     this.currentSpringToTarget = this.storeItems[index];
-                    var sp2 = SpringPanel.Begin(((Component) this.mDrag).gameObject, mTrans.localPosition - offset,
+                    var sp2 = SpringPanel.Begin(this.mDrag.gameObject, mTrans.localPosition - offset,
                                                 this.springStrength);
                     sp2.onFinished = OnSpringPanelFinished;
                 }
