@@ -5,7 +5,7 @@ using Xunit;
 public class WeaponTests : GameTest
 {
     // A returning player who owns the weapon at the tier (0..2) and has it equipped.
-    public static void Equip(string weapon, int tier)
+    internal static void Equip(string weapon, int tier)
     {
         PlayerPrefs.SetInt("PRINORIA_PLAYER", 1);
         PlayerPrefs.SetInt(weapon + "_TIER", tier);
